@@ -1,5 +1,4 @@
 using System;
-using ProviderInterface;
 using System.Text.RegularExpressions;
 using System.Web;
 using System.Collections.Generic;

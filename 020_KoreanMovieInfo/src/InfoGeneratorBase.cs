@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using GardeTia;
 using KoreanMovieInfo.HtmlAgilityPack;
+using HtmlAgilityPack;
 
 namespace KoreanMovieInfo
 {

@@ -5,6 +5,7 @@ using GardeTia;
 using GardeTia.WebAccess;
 
 using KoreanMovieInfo.HtmlAgilityPack;
+using HtmlAgilityPack;
 
 namespace KoreanMovieInfo
 {

@@ -1,5 +1,6 @@
 using System;
 using KoreanMovieInfo.HtmlAgilityPack;
+using HtmlAgilityPack;
 
 namespace KoreanMovieInfo
 {
