@@ -130,7 +130,7 @@ namespace GardeTia
             // The page gives no separate original title, so the shown title is reused.
             movie.OriginalTitle = movie.Title;
             movie.Year = getYear(page);
-           
+            movie.Genres = getGenre(page);
             return movie;
         }
 

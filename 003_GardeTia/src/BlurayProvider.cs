@@ -96,7 +96,7 @@ namespace GardeTia
             string url = SEARCH.Replace("%TITLE%", HttpUtility.UrlEncode(Encoding.Default.GetBytes(Title)));
             string page = Utility.GetPage(url, proxy);
             
-            MatchCollection mc = Regex.Matches(page, "<a href=\"(http://www.blu-ray.com/movies/.*?)\"\\sclass=\"noline\">");
+            MatchCollection mc = Regex.Matches(page, "<a href=\"(http://www.blu-ray.com/movies/.*?)\"\\sclass=\"noline\">[\\s\\S]*?<a href=\"\\1\">(.*?)</a>");
             foreach (Match m in mc)
             {
                 MovieInfoSearchResult result = new MovieInfoSearchResult();
@@ -166,11 +166,10 @@ namespace GardeTia
                 {
                     Decimal rating = Convert.ToDecimal(mRating.Groups[1].Value.Trim(), CultureInfo.InvariantCulture);
                     // The site rates out of 5, so the value is doubled to a ten scale. For
-                    // example, "3.5 of 5" becomes 7.0. The parse uses the invariant culture so the
-                    // dot is read as a decimal point, while ToString formats the result with the
-                    // current culture.
+                    // example, "3.5 of 5" becomes 7.0. Both the parse and ToString use the invariant
+                    // culture, so the dot is the decimal point.
                     rating *= 2;
-                    return rating.ToString();
+                    return rating.ToString(CultureInfo.InvariantCulture);
                 }
                 catch
                 {

@@ -134,11 +134,11 @@ namespace Sratim.co.il
             string tempStripHTML;
             string sInTag;
 
-            tempStripHTML = sHTML;
             sInTag = "";
 
             // remove \n \r \t
             sHTML = sHTML.Replace("\n", " ").Replace("\r", " ").Replace("\t", " ");
+            tempStripHTML = sHTML;
 
             if (!string.IsNullOrEmpty(sHTML))
             {

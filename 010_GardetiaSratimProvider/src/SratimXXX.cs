@@ -36,7 +36,7 @@ namespace GardetiaSratimProvider
                 //get object from url
                 request = (HttpWebRequest)WebRequest.Create(Url);
                 request.Timeout = 40000;
-                request.Proxy = null;
+                request.Proxy = Proxy;
                 // Redirects are not followed. A moved page therefore comes back as a response with
                 // little or no matching markup, and the fields stay empty.
                 request.AllowAutoRedirect = false;
@@ -105,9 +105,9 @@ namespace GardetiaSratimProvider
                 //CoverLink
                 try
                 {
-                    // The site prefix is always added, even when no cover matches, so an empty
-                    // match still leaves a bare host string rather than an empty link.
-                    movie.CoverLinkFront = @"http://www.sratim.co.il" + Regex.Match(html, "(?<=lrg_cover\" src=\").*?\\.jpg").Value;
+                    // The site prefix is added only when a cover matches, so a missing cover stays empty.
+                    Match mCover = Regex.Match(html, "(?<=lrg_cover\" src=\").*?\\.jpg");
+                    movie.CoverLinkFront = mCover.Success ? @"http://www.sratim.co.il" + mCover.Value : "";
                 }
                 catch (Exception ex) { movie.CoverLinkFront = ""; }
 
@@ -181,7 +181,7 @@ namespace GardetiaSratimProvider
                 // The title is appended as it is, without URL encoding.
                 request = (HttpWebRequest)HttpWebRequest.Create(SearchURL + Title);
                 request.Timeout = 40000;
-                request.Proxy = null;
+                request.Proxy = Proxy;
 
                 response = (HttpWebResponse)request.GetResponse();
                 stream = new StreamReader(response.GetResponseStream());
@@ -206,9 +206,9 @@ namespace GardetiaSratimProvider
                     MovieInfoSearchResult msr = new MovieInfoSearchResult();
                     msr.Title = dbname.Value.Trim();
 
-                    // When no id is found, the link is just the base page URL with nothing after
-                    // "id=".
-                    msr.Link = MoviePageURL + mid.Value.Trim();
+                    // Series link to viewseries.php. When no id is found, the link is just the base
+                    // page URL with nothing after "id=".
+                    msr.Link = MoviePageURL.Replace("view", "view" + match.Groups[1].Value) + mid.Value.Trim();
                     mr.Add(msr);
                     match = match.NextMatch();
                 }
@@ -287,14 +287,7 @@ namespace GardetiaSratimProvider
         #endregion
 
         #region IProxyEnabled implementation
-        public WebProxy Proxy
-        {
-            get { return null; }
-
-            set
-            {
-            }
-        }
+        public WebProxy Proxy { get; set; }
         #endregion
     }
 }

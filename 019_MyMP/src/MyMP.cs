@@ -60,7 +60,7 @@ namespace MyMP
         {
             // The log file sits in the folder of this module, e.g. "C:\plugins\MyMP.dll" gives
             // "C:\plugins\MyMovieProvider.log".
-            s_DebugFile = GetType().Module.FullyQualifiedName.Remove(GetType().Module.FullyQualifiedName.LastIndexOf("\\")) + "\\MyMovieProvider.log";
+            s_DebugFile = GetType().Module.FullyQualifiedName.Remove(GetType().Module.FullyQualifiedName.LastIndexOf(Path.DirectorySeparatorChar)) + Path.DirectorySeparatorChar + "MyMovieProvider.log";
 
             // The no-argument constructor has no file, so the configuration comes from the .ini
             // scan in GetFirstIniFile.
@@ -89,7 +89,7 @@ namespace MyMP
                 s_IniFile = sFileName;
             }
 
-            s_DebugFile = GetType().Module.FullyQualifiedName.Remove(GetType().Module.FullyQualifiedName.LastIndexOf("\\")) + "\\MyMovieProvider.log";
+            s_DebugFile = GetType().Module.FullyQualifiedName.Remove(GetType().Module.FullyQualifiedName.LastIndexOf(Path.DirectorySeparatorChar)) + Path.DirectorySeparatorChar + "MyMovieProvider.log";
 
             InitializeConfiguration();
         }
@@ -129,7 +129,7 @@ namespace MyMP
                     if (sIni_Default == "")
                         sIni_Default = sFileScript;
 
-                    if (sFileScript.CompareTo(sIni) > 1)
+                    if (sFileScript.CompareTo(sIni) > 0)
                     {
                         sIni = sFileScript;
                         break;
@@ -744,7 +744,7 @@ namespace MyMP
                                             lOMovieInfoSearch.Add(oMovieInfoSearch);
                                             i++;
 
-                                            if (lOMovieInfoSearch.Count >= oConfig.MaxResult || oSearchUrl.MaxResult <= i)
+                                            if (lOMovieInfoSearch.Count >= oConfig.MaxResult || oSearchUrl.MaxResult < i)
                                             {
                                                 Dbg("Maximum result reached!");
                                                 break;
@@ -775,9 +775,7 @@ namespace MyMP
                                 Match oRE = rRE.Matches(sDataHTML)[0];
                                 GardeTia.MovieInfoSearchResult oMovieInfoSearch = new GardeTia.MovieInfoSearchResult();
 
-                                // Group 0 is the whole match of the title pattern, not a captured
-                                // part of it.
-                                oMovieInfoSearch.Title = HttpUtility.HtmlDecode(oRE.Groups[0].Value);
+                                oMovieInfoSearch.Title = HttpUtility.HtmlDecode(oRE.Groups[1].Value);
                                 oMovieInfoSearch.Link = sUrl;
 
                                 Dbg("Add title '" + sEncodedTitle + "' to result list");
@@ -785,7 +783,7 @@ namespace MyMP
                                 lOMovieInfoSearch.Add(oMovieInfoSearch);
                                 i++;
 
-                                if (lOMovieInfoSearch.Count >= oConfig.MaxResult || oSearchUrl.MaxResult <= i)
+                                if (lOMovieInfoSearch.Count >= oConfig.MaxResult || oSearchUrl.MaxResult < i)
                                 {
                                     Dbg("Maximum result reached!");
                                     break;
@@ -800,7 +798,7 @@ namespace MyMP
                         iPage++;
                         // Both limits are checked again here, so a limit reached inside the match
                         // loop also stops paging.
-                        if (lOMovieInfoSearch.Count >= oConfig.MaxResult || oSearchUrl.MaxResult <= i)
+                        if (lOMovieInfoSearch.Count >= oConfig.MaxResult || oSearchUrl.MaxResult < i)
                         {
                             Dbg("Maximum result reached!");
                             break;

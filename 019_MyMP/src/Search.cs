@@ -13,7 +13,7 @@ namespace MyMP
         public string RegExp;
         public List<string> MoviePlotLink;
         /// <summary>
-        /// This is the per-site result cap. It is compared with a counter that starts at 1.
+        /// This is the per-site result cap.
         /// </summary>
         public int MaxResult = 15;
         /// <summary>

@@ -2,6 +2,7 @@ using System;
 using System.Text.RegularExpressions;
 using System.Collections.Specialized;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Net;
 using System.Net.Configuration;
 using System.IO;
@@ -172,11 +173,11 @@ namespace MyMP
 
         public static String StripHTML(string sHTML)
         {
-            string sResult = sHTML;
             string sTag = "";
             // Tags are removed one distinct text at a time: each pass replaces every occurrence of
             // the first remaining "<...>". br variants become "\n".
             sHTML = sHTML.Replace("\n"," ").Replace("\r"," ").Replace("\t"," ");
+            string sResult = sHTML;
             if (sHTML != "") do
                 {
                     if (sTag != "")
@@ -216,8 +217,8 @@ namespace MyMP
         public static String TransformRating(string Rating, float Ratio)
         {
             string sRating = "0";
-            Rating = Rating.Replace(".", ",");
-            if (IsSingle(Rating)) sRating = (Convert.ToSingle(Rating) * Ratio).ToString();
+            float fRating;
+            if (float.TryParse(Rating.Replace(",", "."), NumberStyles.Float, CultureInfo.InvariantCulture, out fRating)) sRating = (fRating * Ratio).ToString();
             return sRating;
         }
         public static String TransformRuntime(string sRuntime, string HourSeparator)

@@ -3,7 +3,6 @@ using System.IO;
 using System.Drawing;
 using System.Collections.Generic;
 using Neodynamic.SDK;
-using ProviderInterface;
 using GardeTia.Template;
 using GardeTia.Common;
 using GardeTia.Localization;

@@ -11,7 +11,6 @@ namespace GardeTia
 
 	using Amib.Threading;
 
-	using ProviderInterface;
 	using GardeTia.Common;
 	#endregion
 
@@ -273,7 +272,7 @@ namespace GardeTia
 						// which is already disposed.
 						Image ffTmp = Image.FromFile(ffFileImageTemp);
 						// Thumbnails are always 147 x 200.
-						Image ffTmpThumb = Helper.ResizeImage(ffTmp, 147, 200);
+						Image ffTmpThumb = HelperEx.ResizeImage(ffTmp, 147, 200);
 						Utility.SaveJpeg(ffFileImageTempThumb, ffTmpThumb, AppConfig.Instance.Settings.CoverQuality);
 						ffTmpThumb.Dispose();
 						ffTmp.Dispose();
@@ -316,7 +315,7 @@ namespace GardeTia
 
 								Log.Write("Generating thumbnail image '" + ffFileImageTempThumb + "' Quality: " + AppConfig.Instance.Settings.CoverQuality + " (thread 0x" + ffThreadID + ")");
 								Image ffTmp = Image.FromFile(ffFileImageTemp);
-								Image ffTmpThumb = Helper.ResizeImage(ffTmp, 147, 200);
+								Image ffTmpThumb = HelperEx.ResizeImage(ffTmp, 147, 200);
 								Utility.SaveJpeg(ffFileImageTempThumb, ffTmpThumb, AppConfig.Instance.Settings.CoverQuality);
 								ffTmpThumb.Dispose();
 								ffTmp.Dispose();

@@ -196,7 +196,7 @@ namespace GardeTia
                             // downloaded stream.
                             cImage2 = Image.FromFile(cName);
                             // Thumbnails are 147 by 200 pixels.
-                            cImage3 = Helper.ResizeImage(cImage2, 147, 200);
+                            cImage3 = HelperEx.ResizeImage(cImage2, 147, 200);
                             Utility.SaveJpeg(cThumb, cImage3, AppConfig.Instance.Settings.CoverQuality);
                             cImage3.Dispose();
                             cImage2.Dispose();

@@ -705,7 +705,7 @@ namespace GardeTia
 		{
 			mnuSetTemplate.DropDown.Items.Clear();
 
-			string[] tplMovsies = HelperEx.GetSupportedTemplateNames(ProviderType.Movies);
+			string[] tplMovsies = HelperEx.GetSupportedTemplateNames(ProviderType.Movies).ToArray();
 			foreach (string tpl in tplMovsies)
 			{
 				mnuSetTemplate.DropDownItems.Add(tpl, null, new EventHandler(tplOnClick));
@@ -713,7 +713,7 @@ namespace GardeTia
 
 			// Music
 			mnuSetTemplateMusicInformation.DropDown.Items.Clear();
-			string[] tplMusic = HelperEx.GetSupportedTemplateNames(ProviderType.Music);
+			string[] tplMusic = HelperEx.GetSupportedTemplateNames(ProviderType.Music).ToArray();
 			foreach (string tpl in tplMusic)
 			{
 				mnuSetTemplateMusicInformation.DropDownItems.Add(tpl, null, new EventHandler(tplOnClick));

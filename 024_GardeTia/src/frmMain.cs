@@ -1248,7 +1248,7 @@ namespace GardeTia
             dockPaneStripToolWindowGradient1.InactiveTabGradient = tabGradient7;
             dockPaneStripSkin1.ToolWindowGradient = dockPaneStripToolWindowGradient1;
             dockPanelSkin1.DockPaneStripSkin = dockPaneStripSkin1;
-            this.dockPanel.Skin = dockPanelSkin1;
+            this.dockPanel.Theme = new SkinTheme(dockPanelSkin1);
             this.dockPanel.TabIndex = 4;
             // 
             // mnuDonate

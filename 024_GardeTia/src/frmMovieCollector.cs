@@ -11,7 +11,6 @@ using System.IO;
 using GardeTia.Common;
 using GardeTia.Template;
 
-using Neodynamic.SDK.ImageDraw;
 
 #endregion
 
@@ -725,7 +724,7 @@ namespace GardeTia
                                     string tempFile = Path.GetTempFileName();
 
                                     Image img = Image.FromFile(downloadedArt);
-                                    Bitmap resizedImage = Helper.ResizeImage(img, selectedTemplate.Width, selectedTemplate.Height);
+                                    Bitmap resizedImage = HelperEx.ResizeImage(img, selectedTemplate.Width, selectedTemplate.Height);
                                     resizedImage.Save(tempFile);
 
                                     resizedImage.Dispose();
@@ -750,7 +749,7 @@ namespace GardeTia
                                 ListViewStatus.SetStatus(key, AppConfig.L["MOVIE_COLLECTOR_STATUS_GENERATE"]);
                                 Log.Write("Generating thumbnail image '" + Helper.PathCombine(movieInfo.TitleDirectory, "folder.jpg") + "' Quality: " + AppConfig.Instance.Settings.CoverQuality);
                                 Image img = Image.FromFile(Helper.PathCombine(Path.GetTempPath(),"tmp_" + movieInfo.GUID + ".jpg"));
-                                Bitmap resizedImage = Helper.ResizeImage(img, AppConfig.Instance.Model.Folder.ImageSize.Width, AppConfig.Instance.Model.Folder.ImageSize.Height);
+                                Bitmap resizedImage = HelperEx.ResizeImage(img, AppConfig.Instance.Model.Folder.ImageSize.Width, AppConfig.Instance.Model.Folder.ImageSize.Height);
 
                                 string tempFile = Path.GetTempFileName();
                                 Utility.SaveJpeg(tempFile, resizedImage, AppConfig.Instance.Settings.CoverQuality);

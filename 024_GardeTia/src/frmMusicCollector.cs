@@ -551,7 +551,7 @@ namespace GardeTia
 
                         // render folder.jpg
                         Image img = Image.FromFile(Helper.PathCombine(Path.GetTempPath(), "tmp_" + ai.GUID + ".jpg"));
-                        Image img2 = Helper.ResizeImage(img, AppConfig.Instance.Model.Folder.ImageSize.Width, AppConfig.Instance.Model.Folder.ImageSize.Height);
+                        Image img2 = HelperEx.ResizeImage(img, AppConfig.Instance.Model.Folder.ImageSize.Width, AppConfig.Instance.Model.Folder.ImageSize.Height);
                         // The resized image is written to a local temp file first, then copied
                         // through the connection into the album folder.
                         string tmpName = System.IO.Path.GetTempFileName();

@@ -88,7 +88,7 @@ namespace GardeTia
           this.tree.Size = new Size(0x9a, 0x1ac);
           this.tree.TabIndex = 1;
           this.tree.AfterSelect += new TreeViewEventHandler(this.tree_AfterSelect);
-          this.imageList.ImageStream = (ImageListStreamer)resources.GetObject("imageList.ImageStream");
+          this.imageList.Images.AddRange(new Image[] { (Image)resources.GetObject("XP Folder Close.ico"), (Image)resources.GetObject("XP Folder Open.ico") });
           this.imageList.TransparentColor = Color.Transparent;
           this.imageList.Images.SetKeyName(0, "XP Folder Close.ico");
           this.imageList.Images.SetKeyName(1, "XP Folder Open.ico");

@@ -1,4 +1,3 @@
-using GardeTia.Movie;
 
 namespace GardeTia
 {

@@ -1,0 +1,44 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Reflection;
+using Xunit;
+
+namespace GardeTia.Tests
+{
+    /// <summary>
+    /// The web site stand-in, started in-process for the tests that reach web sites; the default proxy points at it
+    /// too, for code that uses it.
+    /// </summary>
+    public sealed class WebSitesFixture : IDisposable
+    {
+        public readonly WebSites.Server Server = WebSites.Server.Start(0);
+        public WebProxy Proxy { get { return new WebProxy("http://127.0.0.1:" + Server.Port); } }
+
+        public WebSitesFixture()
+        {
+            WebRequest.DefaultWebProxy = Proxy;
+        }
+
+        /// <summary>
+        /// Creates a provider from its plug-in DLL in bin/Providers, as the program's registry does, and points it at the stand-in.
+        /// </summary>
+        public T Provider<T>(string dll, string name) where T : class, IProviderBase
+        {
+            Assembly asm = Assembly.LoadFrom(Path.Combine(TestPaths.Providers, dll));
+            T provider = asm.GetExportedTypes().Where(t => typeof(T).IsAssignableFrom(t) && !t.IsAbstract)
+                .Select(t => (T)Activator.CreateInstance(t)).First(p => p.Name == name);
+            provider.Proxy = Proxy;
+            return provider;
+        }
+
+        public void Dispose()
+        {
+            Server.Dispose();
+        }
+    }
+
+    [CollectionDefinition("WebSites")]
+    public class WebSitesCollection : ICollectionFixture<WebSitesFixture> { }
+}
