@@ -32,14 +32,20 @@ namespace GardeTia
 
         #region IMovieProvider
 
+        /// <summary>
+        /// The link is the title as the export holds it; the list LookupAll shares is locked, as the
+        /// host calls Get for several links at once.
+        /// </summary>
         public MovieInfo Get(string Url)
         {
-            throw new NotImplementedException(); 
+            lock (movies)
+                return LookupAll(Url).Find(m => m.Title == Url);
         }
 
         public List<MovieInfoSearchResult> Search(string Title)
         {
-            throw new NotImplementedException();
+            lock (movies)
+                return LookupAll(Title).ConvertAll(m => new MovieInfoSearchResult { Title = m.Title, Link = m.Title });
         }
 
         public MovieProviderError Lookup(ref MovieInfo mt)

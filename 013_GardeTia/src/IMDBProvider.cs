@@ -165,7 +165,7 @@ namespace GardeTia
                     if (!m1.Groups[3].Value.Contains("(VG)"))
                     {
                         // Check for duplicates
-                        if (!result.Select(x => x.Link).Contains(m1.Groups[1].Value))
+                        if (!result.Select(x => x.Link).Contains("http://www.imdb.com" + m1.Groups[1].Value))
                         {
                             MovieInfoSearchResult res = new MovieInfoSearchResult();
                             res.Link = "http://www.imdb.com" + m1.Groups[1].Value;
@@ -189,7 +189,7 @@ namespace GardeTia
                     if (!m1.Groups[3].Value.Contains("(VG)"))
                     {
                         // Check for duplicates
-                        if (!result.Select(x => x.Link).Contains(m1.Groups[1].Value))
+                        if (!result.Select(x => x.Link).Contains("http://www.imdb.com" + m1.Groups[1].Value))
                         {
                             MovieInfoSearchResult res = new MovieInfoSearchResult();
                             res.Link = "http://www.imdb.com" + m1.Groups[1].Value;

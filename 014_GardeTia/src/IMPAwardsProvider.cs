@@ -42,9 +42,9 @@ namespace GardeTia
             // the page it came from.
             movie.Link = Url;
 
-            // A page with no extra covers gives null even when CoverLinkFront was set, because the
-            // first poster goes there and not into Covers.
-            return (movie.Covers.Count > 0 ? movie : null);
+            // A page with no poster gives null; the first poster goes to CoverLinkFront, the rest
+            // to Covers.
+            return (movie.CoverLinkFront != string.Empty ? movie : null);
         }
 
         public List<MovieInfoSearchResult> Search(string Title)

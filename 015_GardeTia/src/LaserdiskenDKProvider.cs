@@ -273,12 +273,12 @@ namespace GardeTia
             string localpage = page;
 
             // Captures the text from the first digit up to " ud af", e.g. "4,5" from "Gennemsnit:
-            // 4,5 ud af 6". It is returned as text, not as a number.
+            // 4,5 ud af 6", and returns it on the program's 0-10 scale with a dot, "7.5".
             Match movies = new Regex(@"<h3>Gennemsnit: (\d.*?) ud af.+?</h3>", RegexOptions.IgnoreCase | RegexOptions.Singleline).Match(localpage);
             if (movies.Success)
             {
                 // Parse Rating
-                return movies.Groups[1].Value.Trim();
+                return (decimal.Parse(movies.Groups[1].Value.Trim().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture) * 10 / 6).ToString("F1", System.Globalization.CultureInfo.InvariantCulture);
             }
             return string.Empty;
         }
@@ -358,9 +358,7 @@ namespace GardeTia
             cleantitle = cleantitle.Trim();
 
             // Moves a trailing ", The" to the front. For "Matrix, The" this gives "The Matrix".
-            // Any title containing a comma followed later by "the", in any case, is cut at the
-            // first comma.
-            Match com = new Regex(@"(.*?)(,.*?The.*?)$", RegexOptions.IgnoreCase).Match(cleantitle);
+            Match com = new Regex(@"^(.*), The$", RegexOptions.IgnoreCase).Match(cleantitle);
             if (com.Success)
             {
                 cleantitle = "The " + com.Groups[1].Value.Trim();

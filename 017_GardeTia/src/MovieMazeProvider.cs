@@ -105,10 +105,8 @@ namespace GardeTia
             byte[] r0 = client.DownloadData("http://www.moviemaze.de/");
 
             NameValueCollection reqparm = new NameValueCollection();
-            // The title is turned into bytes with the system ANSI code page and then URL-encoded.
-            // UploadValues form-encodes the values again, so the server receives the title encoded
-            // twice.
-            reqparm.Add("searchword", HttpUtility.UrlEncode(Encoding.Default.GetBytes(Title)));
+            // The title is given as is; UploadValues form-encodes it once.
+            reqparm.Add("searchword", Title);
             reqparm.Add("wertung_von", "0");
             reqparm.Add("wertung_bis", "100");
             reqparm.Add("genre[]", "0");

@@ -141,9 +141,9 @@ namespace GardeTia
         private string getPlot(string page)
         {
             string plot = string.Empty;
-            // The plot is taken as the text after the sixth "<br />" that follows "Verenigde
-            // Staten", up to the closing div. Pages without that country text get an empty plot.
-            Regex rex = new Regex(@"Verenigde Staten.*?<br />.*?<br />.*?<br />.*?<br />.*?<br />.*?<br /><br />(.*?)</div>", RegexOptions.IgnoreCase | RegexOptions.Multiline);
+            // The plot is the text after the first "<br /><br />" that follows the runtime, up to
+            // the closing div.
+            Regex rex = new Regex(@"<br />\d+\sminuten.*?<br /><br />(.*?)</div>", RegexOptions.IgnoreCase | RegexOptions.Multiline);
             Match m = rex.Match(page);
 
             if (m.Success)
@@ -196,9 +196,8 @@ namespace GardeTia
         private List<string> getGenre(string page)
         {
             List<string> l = new List<string>();
-            // Genres are read from the line right after "Verenigde Staten" and split on "/", so
-            // the same country text bounds this match as well.
-            Regex rex = new Regex(@"Verenigde Staten<br />(.*?)<br />", RegexOptions.IgnoreCase | RegexOptions.Multiline);
+            // Genres are read from the line right before the runtime line and split on "/".
+            Regex rex = new Regex(@"<br />([^<]*)<br />\d+\sminuten", RegexOptions.IgnoreCase | RegexOptions.Multiline);
             Match m = rex.Match(page);
 
             if (m.Success)

@@ -49,10 +49,9 @@ namespace KoreanMovieInfo
                         HtmlNode emYear = Utility.FindNode(emOrgTitle, HTMLElement.SPAN);
                         if (emYear != null)
                         {
-                            // The span's text is already part of the em's inner text, so the year
-                            // appears twice. For example, "Title" with span "2001" gives
-                            // "Title2001(2001)".
-                            return emOrgTitle.InnerText + "(" + emYear.InnerText + ")";
+                            // The em's first child is the title and the span holds the year, so
+                            // "Title <span>2001</span>" gives "Title (2001)".
+                            return emOrgTitle.ChildNodes[0].InnerText + "(" + emYear.InnerText + ")";
                         }
                         else
                         {

@@ -8,6 +8,7 @@ using System.Runtime.InteropServices;
 using WeifenLuo.WinFormsUI.Docking;
 using GardeTia.Common;
 using Neodynamic.SDK;
+using ColorDepth = Neodynamic.SDK.ColorDepth;
 
 namespace GardeTia.Template
 {

@@ -14,8 +14,8 @@ namespace GardeTia
     /// </summary>
     public class AppConfig
     {
+        public static Language L;
         public static readonly AppConfig Instance = new AppConfig();
-        public static Language L = new Language();
 
         public string PathApplication { get; private set; }
         public string PathIcons { get { return Path.Combine(PathApplication, "Icons"); } }

@@ -396,7 +396,7 @@ namespace GardeTia
             this.tplContent.RowStyles.Add(new RowStyle(SizeType.Percent, 50f));
             this.tplContent.Size = new Size(392, 20);
             this.tplContent.TabIndex = 0;
-            this.imlUpdate.ImageStream = (ImageListStreamer)resources.GetObject("imlUpdate.ImageStream");
+            this.imlUpdate.Images.AddRange(new Image[] { (Image)resources.GetObject("movie_provider_add"), (Image)resources.GetObject("movie_provider"), (Image)resources.GetObject("movie_provider_upd") });
             this.imlUpdate.TransparentColor = Color.Transparent;
             this.imlUpdate.Images.SetKeyName(0, "movie_provider_add");
             this.imlUpdate.Images.SetKeyName(1, "movie_provider");

@@ -735,7 +735,7 @@ namespace GardeTia
 				{
 					string folderPath = Helper.PathCombine(Helper.PathCombine(currentDir, lvi.Text), "folder.jpg");
 					Image backcover = Image.FromFile(backcoverFile);
-					Image imgFolder = Helper.ResizeImage(backcover, AppConfig.Instance.Model.Folder.ImageSize.Width, AppConfig.Instance.Model.Folder.ImageSize.Height);
+					Image imgFolder = HelperEx.ResizeImage(backcover, AppConfig.Instance.Model.Folder.ImageSize.Width, AppConfig.Instance.Model.Folder.ImageSize.Height);
 					Utility.SaveJpeg(folderPath, imgFolder, AppConfig.Instance.Settings.CoverQuality);
 
 					// Delete old folder.png, since we don't need it anymore and even worse, it lets options - folder.png perferred - fail
@@ -834,7 +834,7 @@ namespace GardeTia
 							Image imgSrc = Image.FromFile (strSourceFileName);
 
 							// Convert image size to the specified template
-							Image imgRes = Helper.ResizeImage (imgSrc, tpl.Width, tpl.Height);
+							Image imgRes = HelperEx.ResizeImage (imgSrc, tpl.Width, tpl.Height);
 
 							// gardetia connections still do not support raw IO, so we need to cache manually
 							if (AppConfig.Instance.ConnectedDirectory.StartsWith ("ftp://", StringComparison.CurrentCultureIgnoreCase))
@@ -1247,7 +1247,7 @@ namespace GardeTia
 				}
 
 				Image imgCover = Image.FromFile(tmpFile);
-				Image imgFolder = Helper.ResizeImage(imgCover, AppConfig.Instance.Model.Folder.ImageSize.Width, AppConfig.Instance.Model.Folder.ImageSize.Height);
+				Image imgFolder = HelperEx.ResizeImage(imgCover, AppConfig.Instance.Model.Folder.ImageSize.Width, AppConfig.Instance.Model.Folder.ImageSize.Height);
 				Utility.SaveJpeg(tmpFileFolder, imgFolder, AppConfig.Instance.Settings.CoverQuality);
 				imgFolder.Dispose();
 				imgCover.Dispose();
