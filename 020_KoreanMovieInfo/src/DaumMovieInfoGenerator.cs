@@ -14,6 +14,8 @@ namespace KoreanMovieInfo
             HttpWebResponse resp = request.GetResponse() as HttpWebResponse;
             StreamReader reader = new StreamReader(resp.GetResponseStream());
             string html = reader.ReadToEnd();
+            // Closed so the connection is free again (Mono keeps it until the response is closed).
+            resp.Close();
             InfoGeneratorBase generator;
             // The URL path alone chooses the TV or film parser.
             if (url.Contains("/tv/detail/main.do?"))

@@ -24,6 +24,7 @@ namespace KoreanMovieInfo
             StreamReader reader = new StreamReader(resp.GetResponseStream());
             var doc = new HtmlDocument();
             doc.LoadHtml(reader.ReadToEnd());
+            resp.Close();
 
             var results = new List<MovieInfoSearchResult>();
             var links = doc.DocumentNode.SelectNodes("//" + HTMLElement.A + "[@href]");

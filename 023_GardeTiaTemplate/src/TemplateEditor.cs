@@ -32,7 +32,7 @@ namespace GardeTia.Template
         
         /// <summary>
         /// PATINVERT XORs the brush with the screen. Drawing the same shape twice restores the
-        /// original pixels, and the drag rectangle relies on that.
+        /// original pixels.
         /// </summary>
         public const uint PATINVERT = (uint)0x005A0049;
         public const uint BLACKNESS = (uint)0x00000042;
@@ -554,6 +554,9 @@ namespace GardeTia.Template
                 }
             }
             RenderImage(this, new EventArgs());
+            MakeDirty();
+            if (Toolbox != null)
+                Toolbox.RefreshToolbox(image);
         }
 
         private void TemplateEditor_DragEnter(object sender, System.Windows.Forms.DragEventArgs e)
@@ -634,11 +637,11 @@ namespace GardeTia.Template
                             
                             DrawElementInfo(g, id.Elements[i], (Size)elementSizes[id.Elements[i].Name], ELEMENT_COLOR_SELECTED);
                             g.Dispose();
-                            prevSelectedElement = id.Elements[i];
 
                             this.BackgroundImage = bmp;
                             this.Invalidate();
                         }
+                        prevSelectedElement = id.Elements[i];
 
                         if (this.Toolbox != null)
                             this.Toolbox.SelectElement(id.Elements[i].Name);
@@ -656,7 +659,7 @@ namespace GardeTia.Template
                         tmp.Height = (int)((float)(tmp.Height)/scaleY);
                         // rcBegin keeps the starting rectangle so MouseUp can tell whether
                         // anything moved. rcOriginal is the fallback if the rectangle collapses.
-                        rcOriginal = rcBegin = rcOld = rcBone = tmp;
+                        rcOriginal = rcBegin = rcOld = rcBone = rcNew = tmp;
                         
                         ptNew = ptOld = new Point(e.X,e.Y);
                         // Only a press that hit an element arms MouseUp.
@@ -707,7 +710,7 @@ namespace GardeTia.Template
                 return;
 
             nBone = 0;
-            // Repainting the background removes the XOR outline drawn directly on the screen.
+            // Repainting the background removes the outline drawn directly on the screen.
             Invalidate();
 
             if ((rcBone.Width <= 0) || (rcBone.Height <= 0))
@@ -733,6 +736,8 @@ namespace GardeTia.Template
         private void TemplateEditor_Resize(object sender, System.EventArgs e)
         {
             CalculateScaling();
+            // Mono does not redraw a stretched background when the control shrinks.
+            Invalidate();
         }
 
         private void CalculateScaling()
@@ -746,10 +751,9 @@ namespace GardeTia.Template
         }
 
         /// <summary>
-        /// Draws the drag outline straight onto the screen with an XOR raster op. The ring under
-        /// the old rectangle and the ring under the new one are XOR-combined, so pixels they share
-        /// cancel out. Inverting that combined region erases the previous outline and draws the new
-        /// one in a single pass.
+        /// Draws the drag outline straight onto the screen. The ring under the old rectangle and
+        /// the ring under the new one are XOR-combined, so pixels they share cancel out; the bounds
+        /// of that combined region are what has to be repainted before the new outline is drawn.
         /// </summary>
         private void DrawDragRect(MouseEventArgs e)
         {
@@ -792,31 +796,12 @@ namespace GardeTia.Template
                 rcTmp.Width=(int)rcTmpF.Width;
                 rcTmp.Height=(int)rcTmpF.Height;
 
-                IntPtr hbrYellow = CreateSolidBrush( RGB( 255, 255, 0));
+                // Repainting the bounds of the rings erases the previous outline; the new one is drawn over it.
+                Invalidate(rcTmp);
+                Update();
+                g.DrawRectangle(Pens.Yellow, rcNew.X, rcNew.Y, rcNew.Width - 1, rcNew.Height - 1);
 
-                IntPtr hrgnDiff = rgnDiffCombined.GetHrgn(g);
-
-                IntPtr hdc = g.GetHdc();
-
-                // PatBlt fills the whole bounding box below. This clip limits the inversion to the
-                // ring pixels only.
-                SelectClipRgn( hdc, hrgnDiff );
-
-                // The previous brush is put back before the yellow brush is deleted, because GDI
-                // objects must not be deleted while selected into a DC.
-                IntPtr hbrushOld = SelectObject( hdc, hbrYellow );
-                PatBlt( hdc, rcTmp.Left, rcTmp.Top, rcTmp.Width, rcTmp.Height, PATINVERT );
-
-                SelectObject( hdc, hbrushOld );
-
-                DeleteObject( hbrYellow );
-
-                // The HDC is released before the region handle. The Graphics object cannot be used
-                // again until ReleaseHdc runs.
-                g.ReleaseHdc();
-                rgnDiffCombined.ReleaseHrgn( hrgnDiff );
-
-                // Remembers this outline so the next call inverts it back.
+                // Remembers this outline so the next call erases it.
                 rcOld=rcNew;
 
             }

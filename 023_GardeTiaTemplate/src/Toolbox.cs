@@ -453,6 +453,7 @@ namespace GardeTia.Template
 
         private void CheckActionButtons()
         {
+            btnActionAdd.Enabled = Elements.SelectedItems.Count > 0;
             if (lstActions.SelectedItems.Count > 0)
             {
                 btnActionRemove.Enabled = true;
@@ -469,13 +470,16 @@ namespace GardeTia.Template
 
         private void props_PropertyValueChanged(object s, PropertyValueChangedEventArgs e)
         {
-            // Only a rename changes the list text. All other edits just mark the document dirty,
-            // and RenderImage is not raised here.
+            // Only a rename changes the list text. Every edit redraws the image (which also records
+            // the size under a new name) and marks the document dirty.
             if (e.ChangedItem.Label == "Name")
             {
                 //, update the list item name
                 Elements.SelectedItems[0].Text = e.ChangedItem.Value.ToString();
             }
+
+            if (RenderImage != null)
+                RenderImage(this, new EventArgs());
 
             if (MakeDirty != null)
                 MakeDirty(this, new EventArgs());
@@ -533,11 +537,12 @@ namespace GardeTia.Template
                 // values.
                 object newElement = Activator.CreateInstance((Type)dlg.Elements.SelectedItems[0].Tag);
                 image.Elements.Add((Element)newElement);
-                // Rebuilding the list reselects the first row, not the new element.
-                this.PopulateElementsList();
 
                 if (RenderImage != null)
                     RenderImage(this, new EventArgs());
+                // Rebuilding the list reselects the first row, not the new element. It follows the render, which
+                // records the size of the new element that the selection outline needs.
+                this.PopulateElementsList();
 
                 if (MakeDirty != null)
                     MakeDirty(this, new EventArgs());
@@ -596,9 +601,10 @@ namespace GardeTia.Template
         }
 
         /// <summary>
-        /// Swaps the selected row with its neighbour by cloning both rows, then selects the moved
-        /// row at its new index so that callers reading SelectedItems[0] afterwards get its new
-        /// position. At the top or bottom edge it returns without changing anything.
+        /// Swaps the selected row with its neighbour by moving it (under Mono a row replaced by index
+        /// is drawn at its old place), then selects the moved row at its new index so that callers
+        /// reading SelectedItems[0] afterwards get its new position. At the top or bottom edge it
+        /// returns without changing anything.
         /// </summary>
         private void MoveListViewItem(ref ListView lv, bool moveUp)
         {
@@ -610,9 +616,9 @@ namespace GardeTia.Template
                 if (index == 0)
                     return;
 
-                item = ((ListViewItem)lv.Items[index - 1].Clone());
-                lv.Items[index - 1] = ((ListViewItem)lv.Items[index].Clone());
-                lv.Items[index] = item;
+                item = lv.Items[index];
+                lv.Items.RemoveAt(index);
+                lv.Items.Insert(index - 1, item);
 
                 lv.Items[index - 1].Selected = true;
                 lv.Refresh();
@@ -623,9 +629,9 @@ namespace GardeTia.Template
                 if (index == lv.Items.Count - 1)
                     return;
 
-                item = ((ListViewItem)lv.Items[index + 1].Clone());
-                lv.Items[index + 1] = ((ListViewItem)lv.Items[index].Clone());
-                lv.Items[index] = item;
+                item = lv.Items[index];
+                lv.Items.RemoveAt(index);
+                lv.Items.Insert(index + 1, item);
 
                 lv.Items[index + 1].Selected = true;
                 lv.Refresh();

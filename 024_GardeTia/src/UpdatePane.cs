@@ -302,6 +302,8 @@ namespace GardeTia
                 if (MessageBox.Show(AppConfig.L["UPDATER_RESTART_QUESTION"], AppConfig.L["UPDATER_RESTART"], MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
                 {
                     Application.Restart();
+                    // Mono's Restart closes the forms but leaves this process running from inside a dialog.
+                    Environment.Exit(0);
                 }
             }
             else
@@ -314,7 +316,7 @@ namespace GardeTia
 
         private void ExtractZip(UpdateItem uCurrent, string sZip)
         {
-            if (uCurrent.Type == UploadType.Plugin.ToString())
+            if (uCurrent.Type == UploadType.Plugin.ToString() || uCurrent.Type == UploadType.MovieProvider.ToString() || uCurrent.Type == UploadType.NPM.ToString())
             {
                 try
                 {
@@ -331,11 +333,11 @@ namespace GardeTia
                         }
                         if (File.Exists(path))
                         {
-                            if (File.Exists(path.Substring(path.LastIndexOf('\\') + 1) + ".del"))
+                            if (File.Exists(path + ".del"))
                             {
-                                File.Delete(path.Substring(path.LastIndexOf('\\') + 1) + ".del");
+                                File.Delete(path + ".del");
                             }
-                            File.Move(path, path.Substring(path.LastIndexOf('\\') + 1) + ".del");
+                            File.Move(path, path + ".del");
                         }
                         storer.ExtractStoredFile(entry, path);
                     }

@@ -98,6 +98,7 @@ namespace GardeTia
 		private void PopulateZoomLevels()
 		{
 			BindingList<ZoomLevel> zoomLevels = new BindingList<ZoomLevel>();
+			string zoom = AppConfig.Instance.Settings.ContentBgZoomLevel;
 			// Binding selects this empty entry, so a stored zoom level that matches none of the
 			// real values leaves it selected. cbBgZoom_SelectedIndexChanged ignores the empty
 			// value, so the padding never overwrites the setting. It is removed once the selection
@@ -110,10 +111,12 @@ namespace GardeTia
 			cbBgZoom.Items.Clear();
 
 			cbBgZoom.DataSource = zoomLevels;
-			cbBgZoom.SelectedValue = AppConfig.Instance.Settings.ContentBgZoomLevel;
+			cbBgZoom.SelectedValue = zoom;
 
 			// remove the first item, since that was only used to handle a wrong setting
 			zoomLevels.RemoveAt(0);
+			// Mono selects "Normal" (writing it to the setting) and then nothing on the removal, so the stored level is selected again.
+			cbBgZoom.SelectedValue = zoom;
 		}
 		/// <summary>
 		/// Update Labels and MenuItems
@@ -194,7 +197,7 @@ namespace GardeTia
 				// point at a missing or different item.
 				if (!bgRating.CancellationPending)
 				{
-					ilIcons.Images.Add(img);
+					ilIcons.Images.Add(new Bitmap(img));
 					Content.Items[index].ImageIndex = ilIcons.Images.Count - 1;
 				}
 			}
@@ -454,12 +457,12 @@ namespace GardeTia
 
 					// These icons must be added in this order after clearing: in progress at 0, no
 					// cover at 1, up folder at 2. AddIcon, SetImage and AddCoverPicture depend on
-					// these indices.
+					// these indices. Mono's ImageList keeps the image it is given, so it gets a copy.
 					Image icon = Image.FromFile(Path.Combine(AppConfig.Instance.PathIcons, "CoverSearchInProgress.png"));
-					ilIcons.Images.Add(icon);
+					ilIcons.Images.Add(new Bitmap(icon));
 					icon.Dispose();
 					icon = Image.FromFile(Path.Combine(AppConfig.Instance.PathIcons, "NoCover.png"));
-					ilIcons.Images.Add(icon);
+					ilIcons.Images.Add(new Bitmap(icon));
 					icon.Dispose();
 
 					// Save current dir
@@ -481,7 +484,7 @@ namespace GardeTia
 
 						}
 						icon = Image.FromFile(path);
-						ilIcons.Images.Add(icon);
+						ilIcons.Images.Add(new Bitmap(icon));
 						icon.Dispose();
 
 						// Add ".."
@@ -608,6 +611,7 @@ namespace GardeTia
 			}
 
 			mnuMovieInformation.Visible = false;
+			mnuMusicInformation.Visible = false;
 			mnuEditMovieInformation.Visible = false;
 			mnuEditMusicInformation.Visible = false;
 			mnuGetMovieInformation.Visible = false;
@@ -635,6 +639,8 @@ namespace GardeTia
 			}
 			if (Content.SelectedItems.Count == 0 && AppConfig.Instance.Connection.FileExists(Helper.PathCombine(currentDir, "MusicInfo.gardetia")))
 			{
+				BuildTemplateMenu();
+
 				mnuMusicInformation.Visible = true;
 				mnuSetTemplateMusicInformation.Visible = true;
 				mnuEditMusicInformation.Visible = true;
@@ -664,12 +670,12 @@ namespace GardeTia
 			int nrOfVisibleMenus = 0;
 			foreach (ToolStripItem item in menu.Items)
 			{
-				if (item.Visible)
+				if (item.Visible && item != mnuSep1)
 				{
 					nrOfVisibleMenus++;
 				}
 			}
-			if (nrOfVisibleMenus == 2)
+			if (nrOfVisibleMenus == 1)
 			{
 				// no need for a separator if there is just the refresh menu
 				mnuSep1.Visible = false;
@@ -716,7 +722,7 @@ namespace GardeTia
 			string[] tplMusic = HelperEx.GetSupportedTemplateNames(ProviderType.Music).ToArray();
 			foreach (string tpl in tplMusic)
 			{
-				mnuSetTemplateMusicInformation.DropDownItems.Add(tpl, null, new EventHandler(tplOnClick));
+				mnuSetTemplateMusicInformation.DropDownItems.Add(tpl, null, new EventHandler(tplMusicOnClick));
 			}
 		}
 
@@ -855,7 +861,7 @@ namespace GardeTia
 							imgSrc.Dispose ();
 
 							// Derive the folder name from the title directory
-							mi.FolderName = mi.TitleDirectory.Substring(mi.TitleDirectory.LastIndexOf ('\\') +1);
+							mi.FolderName = mi.TitleDirectory.Substring(mi.TitleDirectory.LastIndexOfAny (new char[] { '\\', '/' }) +1);
 							mi.FolderNameClean = Helper.MakeClean(AppConfig.Instance.PathApplication, mi.FolderName);
 
 							// Avoid locking the old backdrop, enabling us to overwrite it easily
@@ -916,9 +922,9 @@ namespace GardeTia
 						mi.Template = tpl.Name;
 						mi.TitleDirectory = currentDir;
 
-						// The folder name is the text after the last backslash: D:\Movies\Alien
-						// gives Alien. A path without a backslash is kept whole.
-						mi.FolderName = mi.TitleDirectory.Substring(mi.TitleDirectory.LastIndexOf('\\') + 1);
+						// The folder name is the text after the last backslash or slash: D:\Movies\Alien
+						// and ftp://host/Movies/Alien give Alien.
+						mi.FolderName = mi.TitleDirectory.Substring(mi.TitleDirectory.LastIndexOfAny(new char[] { '\\', '/' }) + 1);
 						mi.FolderNameClean = Helper.MakeClean(AppConfig.Instance.PathApplication, mi.FolderName);
 
 						// Avoid locking the old backdrop, enabling us to overwrite it easily
@@ -945,7 +951,7 @@ namespace GardeTia
 							mi.Template = tpl.Name;
 							mi.TitleDirectory = Helper.PathCombine(currentDir, lvi.Text);
 
-							mi.FolderName = mi.TitleDirectory.Substring(mi.TitleDirectory.LastIndexOf('\\') + 1);
+							mi.FolderName = mi.TitleDirectory.Substring(mi.TitleDirectory.LastIndexOfAny(new char[] { '\\', '/' }) + 1);
 							mi.FolderNameClean = Helper.MakeClean(AppConfig.Instance.PathApplication, mi.FolderName);
 
 							Helper.RenderBackground(mi, tpl, Helper.PathCombine(mi.TitleDirectory, AppConfig.Instance.Model.Background.Filename), AppConfig.Instance.Settings.BackgroundQuality, AppConfig.Instance.Connection);
@@ -984,6 +990,56 @@ namespace GardeTia
 			{
 				Log.Write("ERROR loading template (" + oEx.Message + ")");
 			}
+		}
+
+		/// <summary>
+		/// The clicked text is a template folder under PathTemplatesMusic. It is applied to the
+		/// current folder when nothing is selected, otherwise to each selected folder.
+		/// </summary>
+		private void tplMusicOnClick(object sender, EventArgs e)
+		{
+			try
+			{
+				StopCoverWorker();
+				HourGlass.Enabled = true;
+
+				GardeTia.Template.Template tpl = new GardeTia.Template.Template();
+				tpl.Load(Path.Combine(Path.Combine(AppConfig.Instance.PathTemplatesMusic, ((ToolStripItem)sender).Text), "template.xml"));
+
+				if (Content.SelectedItems.Count == 0)
+					ApplyMusicTemplate(tpl, currentDir);
+				foreach (ListViewItem lvi in Content.SelectedItems)
+					ApplyMusicTemplate(tpl, Helper.PathCombine(currentDir, lvi.Text));
+
+				ShowContent(currentDir);
+			}
+			catch (Exception oEx)
+			{
+				Log.Write("ERROR Setting template (" + oEx.Message + ")");
+			}
+			finally
+			{
+				HourGlass.Enabled = false;
+			}
+		}
+
+		/// <summary>
+		/// Renders the music template as the background of an album folder that has
+		/// MusicInfo.gardetia, and saves the template's name in it. Other folders are skipped.
+		/// </summary>
+		private void ApplyMusicTemplate(GardeTia.Template.Template tpl, string dir)
+		{
+			string infoFile = Helper.PathCombine(dir, "MusicInfo.gardetia");
+			if (!AppConfig.Instance.Connection.FileExists(infoFile))
+				return;
+			AlbumInfo ai = Helper.LoadAlbumInfo(infoFile, AppConfig.Instance.Connection);
+			if (ai == null)
+				return;
+
+			ai.Template = tpl.Name;
+			ai.TitleDirectory = dir;
+			Helper.RenderBackground(ai, tpl, Helper.PathCombine(dir, AppConfig.Instance.Model.Background.Filename), AppConfig.Instance.Settings.BackgroundQuality, AppConfig.Instance.Connection);
+			Helper.SaveAlbumInfo(infoFile, ai, AppConfig.Instance.Connection);
 		}
 
 		/// <summary>
@@ -1143,7 +1199,7 @@ namespace GardeTia
 				}
 				e.Handled = true;
 			}
-			else if (e.KeyCode == Keys.F5)
+			else if (e.KeyCode == Keys.F5 && AppConfig.Instance.Connection != null)
 			{
 				StopCoverWorker();
 				ShowContent(currentDir);
@@ -1251,6 +1307,9 @@ namespace GardeTia
 				Utility.SaveJpeg(tmpFileFolder, imgFolder, AppConfig.Instance.Settings.CoverQuality);
 				imgFolder.Dispose();
 				imgCover.Dispose();
+				// Models whose folder image ends in .aai get it in that format, as the collector writes it.
+				if (folderPath.EndsWith(".aai", StringComparison.CurrentCultureIgnoreCase))
+					Gfx.ConvertToAAI(tmpFileFolder, tmpFileFolder);
 
 				// Index 1 lets ShowContent(false) reload this item's new cover.
 				lviDragDropSelected.ImageIndex = 1;
@@ -1423,11 +1482,14 @@ namespace GardeTia
 							img = Image.FromFile (Helper.PathCombine (currentDir, AppConfig.Instance.Model.Background.Filename));
 						}
 
-						// img is disposed right after cloning, so only imgBg is kept.
-						imgBg = (Image)img.Clone ();
+						// img is disposed right after copying, so only imgBg is kept. A Clone of a decoded
+						// JPEG paints nothing as a list background on Mono; a new Bitmap does.
+						imgBg = new Bitmap (img);
 						img.Dispose ();
 					}
 
+					// Mono paints the image it is given (no copy), so a resized one is disposed only once replaced.
+					Image shown = Content.BackgroundImage;
 					// Show according to config selection
 					if (AppConfig.Instance.Settings.ContentBgZoomLevel == "Stretch")
 					{
@@ -1435,19 +1497,19 @@ namespace GardeTia
 						// Any other value shows imgBg unscaled.
 						Image imgRes = Gfx.ResizeImage (imgBg, Content.Width, Content.Height);
 						Content.BackgroundImage = imgRes;
-						imgRes.Dispose ();
 					}
 					else if (AppConfig.Instance.Settings.ContentBgZoomLevel == "Stretch_Keep_AR")
 					{
 						Image imgRes = Gfx.ResizeImage (imgBg, Content.Width, Content.Height, Neodynamic.SDK.LockAspectRatio.WidthBased);
 						Content.BackgroundImage = imgRes;
-						imgRes.Dispose ();
 					}
 					else
 					{
 						// Show normal
 						Content.BackgroundImage = imgBg;
 					}
+					if (shown != null && shown != imgBg && shown != Content.BackgroundImage)
+						shown.Dispose ();
 				}
 				else
 				{
@@ -1486,6 +1548,9 @@ namespace GardeTia
 		/// </summary>
 		private void NavigateToFolder(string dir)
 		{
+			// A file is not opened: the tree would take it for ".." and select the parent.
+			if (Content.SelectedItems[0].Tag is ListingObject && !((ListingObject)Content.SelectedItems[0].Tag).IsDirectory)
+				return;
 			if (Content.SelectedItems[0].Text == "..")
 			{
 				if (currentDir.StartsWith ("ftp://"))
@@ -1591,9 +1656,9 @@ namespace GardeTia
 
 		private void cbBgZoom_SelectedIndexChanged(object sender, EventArgs e)
 		{
-			// The padding entry from PopulateZoomLevels has an empty value, and skipping it keeps
-			// the stored setting.
-			if ((string)cbBgZoom.SelectedValue == string.Empty)
+			// The padding entry from PopulateZoomLevels has an empty value, and skipping it (or no
+			// selection) keeps the stored setting.
+			if (string.IsNullOrEmpty((string)cbBgZoom.SelectedValue))
 				return;
 
 			AppConfig.Instance.Settings.ContentBgZoomLevel = (string)cbBgZoom.SelectedValue;
@@ -1655,7 +1720,7 @@ namespace GardeTia
 			this.Content.ForeColor = System.Drawing.Color.White;
 			this.Content.HeaderStyle = System.Windows.Forms.ColumnHeaderStyle.None;
 			this.Content.HideSelection = false;
-			this.Content.LabelEdit = true;
+			this.Content.LabelEdit = false;
 			this.Content.LargeImageList = this.ilIcons;
 			this.Content.Location = new System.Drawing.Point(0, 0);
 			this.Content.Name = "Content";
@@ -1771,7 +1836,7 @@ namespace GardeTia
 			// ilIcons
 			// 
 			this.ilIcons.ColorDepth = System.Windows.Forms.ColorDepth.Depth32Bit;
-			this.ilIcons.ImageSize = new System.Drawing.Size(147, 200);
+			this.ilIcons.ImageSize = new System.Drawing.Size(155, 211);
 			this.ilIcons.TransparentColor = System.Drawing.Color.Transparent;
 			// 
 			// splitContainer

@@ -99,8 +99,14 @@ namespace GardeTia
                         foreach (BackDrop backDrop in info.BackDrops)
                         {
                             using (WebClient client = new WebClient())
-                            using (Stream stream = client.OpenRead(backDrop.ThumbUrl.Length > 0 ? backDrop.ThumbUrl : backDrop.Url))
-                                bgSearch.ReportProgress(0, new object[] { Image.FromStream(stream), info.Title + " (" + info.Year + ")", backDrop });
+                            {
+                                // Through the Options proxy, as ApplyBackdrop downloads the backdrop itself.
+                                if (AppConfig.Instance.Proxy != null)
+                                    client.Proxy = AppConfig.Instance.Proxy;
+                                // An image reads its stream until it is drawn (in ProgressChanged), so the stream is kept open.
+                                Image thumb = Image.FromStream(new MemoryStream(client.DownloadData(backDrop.ThumbUrl.Length > 0 ? backDrop.ThumbUrl : backDrop.Url)));
+                                bgSearch.ReportProgress(0, new object[] { thumb, info.Title + " (" + info.Year + ")", backDrop });
+                            }
                         }
                     }
                 }

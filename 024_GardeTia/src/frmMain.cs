@@ -21,6 +21,7 @@ namespace GardeTia
     {
 
         private ProgramUpdateCheck puc = new ProgramUpdateCheck();
+        private bool updateCheckAsked;
         private frmContent MainView = new frmContent();
         private frmWindowsExplorer Explorer = new frmWindowsExplorer();
         private frmTemplates Templates = new frmTemplates();
@@ -82,7 +83,7 @@ namespace GardeTia
             Explorer.DirectoryChanged += new EventHandler<ChangeDirectoryEventArgs>(DirectoryChanged);
             MainView.DirectoryChanged += new ContentEvent(Explorer.SelectNode);
             MainView.trackBarThumbSize.Value = AppConfig.Instance.Settings.CoverSize;
-            MainView.cbBgZoom.SelectedItem = AppConfig.Instance.Settings.ContentBgZoomLevel;
+            MainView.cbBgZoom.SelectedValue = AppConfig.Instance.Settings.ContentBgZoomLevel;
             Templates.ApplyTemplate += new TemplateEvent(MainView.ApplyTemplate);
             FanArt.ApplyBackdrop += new ApplyBackdropEvent(MainView.ApplyBackdrop);
 
@@ -194,6 +195,7 @@ namespace GardeTia
             if (File.Exists(flagFilename))
             {
                 tsbtnLanguage.Image = Image.FromFile(flagFilename);
+                tsbtnLanguage.Visible = true;
             }
             else
             {
@@ -227,6 +229,9 @@ namespace GardeTia
         private void bgUpdateCheck_RunWorkerCompleted(object sender, System.ComponentModel.RunWorkerCompletedEventArgs e)
         {
             ProgramUpdateType updateType = (ProgramUpdateType) e.Result;
+            if (updateCheckAsked)
+                updateType |= ProgramUpdateType.UserInitiatedUpdateCheck;
+            updateCheckAsked = false;
             if ((updateType & ProgramUpdateType.UpdateAvailable) == ProgramUpdateType.UpdateAvailable)
             {   //  Update is available
                 frmUpdateAvailable frm = new frmUpdateAvailable();
@@ -522,7 +527,7 @@ namespace GardeTia
 
         /// <summary>
         /// Collects the *.img files directly inside each selected folder, without subfolders. Items
-        /// whose Tag plus Text is not a directory are skipped. With a three-letter pattern, Windows
+        /// that are not folders (files, "..") are skipped. With a three-letter pattern, Windows
         /// also matches longer extensions such as ".img2".
         /// </summary>
         private void mnuRenameIMG2ISO_Click(object sender, EventArgs e)
@@ -532,9 +537,9 @@ namespace GardeTia
                 List<String> imgFiles = new List<String>();
                 foreach (ListViewItem item in MainView.Content.SelectedItems)
                 {
-                    if (Directory.Exists(Path.Combine((String)item.Tag, item.Text)))
+                    if (item.Tag is ListingObject && Directory.Exists(((ListingObject)item.Tag).FullName))
                     {
-                        String[] files = Directory.GetFiles(Path.Combine((String)item.Tag, item.Text), "*.img");
+                        String[] files = Directory.GetFiles(((ListingObject)item.Tag).FullName, "*.img");
                         foreach (String file in files)
                             imgFiles.Add(file);
                     }
@@ -659,7 +664,11 @@ namespace GardeTia
 
         private void mnuCheckForUpdates_Click(object sender, EventArgs e)
         {
-            bgUpdateCheck.RunWorkerAsync(true);
+            // While the startup check still runs, its answer is given as the user's.
+            if (bgUpdateCheck.IsBusy)
+                updateCheckAsked = true;
+            else
+                bgUpdateCheck.RunWorkerAsync(true);
         }
 
         private void mnuExportToHTML_Click(object sender, EventArgs e)

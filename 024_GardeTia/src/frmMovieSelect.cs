@@ -37,6 +37,8 @@ namespace GardeTia
       lstCastDirector2.OnButtonClick += lst_SelectedIndexChanged;
       lstMovieInfo2.OnButtonMouseOver += lst_OnButtonMouseOver;
       lstMovieInfo2.OnButtonClick += lst_SelectedIndexChanged;
+      // Under Mono the tooltip window outlives its closed owner.
+      FormClosed += delegate { HideTooltip(); };
     }
 
     private void SetLanguage()
@@ -133,6 +135,10 @@ namespace GardeTia
                   // file when it was saved. That value is not guaranteed to be the same across
                   // processes or runtimes.
                   tmpImageFile = Path.Combine(Path.GetTempPath(), "tmp_thumb_" + url.GetHashCode() + ".jpg");
+                  // A cover whose download failed has no temp files; it is skipped, so the
+                  // result's other tiles and the later results are still listed.
+                  if (!File.Exists(tmpImageFile))
+                    continue;
                   Image imgThumb = Image.FromFile(tmpImageFile);
                   imgCovers.Images.Add(imgThumb);
                   Image temp = Image.FromFile(Path.Combine(Path.GetTempPath(), "tmp_" + url.GetHashCode() + ".jpg"));

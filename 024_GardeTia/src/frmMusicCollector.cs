@@ -213,7 +213,7 @@ namespace GardeTia
         {
             LoadDefaultValues();
             this.Cursor = Cursors.Default;
-            btnGet.Enabled = true;
+            EnableCheckButton();
             btnCancel.Enabled = true;
         }
 
@@ -543,7 +543,7 @@ namespace GardeTia
                     {
                         // The chosen cover's GUID names the downloaded file tmp_<GUID>.jpg in the
                         // temp folder.
-                        ai.GUID = ((AlbumInfo)frm.lstCovers.GetSelectedItems()[0].Tag).GUID;
+                        ai.GUID = ((ToggleButtonTagInfo)frm.lstCovers.GetSelectedItems()[0].Tag).AlbumInfo.GUID;
                         AppConfig.Instance.Connection.CopyFile(Helper.PathCombine(Path.GetTempPath(), "tmp_" + ai.GUID + ".jpg"), Helper.PathCombine(ai.TitleDirectory, "front_cover.gardetia"));
 
                         PanelStatus.SetStatus((int)key, "Generating thumbnail");
@@ -571,9 +571,9 @@ namespace GardeTia
                         ai.Label = ((ToggleButtonTagInfo)frm.lstInfo.GetSelectedItems()[0].Tag).AlbumInfo.Label;
                         ai.Title = ((ToggleButtonTagInfo)frm.lstInfo.GetSelectedItems()[0].Tag).AlbumInfo.Title;
                         ai.Year = ((ToggleButtonTagInfo)frm.lstInfo.GetSelectedItems()[0].Tag).AlbumInfo.Year;
-                        // Tracks are appended to any already present, for example from a loaded
-                        // MusicInfo file.
-                        ai.Tracks.AddRange(((ToggleButtonTagInfo)frm.lstInfo.GetSelectedItems()[0].Tag).AlbumInfo.Tracks);
+                        // Tracks replace any already present, for example from a loaded MusicInfo
+                        // file.
+                        ai.Tracks = new List<Track>(((ToggleButtonTagInfo)frm.lstInfo.GetSelectedItems()[0].Tag).AlbumInfo.Tracks);
                     }
 
                     if (frm.lstRating.GetSelectedItems().Count == 1)

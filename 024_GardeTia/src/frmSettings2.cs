@@ -126,14 +126,18 @@ namespace GardeTia {
             // choice.
             AppConfig.Instance.Model = AppConfig.Instance.Models.GetByName(s.Model);
             s.checkForUpdatesAtStartup = ((ucGeneral)nGeneral.Tag).chkCheckForUpdatesAtStartup.Checked;
-            // Convert.ToInt16 throws on non-numeric text or values outside -32768..32767; nothing
-            // here catches that, so the form stays open.
-            s.KeepOpenRecentList = Convert.ToInt16(((ucGeneral)nGeneral.Tag).txtOpenRecentlyList.Text);
+            // An empty or non-numeric box keeps the current length.
+            short keepOpenRecent;
+            if (Int16.TryParse(((ucGeneral)nGeneral.Tag).txtOpenRecentlyList.Text, out keepOpenRecent)) {
+                s.KeepOpenRecentList = keepOpenRecent;
+            }
             //language
-            if (((ucLanguage)nLanguage.Tag).Languages.SelectedItems.Count == 0) {
-                s.language = "en-US";
-            } else {
-                s.language = ((Language)((ucLanguage)nLanguage.Tag).Languages.SelectedItems[0].Tag).ShortName;
+            // The rows are asked: Mono gives no SelectedItems while the page has never been shown.
+            s.language = "en-US";
+            foreach (ListViewItem lvi in ((ucLanguage)nLanguage.Tag).Languages.Items) {
+                if (lvi.Selected) {
+                    s.language = ((Language)lvi.Tag).ShortName;
+                }
             }
             //movie providers
             s.disabledMovieInfoProviders.Clear();

@@ -74,6 +74,14 @@ namespace GardeTia.Common
 
         private static FtpWebRequest Request(string url, string method)
         {
+            // Names may hold '%', '#' or '?', which a URI would read as escapes, fragment or query.
+            url = url.Replace("%", "%25").Replace("#", "%23").Replace("?", "%3F");
+            // A password may hold '@': the host follows the last '@' before the path.
+            int start = url.IndexOf("://") + 3;
+            int end = url.IndexOf('/', start) < 0 ? url.Length : url.IndexOf('/', start);
+            int at = url.LastIndexOf('@', end - 1, end - start);
+            if (at > 0)
+                url = url.Substring(0, start) + url.Substring(start, at - start).Replace("@", "%40") + url.Substring(at);
             Uri uri = new Uri(url);
             FtpWebRequest request = (FtpWebRequest)WebRequest.Create(uri);
             request.Method = method;
@@ -119,7 +127,8 @@ namespace GardeTia.Common
         {
             try
             {
-                using (Request(path, WebRequestMethods.Ftp.GetFileSize).GetResponse()) { }
+                // Mono sends SIZE in ASCII mode, which servers may refuse; MDTM has no such limit.
+                using (Request(path, WebRequestMethods.Ftp.GetDateTimestamp).GetResponse()) { }
                 return true;
             }
             catch (WebException)
