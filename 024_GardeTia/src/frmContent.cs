@@ -491,7 +491,9 @@ namespace GardeTia
 						AddIcon("..", 2);
 					}
 
-					// Add folders before any file (WinXP's default behaviour)
+					// Add folders before any file (WinXP's default behaviour), each by name; the list
+					// keeps this order (no Sorting).
+					DirectoryObjects.Sort(delegate(ListingObject x, ListingObject y) { return string.Compare(x.Name, y.Name, StringComparison.CurrentCultureIgnoreCase); });
 					foreach (GardeTia.Common.ListingObject obj in DirectoryObjects)
 					{
 						if (obj.IsDirectory)
@@ -1725,7 +1727,7 @@ namespace GardeTia
 			this.Content.Location = new System.Drawing.Point(0, 0);
 			this.Content.Name = "Content";
 			this.Content.Size = new System.Drawing.Size(583, 314);
-			this.Content.Sorting = System.Windows.Forms.SortOrder.Ascending;
+			this.Content.Sorting = System.Windows.Forms.SortOrder.None;
 			this.Content.TabIndex = 0;
 			this.Content.UseCompatibleStateImageBehavior = false;
 			this.Content.MouseDoubleClick += new System.Windows.Forms.MouseEventHandler(this.lstFolder_MouseDoubleClick);

@@ -130,7 +130,8 @@ namespace GardeTia
 
         private void mnuExit_Click(object sender, EventArgs e)
 		{
-			Application.Exit();
+			// Closing the main window ends the program; Mono's Application.Exit skips FormClosed, which saves the settings.
+			Close();
 		}
 
         /// <summary>

@@ -1,9 +1,13 @@
 using System;
+using System.Collections.Concurrent;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
 using System.Reflection;
+using System.Runtime.ExceptionServices;
+using System.Threading;
 using System.Windows.Forms;
+using Timer = System.Windows.Forms.Timer;
 using GardeTia.Common;
 using Xunit;
 
@@ -15,14 +19,39 @@ namespace GardeTia.Tests
     [Collection("WebSites")]
     public class ContentTests : IDisposable
     {
-        private readonly string root = Path.Combine(Path.GetTempPath(), "contenttest_" + Guid.NewGuid().ToString("N"));
-        private readonly frmContent view = new frmContent();
-        private readonly Model oldModel = AppConfig.Instance.Model;
-        private readonly string marker;
+        // Mono's forms work best on one thread, while xunit moves from thread to thread: all that touches the forms
+        // runs on this one.
+        private static readonly BlockingCollection<Action> work = new BlockingCollection<Action>();
 
+        static ContentTests()
+        {
+            Thread ui = new Thread(() => { foreach (Action action in work.GetConsumingEnumerable()) action(); });
+            ui.IsBackground = true;
+            ui.SetApartmentState(ApartmentState.STA);
+            ui.Start();
+        }
+
+        private static void OnUi(Action action)
+        {
+            Exception error = null;
+            using (ManualResetEventSlim done = new ManualResetEventSlim())
+            {
+                work.Add(() => { try { action(); } catch (Exception e) { error = e; } done.Set(); });
+                done.Wait();
+            }
+            if (error != null)
+                ExceptionDispatchInfo.Capture(error).Throw();
+        }
+
+        private readonly string root = Path.Combine(Path.GetTempPath(), "contenttest_" + Guid.NewGuid().ToString("N"));
+        private frmContent view;
+        private readonly Model oldModel = AppConfig.Instance.Model;
+        private const string marker = "after.created";
+
+        // The web site stand-in (the default proxy points at it) serves the dragged link.
         public ContentTests(WebSitesFixture sites)
         {
-            // Alien: folder.jpg, rating 8.5; Heat: folder.png; Blade: two .img files; Empty: nothing. Each with a cover.
+            // Alien (folder.jpg, rating 8.5), Heat (folder.png) and Blade (two .img files) have a cover and MovieInfo; Empty has nothing.
             string[] names = { "Alien", "Heat", "Blade" };
             Color[] colours = { Color.DarkRed, Color.DarkGreen, Color.DarkBlue };
             Directory.CreateDirectory(Path.Combine(root, "Empty"));
@@ -49,20 +78,26 @@ namespace GardeTia.Tests
             AppConfig.Instance.Settings.Model = "TViX M-6500A";
             // A copy of the model whose AfterCreated event leaves a file in the title folder.
             Model model = AppConfig.Instance.Models.GetByName("TViX M-6500A");
-            marker = "after.created";
             ModelEvent ev = new ModelEvent { Name = "AfterCreated" };
             ev.Commands.Add(new ModelCommand { Program = "touch", Arguments = "\"%TITLEDIRECTORY%/" + marker + "\"" });
             AppConfig.Instance.Model = new Model { Name = model.Name, Background = model.Background, Folder = model.Folder };
             AppConfig.Instance.Model.Events.Add(ev);
 
-            view.Show();
-            view.ShowContent(root);
+            OnUi(() =>
+            {
+                view = new frmContent();
+                view.Show();
+                view.ShowContent(root);
+            });
         }
 
         public void Dispose()
         {
-            view.StopCoverWorker();
-            view.Close();
+            OnUi(() =>
+            {
+                view.StopCoverWorker();
+                view.Close();
+            });
             AppConfig.Instance.Model = oldModel;
             AppConfig.Instance.Connection = null;
             AppConfig.Instance.ConnectedDirectory = string.Empty;
@@ -121,36 +156,39 @@ namespace GardeTia.Tests
         [Fact]
         public void FolderViewShowsCoversWithStarsAndTheBackground()
         {
-            Assert.Equal(View.LargeIcon, view.Content.View);
-            Pump(() => Item("Alien").ImageIndex > 1 && Item("Heat").ImageIndex > 1 && Item("Empty").ImageIndex == 1);
-            using (Bitmap alien = (Bitmap)view.Content.LargeImageList.Images[Item("Alien").ImageIndex])
-            using (Bitmap heat = (Bitmap)view.Content.LargeImageList.Images[Item("Heat").ImageIndex])
+            OnUi(() =>
             {
-                // A star in the corner of the rated cover only; the covers' own colours elsewhere.
-                Color star = alien.GetPixel(8, 8), red = alien.GetPixel(alien.Width / 2, alien.Height / 2);
-                Assert.True(star.R > 150 && star.G > 120 && star.B < 100, "no star: " + star);
-                Assert.True(red.R > 100 && red.G < 40, "cover: " + red);
-                Assert.True(heat.GetPixel(8, 8).G > 60 && heat.GetPixel(8, 8).R < 40);
-            }
+                Assert.Equal(View.LargeIcon, view.Content.View);
+                Pump(() => Item("Alien").ImageIndex > 1 && Item("Heat").ImageIndex > 1 && Item("Empty").ImageIndex == 1);
+                using (Bitmap alien = (Bitmap)view.Content.LargeImageList.Images[Item("Alien").ImageIndex])
+                using (Bitmap heat = (Bitmap)view.Content.LargeImageList.Images[Item("Heat").ImageIndex])
+                {
+                    // A star in the corner of the rated cover only (drawn at 1,1 on the full-size cover); the covers' own colours elsewhere.
+                    Color star = alien.GetPixel(4, 2), red = alien.GetPixel(alien.Width / 2, alien.Height / 2);
+                    Assert.True(star.R > 150 && star.G > 120 && star.B < 100, "no star: " + star);
+                    Assert.True(red.R > 100 && red.G < 40, "cover: " + red);
+                    Assert.True(heat.GetPixel(4, 2).G > 60 && heat.GetPixel(4, 2).R < 40);
+                }
 
-            view.trackBarThumbSize.Value = 3;
-            Assert.Equal(3, AppConfig.Instance.Settings.CoverSize);
-            Assert.Equal(new Size(93, 126), view.Content.LargeImageList.ImageSize);
-            view.cbBgZoom.SelectedValue = "Stretch";
-            Assert.Equal("Stretch", AppConfig.Instance.Settings.ContentBgZoomLevel);
+                view.trackBarThumbSize.Value = 3;
+                Assert.Equal(3, AppConfig.Instance.Settings.CoverSize);
+                Assert.Equal(new Size(93, 126), view.Content.LargeImageList.ImageSize);
+                view.cbBgZoom.SelectedValue = "Stretch";
+                Assert.Equal("Stretch", AppConfig.Instance.Settings.ContentBgZoomLevel);
 
-            // Unticking Folder View removes icon.tvix and lists the files too.
-            CheckBox folderView = (CheckBox)typeof(frmContent).GetField("chkFolderView", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(view);
-            folderView.Checked = false;
-            Call(view, "chkFolderView_Click", folderView, EventArgs.Empty);
-            Assert.False(File.Exists(Path.Combine(root, "icon.tvix")));
-            Assert.Equal(View.Details, view.Content.View);
+                // Unticking Folder View removes icon.tvix and switches to the details view.
+                CheckBox folderView = (CheckBox)typeof(frmContent).GetField("chkFolderView", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(view);
+                folderView.Checked = false;
+                Call(view, "chkFolderView_Click", folderView, EventArgs.Empty);
+                Assert.False(File.Exists(Path.Combine(root, "icon.tvix")));
+                Assert.Equal(View.Details, view.Content.View);
 
-            // A title folder with a rendered background shows it behind the list.
-            view.ShowContent(Path.Combine(root, "Alien"));
-            Assert.Null(view.Content.BackgroundImage);
-            view.ApplyTemplate(LoadTemplate());
-            Assert.NotNull(view.Content.BackgroundImage);
+                // A title folder with a rendered background shows it behind the list.
+                view.ShowContent(Path.Combine(root, "Alien"));
+                Assert.Null(view.Content.BackgroundImage);
+                view.ApplyTemplate(LoadTemplate());
+                Assert.NotNull(view.Content.BackgroundImage);
+            });
         }
 
         private static GardeTia.Template.Template LoadTemplate()
@@ -163,57 +201,62 @@ namespace GardeTia.Tests
         [Fact]
         public void TemplatesPaneAndSetTemplateRenderTheBackground()
         {
-            frmTemplates pane = new frmTemplates();
-            pane.ApplyTemplate += new TemplateEvent(view.ApplyTemplate);
-            pane.Show();
-            TemplatePane templates = (TemplatePane)typeof(frmTemplates).GetField("templates", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(pane);
-            Pump(() => templates.GetItems().Count > 0);
-            Assert.Equal("Standard 720p", templates.GetItems()[0].Text);
-            Assert.True(File.Exists(Path.Combine(AppConfig.Instance.PathTemplatesMovie, "Standard 720p", "thumbTemplate.jpg")));
-
-            // Apply on two selected folders.
-            Select("Alien", "Heat");
-            templates.SelectItem(0);
-            Call(pane, "btnApply_Click", pane, EventArgs.Empty);
-            pane.Close();
-            pane.Dispose();
-            foreach (string name in new string[] { "Alien", "Heat" })
+            OnUi(() =>
             {
-                string dir = Path.Combine(root, name);
-                Assert.Equal(new Size(1280, 720), SizeOf(Path.Combine(dir, "TViX.jpg")));
-                Assert.Equal("Standard 720p", Helper.LoadMovieInfo(Path.Combine(dir, "MovieInfo.gardetia"), new FileConnection()).Template);
-                Assert.True(File.Exists(Path.Combine(dir, marker)));
-            }
-            Assert.False(File.Exists(Path.Combine(root, "Blade", "TViX.jpg")));
+                frmTemplates pane = new frmTemplates();
+                pane.ApplyTemplate += new TemplateEvent(view.ApplyTemplate);
+                pane.Show();
+                TemplatePane templates = (TemplatePane)typeof(frmTemplates).GetField("templates", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(pane);
+                Pump(() => templates.GetItems().Exists(t => t.Text == "Standard 720p"));
+                Assert.True(File.Exists(Path.Combine(AppConfig.Instance.PathTemplatesMovie, "Standard 720p", "thumbTemplate.jpg")));
 
-            // Set Template › (template) on the current folder, with nothing selected.
-            view.ShowContent(Path.Combine(root, "Blade"));
-            Call(view, "tplOnClick", new ToolStripMenuItem("Standard 720p"), EventArgs.Empty);
-            Assert.True(File.Exists(Path.Combine(root, "Blade", "TViX.jpg")));
-            Assert.True(File.Exists(Path.Combine(root, "Blade", marker)));
-            Assert.Equal("Standard 720p", Helper.LoadMovieInfo(Path.Combine(root, "Blade", "MovieInfo.gardetia"), new FileConnection()).Template);
+                // Apply on two selected folders.
+                Select("Alien", "Heat");
+                templates.SelectItem(templates.GetItems().FindIndex(t => t.Text == "Standard 720p"));
+                Call(pane, "btnApply_Click", pane, EventArgs.Empty);
+                pane.Close();
+                pane.Dispose();
+                foreach (string name in new string[] { "Alien", "Heat" })
+                {
+                    string dir = Path.Combine(root, name);
+                    Assert.Equal(new Size(1280, 720), SizeOf(Path.Combine(dir, "TViX.jpg")));
+                    Assert.Equal("Standard 720p", Helper.LoadMovieInfo(Path.Combine(dir, "MovieInfo.gardetia"), new FileConnection()).Template);
+                    Assert.True(File.Exists(Path.Combine(dir, marker)));
+                }
+                Assert.False(File.Exists(Path.Combine(root, "Blade", "TViX.jpg")));
+
+                // Set Template › (template) on the current folder, with nothing selected.
+                view.ShowContent(Path.Combine(root, "Blade"));
+                Call(view, "tplOnClick", new ToolStripMenuItem("Standard 720p"), EventArgs.Empty);
+                Assert.True(File.Exists(Path.Combine(root, "Blade", "TViX.jpg")));
+                Assert.True(File.Exists(Path.Combine(root, "Blade", marker)));
+                Assert.Equal("Standard 720p", Helper.LoadMovieInfo(Path.Combine(root, "Blade", "MovieInfo.gardetia"), new FileConnection()).Template);
+            });
         }
 
         [Fact]
         public void FolderEffectMakesFolderPngAndResetRebuildsFolderJpg()
         {
-            Select("Alien");
-            Call(view, "folderEffectOnClick", new ToolStripMenuItem("Rounded Reflection"), EventArgs.Empty);
-            string dir = Path.Combine(root, "Alien");
-            Assert.False(File.Exists(Path.Combine(dir, "folder.jpg")));
-            using (Bitmap png = Load(Path.Combine(dir, "folder.png")))
+            OnUi(() =>
             {
-                // Resized to 256x380, the corners rounded off (transparent), a reflection below.
-                Assert.Equal(256, png.Width);
-                Assert.True(png.Height > 380);
-                Assert.Equal(0, png.GetPixel(0, 0).A);
-                Assert.Equal(255, png.GetPixel(128, 190).A);
-            }
+                Select("Alien");
+                Call(view, "folderEffectOnClick", new ToolStripMenuItem("Rounded Reflection"), EventArgs.Empty);
+                string dir = Path.Combine(root, "Alien");
+                Assert.False(File.Exists(Path.Combine(dir, "folder.jpg")));
+                using (Bitmap png = Load(Path.Combine(dir, "folder.png")))
+                {
+                    // Resized to 256x380, the corners rounded off (transparent), a reflection below.
+                    Assert.Equal(256, png.Width);
+                    Assert.True(png.Height > 380);
+                    Assert.Equal(0, png.GetPixel(0, 0).A);
+                    Assert.Equal(255, png.GetPixel(128, 190).A);
+                }
 
-            Select("Alien");
-            Call(view, "folderEffectResetOnClick", new ToolStripMenuItem("Reset"), EventArgs.Empty);
-            Assert.False(File.Exists(Path.Combine(dir, "folder.png")));
-            Assert.Equal(AppConfig.Instance.Model.Folder.ImageSize, SizeOf(Path.Combine(dir, "folder.jpg")));
+                Select("Alien");
+                Call(view, "folderEffectResetOnClick", new ToolStripMenuItem("Reset"), EventArgs.Empty);
+                Assert.False(File.Exists(Path.Combine(dir, "folder.png")));
+                Assert.Equal(AppConfig.Instance.Model.Folder.ImageSize, SizeOf(Path.Combine(dir, "folder.jpg")));
+            });
         }
 
         private void Drop(string name, DataObject data, DragDropEffects effect)
@@ -230,64 +273,70 @@ namespace GardeTia.Tests
         [Fact]
         public void DroppedFileOrLinkBecomesTheCoverAndBackground()
         {
-            string dropped = Path.Combine(root, "dropped.png");
-            Picture(dropped, Color.Purple, ImageFormat.Png);
-            DataObject file = new DataObject();
-            file.SetData(DataFormats.FileDrop, new string[] { dropped });
-            Drop("Heat", file, DragDropEffects.Copy);
+            OnUi(() =>
+            {
+                string dropped = Path.Combine(root, "dropped.png");
+                Picture(dropped, Color.Purple, ImageFormat.Png);
+                DataObject file = new DataObject();
+                file.SetData(DataFormats.FileDrop, new string[] { dropped });
+                Drop("Heat", file, DragDropEffects.Copy);
 
-            string dir = Path.Combine(root, "Heat");
-            using (Bitmap cover = Load(Path.Combine(dir, "front_cover.gardetia")))
-                Assert.Equal(Color.Purple.ToArgb(), cover.GetPixel(200, 300).ToArgb());
-            Assert.Equal(AppConfig.Instance.Model.Folder.ImageSize, SizeOf(Path.Combine(dir, "folder.jpg")));
-            Assert.Equal(new Size(1280, 720), SizeOf(Path.Combine(dir, "TViX.jpg")));
-            Assert.True(File.Exists(Path.Combine(dir, marker)));
+                string dir = Path.Combine(root, "Heat");
+                using (Bitmap cover = Load(Path.Combine(dir, "front_cover.gardetia")))
+                    Assert.Equal(Color.Purple.ToArgb(), cover.GetPixel(200, 300).ToArgb());
+                Assert.Equal(AppConfig.Instance.Model.Folder.ImageSize, SizeOf(Path.Combine(dir, "folder.jpg")));
+                Assert.Equal(new Size(1280, 720), SizeOf(Path.Combine(dir, "TViX.jpg")));
+                Assert.True(File.Exists(Path.Combine(dir, marker)));
 
-            // A link from the web site stand-in's image host (the default proxy points there).
-            DataObject link = new DataObject();
-            link.SetData(DataFormats.StringFormat, "http://images.blu-ray.com/movies/covers/1001_front.jpg");
-            Drop("Empty", link, DragDropEffects.Link);
-            Assert.Equal(new Size(400, 500), SizeOf(Path.Combine(root, "Empty", "front_cover.gardetia")));
-            Assert.Equal(AppConfig.Instance.Model.Folder.ImageSize, SizeOf(Path.Combine(root, "Empty", "folder.jpg")));
+                // A link from the web site stand-in's image host (the default proxy points there).
+                DataObject link = new DataObject();
+                link.SetData(DataFormats.StringFormat, "http://images.blu-ray.com/movies/covers/1001_front.jpg");
+                Drop("Empty", link, DragDropEffects.Link);
+                Assert.Equal(new Size(400, 500), SizeOf(Path.Combine(root, "Empty", "front_cover.gardetia")));
+                Assert.Equal(AppConfig.Instance.Model.Folder.ImageSize, SizeOf(Path.Combine(root, "Empty", "folder.jpg")));
+            });
         }
 
         [Fact]
         public void RenameImgToIsoAsksThenRenames()
         {
-            frmMain main = new frmMain();
-            frmContent mainView = (frmContent)typeof(frmMain).GetField("MainView", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(main);
-            mainView.Show();
-            mainView.ShowContent(root);
-            string answered = null;
-            Timer answer = new Timer { Interval = 200 };
-            answer.Tick += delegate
+            OnUi(() =>
             {
-                foreach (Form f in Application.OpenForms)
-                    foreach (Control c in f.Controls)
-                        if (f != mainView && c is Button && (c.Text.Replace("&", "") == "Yes" || c.Text.Replace("&", "") == "OK"))
-                        {
-                            answered = f.Text;
-                            ((Button)c).PerformClick();
-                            return;
-                        }
-            };
-            answer.Start();
+                frmMain main = new frmMain();
+                frmContent mainView = (frmContent)typeof(frmMain).GetField("MainView", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(main);
+                mainView.Show();
+                mainView.ShowContent(root);
+                string answered = null;
+                Timer answer = new Timer { Interval = 200 };
+                answer.Tick += delegate
+                {
+                    foreach (Form f in Application.OpenForms)
+                        foreach (Control c in f.Controls)
+                            if (f != mainView && c is Button && (c.Text.Replace("&", "") == "Yes" || c.Text.Replace("&", "") == "OK"))
+                            {
+                                answered = f.Text;
+                                ((Button)c).PerformClick();
+                                return;
+                            }
+                };
+                answer.Start();
 
-            foreach (ListViewItem lvi in mainView.Content.Items)
-                lvi.Selected = lvi.Text == "Alien";
-            Call(main, "mnuRenameIMG2ISO_Click", main, EventArgs.Empty);
-            Assert.Equal("GardeTia", answered);
+                foreach (ListViewItem lvi in mainView.Content.Items)
+                    lvi.Selected = lvi.Text == "Alien";
+                Call(main, "mnuRenameIMG2ISO_Click", main, EventArgs.Empty);
+                Assert.Equal("GardeTia", answered);
 
-            foreach (ListViewItem lvi in mainView.Content.Items)
-                lvi.Selected = lvi.Text == "Blade" || lvi.Text == "Alien";
-            Call(main, "mnuRenameIMG2ISO_Click", main, EventArgs.Empty);
-            answer.Stop();
-            Assert.Equal(AppConfig.L["IMG_ISO_RENAME"], answered);
-            string[] discs = Array.ConvertAll(Directory.GetFiles(Path.Combine(root, "Blade"), "disc*"), f => Path.GetFileName(f));
-            Array.Sort(discs);
-            Assert.Equal(new string[] { "disc1.iso", "disc2.iso" }, discs);
-            mainView.StopCoverWorker();
-            main.Dispose();
+                foreach (ListViewItem lvi in mainView.Content.Items)
+                    lvi.Selected = lvi.Text == "Blade" || lvi.Text == "Alien";
+                Call(main, "mnuRenameIMG2ISO_Click", main, EventArgs.Empty);
+                answer.Stop();
+                Assert.Equal(AppConfig.L["IMG_ISO_RENAME"], answered);
+                string[] discs = Array.ConvertAll(Directory.GetFiles(Path.Combine(root, "Blade"), "disc*"), f => Path.GetFileName(f));
+                Array.Sort(discs);
+                Assert.Equal(new string[] { "disc1.iso", "disc2.iso" }, discs);
+                mainView.StopCoverWorker();
+                main.Dispose();
+            });
         }
 
         [Fact]

@@ -9,19 +9,10 @@ namespace GardeTia.Tests
         WebSitesFixture sites;
         public ProviderTests_Issue5(WebSitesFixture s) { sites = s; }
 
-        /// <summary>Searches one provider for a title the catalogue holds once and gets the one hit.</summary>
-        private MovieInfo SearchAndGet(string dll, string name, string title)
-        {
-            IMovieProviderExt provider = sites.Provider<IMovieProviderExt>(dll, name);
-            List<MovieInfoSearchResult> found = provider.Search(title);
-            Assert.Single(found);
-            return provider.Get(found[0].Link);
-        }
-
         [Fact]
         public void Amazon()
         {
-            MovieInfo m = SearchAndGet("AmazonProvider.dll", "Amazon", "Matrix");
+            MovieInfo m = sites.SearchAndGet("AmazonProvider.dll", "Amazon", "Matrix");
             Assert.Equal("The Matrix", m.Title);
             Assert.Equal("1999", m.Year);
             Assert.Equal("136", m.Runtime);
@@ -33,7 +24,7 @@ namespace GardeTia.Tests
         [Fact]
         public void AmazonDE()
         {
-            MovieInfo m = SearchAndGet("AmazonDEProvider.dll", "AmazonDE", "Casablanca");
+            MovieInfo m = sites.SearchAndGet("AmazonDEProvider.dll", "AmazonDE", "Casablanca");
             Assert.Equal("Casablanca", m.Title);
             Assert.Equal("1942", m.Year);
             Assert.Equal("102", m.Runtime);
@@ -67,7 +58,7 @@ namespace GardeTia.Tests
         [InlineData("CDONSEProvider.dll", "CDON.SE")]
         public void Cdon(string dll, string name)
         {
-            MovieInfo m = SearchAndGet(dll, name, "Let the Right");
+            MovieInfo m = sites.SearchAndGet(dll, name, "Let the Right");
             Assert.Equal("Let the Right One In", m.Title);
             Assert.Equal("Låt den rätte komma in", m.OriginalTitle);
             Assert.Equal("2008", m.Year);
@@ -95,7 +86,7 @@ namespace GardeTia.Tests
         [Fact]
         public void Discshop()
         {
-            MovieInfo m = SearchAndGet("DiscshopProvider.dll", "Discshop", "Festen");
+            MovieInfo m = sites.SearchAndGet("DiscshopProvider.dll", "Discshop", "Festen");
             Assert.Equal("Festen", m.Title);
             Assert.Equal("1998", m.Year);
             Assert.Equal("105", m.Runtime);

@@ -9,19 +9,10 @@ namespace GardeTia.Tests
         WebSitesFixture sites;
         public ProviderTests_Issue6(WebSitesFixture s) { sites = s; }
 
-        /// <summary>Searches one provider for a title the catalogue holds once and gets the one hit.</summary>
-        private MovieInfo SearchAndGet(string dll, string name, string title)
-        {
-            IMovieProviderExt provider = sites.Provider<IMovieProviderExt>(dll, name);
-            List<MovieInfoSearchResult> found = provider.Search(title);
-            Assert.Single(found);
-            return provider.Get(found[0].Link);
-        }
-
         [Fact]
         public void Filmtipset()
         {
-            MovieInfo m = SearchAndGet("FilmtipsetProvider.dll", "Filmtipset.se", "Casablanca");
+            MovieInfo m = sites.SearchAndGet("FilmtipsetProvider.dll", "Filmtipset.se", "Casablanca");
             Assert.Equal("Casablanca", m.Title);
             Assert.Equal("Casablanca", m.OriginalTitle);
             Assert.Equal("1942", m.Year);
@@ -35,7 +26,7 @@ namespace GardeTia.Tests
         [Fact]
         public void Imdb()
         {
-            MovieInfo m = SearchAndGet("IMDBProvider.dll", "IMDB", "Let the Right One In");
+            MovieInfo m = sites.SearchAndGet("IMDBProvider.dll", "IMDB", "Let the Right One In");
             Assert.Equal("Let the Right One In", m.Title);
             Assert.Equal("Låt den rätte komma in", m.OriginalTitle);
             Assert.Equal("2008", m.Year);
@@ -55,7 +46,7 @@ namespace GardeTia.Tests
         [Fact]
         public void ImpAwards()
         {
-            MovieInfo m = SearchAndGet("IMPAwardsProvider.dll", "IMPAwards", "Casablanca");
+            MovieInfo m = sites.SearchAndGet("IMPAwardsProvider.dll", "IMPAwards", "Casablanca");
             Assert.Equal("Casablanca", m.Title);
             Assert.Equal("1942", m.Year);
             Assert.Equal("http://www.impawards.com/1942/posters/casablanca_xlg.jpg", m.CoverLinkFront);
@@ -66,7 +57,7 @@ namespace GardeTia.Tests
         [Fact]
         public void Laserdisken()
         {
-            MovieInfo m = SearchAndGet("LaserdiskenDKProvider.dll", "Laserdisken", "Matrix");
+            MovieInfo m = sites.SearchAndGet("LaserdiskenDKProvider.dll", "Laserdisken", "Matrix");
             Assert.Equal("The Matrix", m.Title);
             Assert.Equal("1999", m.Year);
             Assert.Equal("136", m.Runtime);
@@ -81,7 +72,7 @@ namespace GardeTia.Tests
         [Fact]
         public void LaserdiskenKeepsTitleWithCommaAndThe()
         {
-            Assert.Equal("Honey, I Shrunk the Kids", SearchAndGet("LaserdiskenDKProvider.dll", "Laserdisken", "Honey").Title);
+            Assert.Equal("Honey, I Shrunk the Kids", sites.SearchAndGet("LaserdiskenDKProvider.dll", "Laserdisken", "Honey").Title);
         }
 
         [Fact]
@@ -100,7 +91,7 @@ namespace GardeTia.Tests
         [Fact]
         public void MovieMaze()
         {
-            MovieInfo m = SearchAndGet("MovieMazeProvider.dll", "MovieMaze.de", "The Matrix");
+            MovieInfo m = sites.SearchAndGet("MovieMazeProvider.dll", "MovieMaze.de", "The Matrix");
             Assert.Equal("The Matrix", m.Title);
             Assert.Equal("The Matrix", m.OriginalTitle);
             Assert.Equal("1999", m.Year);
@@ -113,7 +104,7 @@ namespace GardeTia.Tests
         [Fact]
         public void MovieMeter()
         {
-            MovieInfo m = SearchAndGet("MovieMeterProvider.dll", "MovieMeter", "Festen");
+            MovieInfo m = sites.SearchAndGet("MovieMeterProvider.dll", "MovieMeter", "Festen");
             Assert.Equal("Festen", m.Title);
             Assert.Equal("1998", m.Year);
             Assert.Equal("8.1", m.Rating);
@@ -128,7 +119,7 @@ namespace GardeTia.Tests
         [Fact]
         public void RottenTomatoes()
         {
-            MovieInfo m = SearchAndGet("RottentomatoesProvider.dll", "RottenTomatoes", "Matrix");
+            MovieInfo m = sites.SearchAndGet("RottentomatoesProvider.dll", "RottenTomatoes", "Matrix");
             Assert.Equal("The Matrix", m.Title);
             Assert.Equal("1999", m.Year);
             Assert.Equal("8.7", m.Rating);
@@ -143,7 +134,7 @@ namespace GardeTia.Tests
         [Fact]
         public void ScopeDk()
         {
-            MovieInfo m = SearchAndGet("ScopeDKProvider.dll", "Scope.dk", "Festen");
+            MovieInfo m = sites.SearchAndGet("ScopeDKProvider.dll", "Scope.dk", "Festen");
             Assert.Equal("Festen", m.Title);
             Assert.Equal("1998", m.Year);
             Assert.Equal("105", m.Runtime);

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -31,6 +32,17 @@ namespace GardeTia.Tests
                 .Select(t => (T)Activator.CreateInstance(t)).First(p => p.Name == name);
             provider.Proxy = Proxy;
             return provider;
+        }
+
+        /// <summary>
+        /// Searches one movie provider for a title the catalogue holds once and gets the one hit.
+        /// </summary>
+        public MovieInfo SearchAndGet(string dll, string name, string title)
+        {
+            IMovieProviderExt provider = Provider<IMovieProviderExt>(dll, name);
+            List<MovieInfoSearchResult> found = provider.Search(title);
+            Assert.Single(found);
+            return provider.Get(found[0].Link);
         }
 
         public void Dispose()
