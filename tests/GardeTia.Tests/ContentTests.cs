@@ -1,10 +1,8 @@
 using System;
-using System.Collections.Concurrent;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
 using System.Reflection;
-using System.Runtime.ExceptionServices;
 using System.Threading;
 using System.Windows.Forms;
 using Timer = System.Windows.Forms.Timer;
@@ -19,28 +17,20 @@ namespace GardeTia.Tests
     [Collection("WebSites")]
     public class ContentTests : IDisposable
     {
-        // Mono's forms work best on one thread, while xunit moves from thread to thread: all that touches the forms
-        // runs on this one.
-        private static readonly BlockingCollection<Action> work = new BlockingCollection<Action>();
-
-        static ContentTests()
-        {
-            Thread ui = new Thread(() => { foreach (Action action in work.GetConsumingEnumerable()) action(); });
-            ui.IsBackground = true;
-            ui.SetApartmentState(ApartmentState.STA);
-            ui.Start();
-        }
-
+        // Mono's forms work on one thread: xunit runs every test on its one thread (xunit.runner.json, maxParallelThreads 1).
+        // The forms' background workers report through the message loop, which the tests pump.
         private static void OnUi(Action action)
         {
-            Exception error = null;
-            using (ManualResetEventSlim done = new ManualResetEventSlim())
+            SynchronizationContext old = SynchronizationContext.Current;
+            SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+            try
             {
-                work.Add(() => { try { action(); } catch (Exception e) { error = e; } done.Set(); });
-                done.Wait();
+                action();
             }
-            if (error != null)
-                ExceptionDispatchInfo.Capture(error).Throw();
+            finally
+            {
+                SynchronizationContext.SetSynchronizationContext(old);
+            }
         }
 
         private readonly string root = Path.Combine(Path.GetTempPath(), "contenttest_" + Guid.NewGuid().ToString("N"));
