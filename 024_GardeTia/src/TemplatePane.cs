@@ -39,6 +39,11 @@ namespace GardeTia
             flImageContainer.Controls.Add(t);
             flImageContainer.ResumeLayout();
         }
+        public void Clear()
+        {
+            flImageContainer.Controls.Clear();
+        }
+
         private void btnImage_Click(object sender, EventArgs e)
         {
             // Unchecks every other checked button so at most one stays selected. The sender's own

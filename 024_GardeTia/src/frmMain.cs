@@ -457,6 +457,7 @@ namespace GardeTia
                 SetLanguage();
 
                 UpdateModel();
+                Templates.Reload();
 
                 DisplayLanguageFlagInStatusBar();
             }

@@ -38,6 +38,17 @@ namespace GardeTia
         }
 
         /// <summary>
+        /// Lists the templates again, for instance after another model was chosen.
+        /// </summary>
+        public void Reload()
+        {
+            templates.Clear();
+            btnApply.Enabled = false;
+            if ( !bgPrepare.IsBusy )
+                bgPrepare.RunWorkerAsync();
+        }
+
+        /// <summary>
         /// This runs on a worker thread and builds one sample movie that every template uses for
         /// its preview.
         /// </summary>

@@ -149,9 +149,13 @@ namespace GardeTia.Tests
             Assert.Contains("TViX M-5100SH", details);
             Assert.Contains(": 480", details);
             Assert.DoesNotContain("Standard 720p", Offered("lstTemplates2"));
+            TemplatePane pane = (TemplatePane)typeof(frmTemplates).GetField("templates", BindingFlags.Instance | BindingFlags.NonPublic)
+                .GetValue(typeof(frmMain).GetField("Templates", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(main));
+            Assert.Empty(pane.GetItems());
 
             Options(page => ((ComboBox)page("General", "cbModel")).SelectedItem = AppConfig.Instance.Models.GetByName("TViX M-6500A"));
             Assert.Contains("Standard 720p", Offered("lstTemplates2"));
+            Gui.Pump(() => pane.GetItems().Count > 0);
         }
     }
 
