@@ -113,34 +113,6 @@ namespace Neodynamic.SDK
         }
     }
 
-    public class Rotate : Action
-    {
-        /// <summary>
-        /// Degrees clockwise; the image grows to hold the rotated corners, which stay transparent.
-        /// </summary>
-        public float Angle { get; set; } = 90;
-
-        internal override Bitmap Apply(Bitmap source)
-        {
-            double radians = Angle * Math.PI / 180;
-            double cos = Math.Abs(Math.Cos(radians));
-            double sin = Math.Abs(Math.Sin(radians));
-            int width = Math.Max(1, (int)Math.Round(source.Width * cos + source.Height * sin));
-            int height = Math.Max(1, (int)Math.Round(source.Width * sin + source.Height * cos));
-
-            Bitmap bmp = new Bitmap(width, height, PixelFormat.Format32bppArgb);
-            using (Graphics g = Graphics.FromImage(bmp))
-            {
-                g.InterpolationMode = InterpolationMode.HighQualityBicubic;
-                g.TranslateTransform(width / 2f, height / 2f);
-                g.RotateTransform(Angle);
-                g.TranslateTransform(-source.Width / 2f, -source.Height / 2f);
-                g.DrawImage(source, new Rectangle(0, 0, source.Width, source.Height));
-            }
-            return bmp;
-        }
-    }
-
     public class RoundCorners : Action
     {
         public int Radius { get; set; } = 20;

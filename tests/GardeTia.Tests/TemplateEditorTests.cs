@@ -128,10 +128,10 @@ namespace GardeTia.Tests
 
             ((TabControl)Find("tab")).SelectedIndex = 1;
             Click("btnActionAdd", "Resize");
-            Click("btnActionAdd", "Rotate");
+            Click("btnActionAdd", "RoundCorners");
             toolbox.lstActions.Items[0].Selected = true;
             Click("btnActionRemove");
-            Assert.Equal(new string[] { "Rotate" }, Listed("lstActions"));
+            Assert.Equal(new string[] { "RoundCorners" }, Listed("lstActions"));
 
             toolbox.SelectElement(names[0]);
             Click("btnElementRemove");
@@ -141,7 +141,7 @@ namespace GardeTia.Tests
             tpl.Load(editor.FileName);
             image.LoadXmlTemplate(tpl.ImageDrawTemplateXml);
             Assert.Equal(names[1], image.Elements.Single().Name);
-            Assert.IsType<Rotate>(image.Elements[0].Actions.Single());
+            Assert.IsType<RoundCorners>(image.Elements[0].Actions.Single());
         }
 
         [Fact]
