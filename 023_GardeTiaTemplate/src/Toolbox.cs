@@ -8,7 +8,7 @@ namespace GardeTia.Template
 {
     /// <summary>
     /// Dockable panel that edits the elements of an ImageDraw and each element's actions. Each
-    /// change raises MakeDirty, and changes to the element list also raise RenderImage.
+    /// change raises MakeDirty and RenderImage.
     /// </summary>
     public class Toolbox : WeifenLuo.WinFormsUI.Docking.DockContent
     {
@@ -36,7 +36,7 @@ namespace GardeTia.Template
         private ImageDraw image;
 
         /// <summary>
-        /// Raised after elements are added or removed so the host redraws the image.
+        /// Raised after elements or actions change so the host redraws the image.
         /// </summary>
         public event EventHandler RenderImage;
         public event EventHandler MakeDirty;
@@ -503,6 +503,9 @@ namespace GardeTia.Template
             ((Element)props.SelectedObject).Actions.Remove((Action)this.lstActions.SelectedItems[0].Tag);
             lstActions.Items.Remove(lstActions.SelectedItems[0]);
             actionProps.SelectedObject = null;
+            CheckActionButtons();
+            if (RenderImage != null)
+                RenderImage(this, new EventArgs());
 
             if (MakeDirty != null)
                 MakeDirty(this, new EventArgs());
@@ -557,9 +560,11 @@ namespace GardeTia.Template
             {
                 object newAction = Activator.CreateInstance((Type)dlg.Actions.SelectedItems[0].Tag);
                 ((Element)Elements.SelectedItems[0].Tag).Actions.Add((Action)newAction);
-                // The rebuilt list has no selection, so the action buttons stay as they were until
-                // the next selection change.
+                // The rebuilt list has no selection, so the action buttons follow that.
                 PopulateActions();
+                CheckActionButtons();
+                if (RenderImage != null)
+                    RenderImage(this, new EventArgs());
 
                 if (MakeDirty != null)
                     MakeDirty(this, new EventArgs());
@@ -579,6 +584,8 @@ namespace GardeTia.Template
             }
             // Keeps the moved row scrolled into view after the swap.
             Elements.EnsureVisible(Elements.SelectedItems[0].Index);
+            if (RenderImage != null)
+                RenderImage(this, new EventArgs());
 
             if (MakeDirty != null)
                 MakeDirty(this, new EventArgs());
@@ -595,6 +602,8 @@ namespace GardeTia.Template
                 image.Elements.Add((Element)item.Tag);
             }
             Elements.EnsureVisible(Elements.SelectedItems[0].Index);
+            if (RenderImage != null)
+                RenderImage(this, new EventArgs());
 
             if (MakeDirty != null)
                 MakeDirty(this, new EventArgs());
@@ -653,6 +662,8 @@ namespace GardeTia.Template
                 element.Actions.Add((Action)item.Tag);
             }
             lstActions.EnsureVisible(lstActions.SelectedItems[0].Index);
+            if (RenderImage != null)
+                RenderImage(this, new EventArgs());
 
             if (MakeDirty != null)
                 MakeDirty(this, new EventArgs());
@@ -670,6 +681,8 @@ namespace GardeTia.Template
                 element.Actions.Add((Action)item.Tag);
             }
             lstActions.EnsureVisible(lstActions.SelectedItems[0].Index);
+            if (RenderImage != null)
+                RenderImage(this, new EventArgs());
 
             if (MakeDirty != null)
                 MakeDirty(this, new EventArgs());
@@ -677,6 +690,8 @@ namespace GardeTia.Template
 
         private void actionProps_PropertyValueChanged(object s, PropertyValueChangedEventArgs e)
         {
+            if (RenderImage != null)
+                RenderImage(this, new EventArgs());
             if (MakeDirty != null)
                 MakeDirty(this, new EventArgs());
         }

@@ -126,6 +126,7 @@ namespace GardeTia
             this.SuspendLayout();
             this.itmTmp.Tag = oMIP;
             this.itmTmp.Name = oMIP.Name;
+            this.itmTmp.IsEnabled = !HelperEx.IsMovieInfoProviderDisabled(oMIP.Name);
             this.AddItemToTable();
             this.ResumeLayout();
         }
@@ -153,6 +154,7 @@ namespace GardeTia
             this.SuspendLayout();
             this.itmTmp.Tag = oLng;
             this.itmTmp.Name = oLng.Name;
+            this.itmTmp.CanEnable = false;
             this.AddItemToTable();
             this.ResumeLayout();
         }
@@ -364,9 +366,17 @@ namespace GardeTia
 
         private void btnEnable_Click(object sender, EventArgs e)
         {
+            // The same setting as Options › Movie, saved as Options saves it.
             if (this.itmSelected.IsEnabled)
             {
+                AppConfig.Instance.Settings.disabledMovieInfoProviders.Add(this.itmSelected.Name);
             }
+            else
+            {
+                AppConfig.Instance.Settings.disabledMovieInfoProviders.Remove(this.itmSelected.Name);
+            }
+            this.itmSelected.IsEnabled = !this.itmSelected.IsEnabled;
+            AppConfig.Instance.SaveSettings();
         }
 
         protected override void Dispose(bool disposing)

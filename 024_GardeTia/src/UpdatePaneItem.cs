@@ -26,6 +26,7 @@ namespace GardeTia
         private bool isUpdatable;
         private bool isNew;
         private bool isEnabled = true;
+        private bool canEnable = true;
         private bool selected;
         private UpdateItem updateInfo;
 
@@ -83,6 +84,15 @@ namespace GardeTia
             set { this.isEnabled = value; this.UpdateState(); }
         }
 
+        /// <summary>
+        /// False for a row with nothing to switch on or off (a language): it offers no Enable/Disable button.
+        /// </summary>
+        public bool CanEnable
+        {
+            get { return this.canEnable; }
+            set { this.canEnable = value; this.UpdateState(); }
+        }
+
         public bool Selected
         {
             get { return this.selected; }
@@ -108,7 +118,7 @@ namespace GardeTia
             this.btnInstall.Text = this.isNew ? AppConfig.L["UPDATER_INSTALL"] : AppConfig.L["UPDATER_UNINSTALL"];
             this.btnEnable.Text = this.isEnabled ? "Disable" : "Enable";
             this.btnInstall.Visible = this.selected;
-            this.btnEnable.Visible = this.selected && !this.isNew;
+            this.btnEnable.Visible = this.selected && !this.isNew && this.canEnable;
             this.btnUpdate.Visible = this.selected && this.isUpdatable;
             this.Height = this.selected ? HeightExpanded : HeightCollapsed;
             this.ResumeLayout();

@@ -133,6 +133,7 @@ namespace GardeTia
 			mnuSetTemplate.Text = AppConfig.L["MAIN_POPUP_SET_TEMPLATE"];
 			mnuMusicInformation.Text = AppConfig.L["MAIN_POPUP_MUSIC_INFORMATION"];
 			mnuGetMusicInformation.Text = AppConfig.L["MAIN_POPUP_GET_MUSIC_INFORMATION"];
+			mnuEditMusicInformation.Text = AppConfig.L["MAIN_POPUP_EDIT_MUSIC_INFORMATION"];
 			mnuSetTemplateMusicInformation.Text = AppConfig.L["MAIN_POPUP_SET_TEMPLATE"];
 			mnuSetFolderEffect.Text = AppConfig.L["MAIN_POPUP_SET_FOLDER_EFFECT"];
 			mnuRefresh.Text = AppConfig.L["MAIN_POPUP_REFRESH"];
@@ -1204,7 +1205,7 @@ namespace GardeTia
 			else if (e.KeyCode == Keys.F5 && AppConfig.Instance.Connection != null)
 			{
 				StopCoverWorker();
-				ShowContent(currentDir);
+				mnuRefresh_Click(sender, e);
 				e.Handled = true;
 			}
 			else if (e.KeyCode == Keys.Back)
@@ -1435,6 +1436,45 @@ namespace GardeTia
             }
 		}
 
+		/// <summary>
+		/// Allows us to change the current MusicInfo.gardetia, and renders the background again with the album's template
+		/// </summary>
+		private void mnuEditMusicInformation_Click(object sender, EventArgs e)
+		{
+			string infoFile = Helper.PathCombine(currentDir, "MusicInfo.gardetia");
+			AlbumInfo albumInfo = Helper.LoadAlbumInfo(infoFile, AppConfig.Instance.Connection);
+			if (albumInfo == null)
+			{
+				Log.Write("ERROR Loading MusicInfo for " + infoFile);
+				return;
+			}
+
+			frmEditMusicInfo frmEditMusic = new frmEditMusicInfo(ref albumInfo);
+			if (frmEditMusic.ShowDialog() == DialogResult.OK)
+			{
+				this.Cursor = Cursors.WaitCursor;
+				Helper.SaveAlbumInfo(infoFile, albumInfo, AppConfig.Instance.Connection);
+
+				string tplFile = Path.Combine(Path.Combine(AppConfig.Instance.PathTemplatesMusic, albumInfo.Template == string.Empty ? "Standard 720p" : albumInfo.Template), "template.xml");
+				if (File.Exists(tplFile))
+				{
+					GardeTia.Template.Template tpl = new GardeTia.Template.Template();
+					tpl.Load(tplFile);
+
+					if (imgBg != null) imgBg.Dispose();
+					imgBg = null;
+
+					ApplyMusicTemplate(tpl, currentDir);
+					FitBackgroundImage(AppConfig.Instance.Settings.BgAutoResize);
+				}
+				else
+				{
+					MessageBox.Show(AppConfig.L["ERROR_TEMPLATE_NOT_FOUND"], "GardeTia", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+				}
+				this.Cursor = Cursors.Default;
+			}
+		}
+
 		#endregion
 
 		#region Scaling the background image after resizing
@@ -1533,9 +1573,13 @@ namespace GardeTia
 
 		#region Refreshing the current content listing
 
+		/// <summary>
+		/// Reloads the current folder the way navigation does, so the tree's children follow the listing too.
+		/// </summary>
 		private void mnuRefresh_Click(object sender, EventArgs e)
 		{
-			ShowContent(currentDir);
+			if (DirectoryChanged != null)
+				DirectoryChanged(this, currentDir);
 		}
 
 		#endregion
@@ -1810,6 +1854,7 @@ namespace GardeTia
 			this.mnuEditMusicInformation.Name = "mnuEditMusicInformation";
 			this.mnuEditMusicInformation.Size = new System.Drawing.Size(204, 22);
 			this.mnuEditMusicInformation.Text = "Edit Music Information...";
+			this.mnuEditMusicInformation.Click += new System.EventHandler(this.mnuEditMusicInformation_Click);
 			// 
 			// mnuSetTemplateMusicInformation
 			// 

@@ -106,6 +106,11 @@ namespace GardeTia
        }
 
        public void SelectNode(object sender, string Directory) {
+          // The current folder itself (Refresh) is loaded again.
+          if (string.Compare(Directory, (string) this.tree.SelectedNode.Tag, true) == 0) {
+             this.tree_AfterSelect(this, new TreeViewEventArgs(this.tree.SelectedNode));
+             return;
+          }
           foreach (TreeNode node in this.tree.SelectedNode.Nodes) {
              if (string.Compare(Directory, (string) node.Tag, true) == 0) {
                 this.tree.SelectedNode = node;

@@ -8,11 +8,20 @@ namespace WebSites
 {
     public static class Cover
     {
+        // libgdiplus' text drawing is not safe from several threads at once: one request draws at a time.
+        private static readonly object drawing = new object();
+
         /// <summary>
         /// A JPEG of the given size in a colour taken from the title, with the title and the second line
         /// written on it, inside a white margin of the given width (0 for none).
         /// </summary>
         public static byte[] Draw(string title, string second, int width, int height, int margin)
+        {
+            lock (drawing)
+                return DrawLocked(title, second, width, height, margin);
+        }
+
+        private static byte[] DrawLocked(string title, string second, int width, int height, int margin)
         {
             int hash = 0;
             foreach (char c in title)

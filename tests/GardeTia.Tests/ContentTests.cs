@@ -249,6 +249,40 @@ namespace GardeTia.Tests
             });
         }
 
+        [Fact]
+        public void EditMusicInformationSavesTheAlbumAndRendersItsBackground()
+        {
+            string dir = Path.Combine(root, "Album"), info = Path.Combine(dir, "MusicInfo.gardetia"), bg = Path.Combine(dir, "TViX.jpg");
+            Directory.CreateDirectory(dir);
+            Helper.SaveAlbumInfo(info, new AlbumInfo { Title = "Old", Artist = "Band", Year = "1990" }, new FileConnection());
+            OnUi(() =>
+            {
+                view.ShowContent(dir);
+                foreach (string button in new[] { "btnOK", "btnCancel" })
+                {
+                    byte[] before = File.Exists(bg) ? File.ReadAllBytes(bg) : new byte[0];
+                    string text = File.ReadAllText(info);
+                    Gui.WithDialogs(() => Call(view, "mnuEditMusicInformation_Click", view, EventArgs.Empty), f =>
+                    {
+                        f.Controls["txtTitle"].Text = "New " + button;
+                        f.Controls["txtYear"].Text = "2001";
+                        ((Button)f.Controls[button]).PerformClick();
+                    });
+                    if (button == "btnCancel")
+                    {
+                        Assert.Equal(text, File.ReadAllText(info));
+                        Assert.Equal(before, File.ReadAllBytes(bg));
+                    }
+                    else
+                    {
+                        AlbumInfo saved = Helper.LoadAlbumInfo(info, new FileConnection());
+                        Assert.Equal(new[] { "New btnOK", "Band", "2001", "Standard 720p" }, new[] { saved.Title, saved.Artist, saved.Year, saved.Template });
+                        Assert.Equal(new Size(1280, 720), SizeOf(bg));
+                    }
+                }
+            });
+        }
+
         private void Drop(string name, DataObject data, DragDropEffects effect)
         {
             Pump(() => Item(name).Bounds.Width > 0);

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using GardeTia.Common;
 using Xunit;
@@ -106,6 +107,14 @@ namespace GardeTia.Tests
                     Assert.Equal(new[] { "Alien (1979)", "Heat (1995)", "Other", "readme.txt" }, list.Items.Cast<ListViewItem>().Select(i => i.Text));
                     Assert.Equal(Helper.PathCombine(root, "Alien (1979)"), ((ListingObject)list.Items[0].Tag).FullName);
                     Assert.Equal(3, Find<TreeView>(frm).First().Nodes[0].Nodes.Count);
+
+                    // F5 lists a folder made since in the tree too, so that it opens.
+                    Directory.CreateDirectory(Path.Combine(root, "Gamma", "inside"));
+                    frmContent view = Find<frmContent>(frm).First();
+                    view.lstFolder_KeyDown(list, new KeyEventArgs(Keys.F5));
+                    list.Items.Cast<ListViewItem>().First(i => i.Text == "Gamma").Selected = true;
+                    typeof(frmContent).GetMethod("lstFolder_MouseDoubleClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(view, new object[] { list, new MouseEventArgs(MouseButtons.Left, 2, 0, 0, 0) });
+                    Assert.Contains("inside", list.Items.Cast<ListViewItem>().Select(i => i.Text));
                 }
             }
             finally

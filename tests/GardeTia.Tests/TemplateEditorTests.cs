@@ -123,12 +123,18 @@ namespace GardeTia.Tests
             Click("btnElementAdd", "TextElement");
             string[] names = Listed("Elements");
             toolbox.SelectElement(names[1]);
+            Image shown = editor.BackgroundImage;
             Click("btnElementMoveUp");
             Assert.Equal(new string[] { names[1], names[0] }, Listed("Elements"));
+            Assert.NotSame(shown, editor.BackgroundImage);
 
             ((TabControl)Find("tab")).SelectedIndex = 1;
             Click("btnActionAdd", "Resize");
+            shown = editor.BackgroundImage;
             Click("btnActionAdd", "RoundCorners");
+            Assert.NotSame(shown, editor.BackgroundImage);
+            // Nothing is selected after an add, so Remove can't be pressed on no action.
+            Assert.False(Find("btnActionRemove").Enabled);
             toolbox.lstActions.Items[0].Selected = true;
             Click("btnActionRemove");
             Assert.Equal(new string[] { "RoundCorners" }, Listed("lstActions"));

@@ -125,6 +125,38 @@ namespace GardeTia.Tests
         }
 
         [Fact]
+        public void DisableAndEnableSwitchTheProviderInTheSavedSettings()
+        {
+            File.Copy(Path.Combine(folder, "package", Name + "Provider.dll"), installed);
+            AppConfig.Instance.Providers.Load(AppConfig.Instance.PathProviders);
+            string settings = Path.Combine(AppConfig.Instance.PathApplication, "Settings.xml");
+            using (frmUpdate frm = new frmUpdate())
+            {
+                frm.Show();
+                Button enable = (Button)Row(frm).Controls.Find("btnEnable", true)[0];
+                ((UpdatePane)frm.Controls.Find("upMovie", true)[0]).OnSelection(Row(frm), EventArgs.Empty);
+                enable.PerformClick();
+                Assert.Equal("Enable", enable.Text);
+                Assert.True(HelperEx.IsMovieInfoProviderDisabled(Name));
+                Assert.Contains("<string>" + Name + "</string>", File.ReadAllText(settings));
+                enable.PerformClick();
+                Assert.Equal("Disable", enable.Text);
+                Assert.False(HelperEx.IsMovieInfoProviderDisabled(Name));
+            }
+            // A language's row has nothing to switch.
+            using (frmUpdate frm = new frmUpdate())
+            {
+                frm.Show();
+                Gui.Call(frm, "btnLanguage_Click");
+                UpdatePane languages = (UpdatePane)frm.Controls.Find("upLanguages", true)[0];
+                UpdatePaneItem row = languages.Controls.Find("tplContent", false)[0].Controls.OfType<UpdatePaneItem>().First();
+                languages.OnSelection(row, EventArgs.Empty);
+                Assert.True(row.Controls.Find("btnInstall", true)[0].Visible);
+                Assert.False(row.Controls.Find("btnEnable", true)[0].Visible);
+            }
+        }
+
+        [Fact]
         public void UninstallMovesTheProviderAsideAndDropsIt()
         {
             File.Copy(Path.Combine(folder, "package", Name + "Provider.dll"), installed);
