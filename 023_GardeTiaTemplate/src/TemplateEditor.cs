@@ -258,8 +258,9 @@ namespace GardeTia.Template
                 if (Toolbox != null)
                     Toolbox.RefreshToolbox(image);
             }
-            catch(Exception)
+            catch(Exception ex)
             {
+                MessageBox.Show("Error " + ex.Message);
             }
         }
 

@@ -346,6 +346,9 @@ namespace GardeTia.Template
 
             this.actionProps.SelectedObject = null;
             this.props.SelectedObject = null;
+            // PopulateElementsList already selected the first row; unselecting it makes the selection below refill
+            // the grid and the action list that were just cleared.
+            this.Elements.SelectedItems.Clear();
             //, select the first element
             if (this.Elements.Items.Count > 0)
                 this.Elements.Items[0].Selected = true;

@@ -114,6 +114,16 @@ namespace GardeTia.Tests
             editor.LoadTemplate(editor.FileName);
             Assert.Equal(names, Listed("Elements"));
             Assert.Equal(new string[] { "TextElement", "ImageElement" }, toolbox.Elements.Items.Cast<ListViewItem>().Select(i => i.SubItems[1].Text));
+            Assert.Same(toolbox.Elements.Items[0].Tag, ((PropertyGrid)Find("props")).SelectedObject);
+
+            // A file that is no template is told of.
+            Form box = null;
+            Timer timer = new Timer { Interval = 50 };
+            timer.Tick += delegate { box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal); if (box != null) { timer.Stop(); box.DialogResult = DialogResult.OK; } };
+            timer.Start();
+            editor.LoadTemplate(png);
+            timer.Dispose();
+            Assert.NotNull(box);
         }
 
         [Fact]
