@@ -95,7 +95,7 @@ namespace GardeTia
             List<string> findedLinks = new List<string>();
 
             string[] patterns = new string[] { "popular titles.*?<table>(.*?)</table>",
-                "titles \\(exact matches.*?<table>(.*?)</table>" };
+                "titles \\(exact matches.*?<table>(.*?)</table>", "titles \\(approx matches.*?<table>(.*?)</table>" };
             foreach (string pattern in patterns)
             {
                 Regex regex = new Regex(pattern, RegexOptions.IgnoreCase | RegexOptions.Multiline);

@@ -99,6 +99,8 @@ namespace GardeTia
 
             WebClient client = new WebClient();
             client.Headers[HttpRequestHeader.UserAgent] = "Mozilla/4.0 (compatible; MSIE 6.0; Windows NT 5.1)";
+            if (proxy != null)
+                client.Proxy = proxy;
 
             // The home page is fetched before the search, and its response is ignored. Only the
             // request itself happens; nothing from it is read.
@@ -119,7 +121,7 @@ namespace GardeTia
 
             // Only links with a digit after "/filme/" are counted as film results. Each match
             // becomes one result, so a film linked twice gives two entries.
-            Regex regex = new Regex("<a href=\"(/filme/\\d.*?/.*?)\">", RegexOptions.IgnoreCase | RegexOptions.Multiline);
+            Regex regex = new Regex("<a href=\"(/filme/\\d.*?/.*?)\">(.*?)</a>", RegexOptions.IgnoreCase | RegexOptions.Multiline);
             MatchCollection mc = regex.Matches(responsebody);
             
             MovieInfoSearchResult result;
@@ -128,6 +130,7 @@ namespace GardeTia
             {
                 result = new MovieInfoSearchResult();
                 result.Link = "http://www.moviemaze.de" + m.Groups[1].Value;
+                result.Title = HttpUtility.HtmlDecode(m.Groups[2].Value).Trim();
 
                 Results.Add(result);
             }           

@@ -51,6 +51,8 @@ namespace GardeTia
             // heuristics: get a session cookie from the home page
             WebClient request = new WebClient();
             request.Headers[HttpRequestHeader.UserAgent] = "Mozilla/4.0 (compatible; MSIE 6.0; Windows NT 5.1)";
+            if (proxy != null)
+                request.Proxy = proxy;
             // The session cookie from this home page request is sent with both search requests
             // below. Without it the results page would not belong to the same session as the
             // query.

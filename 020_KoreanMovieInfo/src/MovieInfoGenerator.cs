@@ -118,8 +118,6 @@ namespace KoreanMovieInfo
                     HtmlNode tblContents = Utility.FindNode(divContents, HTMLElement.TABLE);
                     if (tblContents != null)
                     {
-                        // FindNode may return null here and tdPlot is dereferenced below without a
-                        // check, so a table without a td ends in an exception.
                         HtmlNode tdPlot = Utility.FindNode(tblContents, HTMLElement.TD);
                         HtmlNode plotTxt = Utility.FindNode(tdPlot, HTMLElement.A);
                         // When the cell opens with a link, the plot is taken as the node right
@@ -129,7 +127,7 @@ namespace KoreanMovieInfo
                         {                            
                             plotTxt = plotTxt.NextSibling;
                         }
-                        else if (tdPlot.HasChildNodes)
+                        else if (tdPlot != null && tdPlot.HasChildNodes)
                         {
                             plotTxt = tdPlot.ChildNodes[0];
                         }

@@ -178,7 +178,7 @@ namespace KoreanMovieInfo
                         {
                             plotTxt = plotTxt.NextSibling;
                         }
-                        else if (tdPlot.HasChildNodes)
+                        else if (tdPlot != null && tdPlot.HasChildNodes)
                         {
                             plotTxt = tdPlot.ChildNodes[0];
                         }

@@ -42,7 +42,7 @@ namespace GardeTia.Tests
             Assert.Equal("http://www.imdb.com/title/tt1139797/", m.IMDBLink);
         }
 
-        /// <summary>Casablanca has exactly one poster, and it has a large version.</summary>
+        /// <summary>Casablanca has exactly one poster, and it has a large version; "Casa Blanca" finds it among approximate matches.</summary>
         [Fact]
         public void ImpAwards()
         {
@@ -51,6 +51,7 @@ namespace GardeTia.Tests
             Assert.Equal("1942", m.Year);
             Assert.Equal("http://www.impawards.com/1942/posters/casablanca_xlg.jpg", m.CoverLinkFront);
             Assert.Empty(m.Covers);
+            Assert.Equal("Casablanca", Assert.Single(sites.Provider<IMovieProviderExt>("IMPAwardsProvider.dll", "IMPAwards").Search("Casa Blanca")).Title);
         }
 
         /// <summary>The shop lists "Matrix, The" and rates 5,22 out of 6.</summary>
@@ -87,7 +88,7 @@ namespace GardeTia.Tests
             Assert.Equal("http://posters.motechnet.com/covers/tt0364569_largeCover.jpg", m.CoverLinkFront);
         }
 
-        /// <summary>A search word with a space reaches the site as typed.</summary>
+        /// <summary>A search word with a space reaches the site as typed; the hit carries its title, also through the provider's proxy alone.</summary>
         [Fact]
         public void MovieMaze()
         {
@@ -98,9 +99,10 @@ namespace GardeTia.Tests
             Assert.Equal("136", m.Runtime);
             Assert.StartsWith("A programmer who hacks", m.Plot);
             Assert.Equal(new[] { "Action", "Sci-Fi" }, m.Genres);
+            Assert.Equal("The Matrix", Assert.Single(sites.SearchThroughProxyOnly("MovieMazeProvider.dll", "MovieMaze.de", "The Matrix")).Title);
         }
 
-        /// <summary>A Danish film, so plot and genres don't hang on "Verenigde Staten".</summary>
+        /// <summary>A Danish film, so plot and genres don't hang on "Verenigde Staten"; the search works through the provider's proxy alone.</summary>
         [Fact]
         public void MovieMeter()
         {
@@ -114,6 +116,7 @@ namespace GardeTia.Tests
             Assert.Equal(new[] { "Ulrich Thomsen", "Henning Moritzen", "Thomas Bo Larsen", "Paprika Steen" }, m.Actors);
             Assert.Equal(new[] { "Thomas Vinterberg" }, m.Directors);
             Assert.Equal("http://www.moviemeter.nl/images/covers/1000/1004.jpg", m.CoverLinkFront);
+            Assert.Single(sites.SearchThroughProxyOnly("MovieMeterProvider.dll", "MovieMeter", "Festen"));
         }
 
         [Fact]

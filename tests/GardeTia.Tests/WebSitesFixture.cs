@@ -45,6 +45,22 @@ namespace GardeTia.Tests
             return provider.Get(found[0].Link);
         }
 
+        /// <summary>
+        /// Searches one movie provider with the stand-in reachable only through the provider's Proxy, not the default proxy.
+        /// </summary>
+        public List<MovieInfoSearchResult> SearchThroughProxyOnly(string dll, string name, string title)
+        {
+            WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:1");
+            try
+            {
+                return Provider<IMovieProviderExt>(dll, name).Search(title);
+            }
+            finally
+            {
+                WebRequest.DefaultWebProxy = Proxy;
+            }
+        }
+
         public void Dispose()
         {
             Server.Dispose();

@@ -49,19 +49,23 @@ namespace WebSites
             return "http://ia.media.imdb.com/images/M/" + movie.ImdbId + "._V1._SY" + height + "_.jpg";
         }
 
-        /// <summary>Popular titles are all hits, exact matches those whose title is the query; each table on one line.</summary>
+        /// <summary>Popular titles are all hits, exact matches those whose title is the query; each table on one line. With no
+        /// hit, approximate matches are the titles that hold the query with its spaces taken out.</summary>
         private string SearchPage(string query)
         {
             List<Movie> popular = Catalogue.SearchMovies(query).FindAll(movie => movie.ImdbId.Length > 0);
             List<Movie> exact = popular.FindAll(movie => string.Equals(movie.Title, query.Trim(), StringComparison.OrdinalIgnoreCase)
                 || string.Equals(movie.OriginalTitle, query.Trim(), StringComparison.OrdinalIgnoreCase));
+            List<Movie> approx = popular.Count > 0 ? new List<Movie>() : Catalogue.SearchMovies(query.Replace(" ", "")).FindAll(movie => movie.ImdbId.Length > 0);
             StringBuilder page = new StringBuilder();
             page.Append("<html>\n<head>\n<meta name=\"title\" content=\"IMDb Title Search\">\n<title>IMDb Title Search</title>\n</head>\n<body>\n");
             if (popular.Count > 0)
                 page.Append("<p><b>Popular Titles</b> (Displaying " + popular.Count + " Results)" + Table(popular) + "</p>\n");
             if (exact.Count > 0)
                 page.Append("<p><b>Titles (Exact Matches)</b> (Displaying " + exact.Count + " Results)" + Table(exact) + "</p>\n");
-            if (popular.Count == 0)
+            if (approx.Count > 0)
+                page.Append("<p><b>Titles (Approx Matches)</b> (Displaying " + approx.Count + " Results)" + Table(approx) + "</p>\n");
+            if (popular.Count == 0 && approx.Count == 0)
                 page.Append("<h1 class=\"findHeader\">No Matches.</h1>\n");
             page.Append("</body>\n</html>\n");
             return page.ToString();
