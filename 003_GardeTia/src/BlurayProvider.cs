@@ -215,7 +215,7 @@ namespace GardeTia
         private string getRunTime(string page)
         {
             // This takes the first number followed by " min " anywhere on the page.
-            Regex regRuntime = new Regex("\\s(\\d.*)\\smin\\s", RegexOptions.IgnoreCase | RegexOptions.Multiline);
+            Regex regRuntime = new Regex("\\s(\\d+)\\smin\\s", RegexOptions.IgnoreCase | RegexOptions.Multiline);
             Match mRuntime = regRuntime.Match(page);
             if (mRuntime.Success)
                 return mRuntime.Groups[1].Value;

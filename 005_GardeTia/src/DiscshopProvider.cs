@@ -11,7 +11,7 @@ namespace GardeTia
         /// %TITLE% is the only placeholder and is replaced by the encoded search title; every other
         /// filter is fixed.
         /// </summary>
-        public const string DISCSHOP_SEARCH = "http://www.discshop.se/advanced_search.php?title=%TITLE%&person_1=&condition_person=AND&person_2=&year1=1900&year2=2010&country=&keyword_1=&condition_key=AND&keyword_2=&price_1=0&price_2=5000&subtitles=&soundsystem_1=&soundsystem_2=&media_type=&distributor=&origin=&package=&action=search&type=movies";
+        public const string DISCSHOP_SEARCH = "http://www.discshop.se/advanced_search.php?title=%TITLE%&person_1=&condition_person=AND&person_2=&year1=1900&year2=&country=&keyword_1=&condition_key=AND&keyword_2=&price_1=0&price_2=5000&subtitles=&soundsystem_1=&soundsystem_2=&media_type=&distributor=&origin=&package=&action=search&type=movies";
 
         #region Members
 
@@ -160,6 +160,8 @@ namespace GardeTia
             // straight away.
             Uri ss = new Uri(url);
             System.Net.WebRequest reqProxy = System.Net.WebRequest.Create(url);
+            if (proxy != null)
+                reqProxy.Proxy = proxy;
             System.Net.WebResponse rr = reqProxy.GetResponse();
             // Only Link is updated to the final address after a redirect; the page below is still
             // downloaded from the address that was passed in.

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -86,9 +87,7 @@ namespace Sratim.co.il
             }
             catch (Exception ex)
             {
-                // oProxy is dereferenced here, so a null proxy turns an ordinary download failure
-                // into a NullReferenceException.
-                tempURLGet =  "error on url: " + sUrl + " (through " + oProxy.ToString() + ")\r\n"
+                tempURLGet =  "error on url: " + sUrl + " (through " + oProxy + ")\r\n"
                     + ex.Message + "\r\n";
             }
             // Dispose is reached on both paths because the catch swallows every exception.
@@ -195,13 +194,13 @@ namespace Sratim.co.il
         public static string TransformRating(string sRating, float iRatio = 2.0F)
         {
             string tempTransformRating;
+            float fRating;
             tempTransformRating = "0";
-            // The comma swap relies on the current culture using ',' as decimal separator;
-            // IsNumeric and ToSingle both parse with that culture.
-            sRating = sRating.Replace(".", ",");
-            if (Information.IsNumeric(sRating))
+            // A comma is taken as the decimal separator too; the value is parsed in the invariant culture.
+            sRating = sRating.Replace(",", ".");
+            if (float.TryParse(sRating, NumberStyles.Float, CultureInfo.InvariantCulture, out fRating))
             {
-                tempTransformRating = ((string)(Conversions.ToSingle(sRating) * iRatio).ToString());
+                tempTransformRating = ((string)(fRating * iRatio).ToString());
             }
             return tempTransformRating;
         }

@@ -176,9 +176,8 @@ namespace Sratim.co.il
 
             // get results
             int i = 0;
-            // The title is encoded with the system default code page, not UTF-8, before it goes
-            // into the query string.
-            Title = System.Web.HttpUtility.UrlEncode(Title, Encoding.Default);
+            // The title is encoded as UTF-8, the site's encoding, before it goes into the query string.
+            Title = System.Web.HttpUtility.UrlEncode(Title, Encoding.UTF8);
             sUrl = Utility.FixUrl(string.Format(s_Url_Recherche, Title));
             sResult = mUtils.URLGet(sUrl, oWebProxy, Encoding.UTF8);
 

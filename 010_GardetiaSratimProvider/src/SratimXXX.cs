@@ -37,9 +37,7 @@ namespace GardetiaSratimProvider
                 request = (HttpWebRequest)WebRequest.Create(Url);
                 request.Timeout = 40000;
                 request.Proxy = Proxy;
-                // Redirects are not followed. A moved page therefore comes back as a response with
-                // little or no matching markup, and the fields stay empty.
-                request.AllowAutoRedirect = false;
+                request.AllowAutoRedirect = true;
 
                 response = (HttpWebResponse)request.GetResponse();
                 stream = new StreamReader(response.GetResponseStream());
@@ -60,7 +58,7 @@ namespace GardetiaSratimProvider
 
                 try
                 {
-                    movie.Plot = HttpUtility.HtmlDecode(Regex.Replace(Regex.Match(html, "(?<=<div id=\"profilememo\" style=\"font-size:14px;text-align:justify;\">).*?(?=</div>)").Value, "<[^>]*>", ""));
+                    movie.Plot = HttpUtility.HtmlDecode(Regex.Replace(Regex.Match(html, "(?<=<div id=\"profilememo\" style=\"font-size:14px;text-align:justify;\">).*?(?=</div>)", RegexOptions.Singleline).Value, "<[^>]*>", ""));
                 }
                 catch (Exception ex) { movie.Plot = ""; }
 
@@ -178,8 +176,7 @@ namespace GardetiaSratimProvider
 
             try
             {
-                // The title is appended as it is, without URL encoding.
-                request = (HttpWebRequest)HttpWebRequest.Create(SearchURL + Title);
+                request = (HttpWebRequest)HttpWebRequest.Create(SearchURL + HttpUtility.UrlEncode(Title));
                 request.Timeout = 40000;
                 request.Proxy = Proxy;
 

@@ -37,7 +37,7 @@ namespace GardeTia
             // URL-encoding, so non-ASCII letters are sent as that code page's bytes rather than
             // UTF-8.
             string searchUrl = SEARCH_ADVANCED.Replace("%ARTIST%", System.Web.HttpUtility.UrlEncode(System.Text.Encoding.Default.GetBytes(Artist)));
-            searchUrl = searchUrl.Replace("%ALBUM%", System.Web.HttpUtility.UrlEncode(System.Text.Encoding.Default.GetBytes(Album)));
+            searchUrl = searchUrl.Replace("%ALBUM%", System.Web.HttpUtility.UrlEncode(System.Text.Encoding.Default.GetBytes(Album ?? string.Empty)));
             string page = Utility.GetPage(searchUrl, proxy);
             // Each result row yields the product link in group 1 and the visible title in group 2;
             // lazy quantifiers keep a match inside a single anchor.
@@ -47,6 +47,7 @@ namespace GardeTia
             {
                 AlbumInfoSearchResult albumInfo = new AlbumInfoSearchResult();
                 albumInfo.Link = match.Groups[1].Value;
+                albumInfo.Title = System.Web.HttpUtility.HtmlDecode(match.Groups[2].Value);
                 // Remove extras from cdon (tshirt/hoodies etc)
                 if (!match.Groups[2].Value.Contains("Hoodie") && !match.Groups[2].Value.Contains("T-Shirt"))
                     retVal.Add(albumInfo);

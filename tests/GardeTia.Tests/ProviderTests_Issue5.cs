@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Net;
 using Xunit;
 
 namespace GardeTia.Tests
@@ -75,6 +76,7 @@ namespace GardeTia.Tests
         {
             IMusicProvider provider = sites.Provider<IMusicProvider>("CDONSEProvider.dll", "CDON.SE");
             AlbumInfoSearchResult hit = Assert.Single(provider.Search("ABBA", "Arrival"));
+            Assert.Equal("Arrival", hit.Title);
             AlbumInfo a = provider.Get(hit.Link);
             Assert.Equal("ABBA", a.Artist);
             Assert.Equal("Arrival", a.Title);
@@ -96,6 +98,18 @@ namespace GardeTia.Tests
             Assert.Equal(4, m.Actors.Count);
             Assert.Equal(new[] { "Denmark" }, m.Countries);
             Assert.Equal("http://www.discshop.se/img/front_large/1004.jpg", m.CoverLinkFront);
+
+            // The redirect check goes through the provider's proxy too, with no default proxy to reach the site.
+            IWebProxy defaultProxy = WebRequest.DefaultWebProxy;
+            WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:1");
+            try { Assert.Equal("Festen", sites.SearchAndGet("DiscshopProvider.dll", "Discshop", "Festen").Title); }
+            finally { WebRequest.DefaultWebProxy = defaultProxy; }
+
+            // A film of a recent year is found too.
+            WebSites.Movie recent = new WebSites.Movie { Id = "1099", Title = "Jagten", Year = "2012" };
+            sites.Server.Catalogue.Movies.Add(recent);
+            try { Assert.Equal("2012", sites.SearchAndGet("DiscshopProvider.dll", "Discshop", "Jagten").Year); }
+            finally { sites.Server.Catalogue.Movies.Remove(recent); }
         }
 
         [Fact]

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -45,6 +46,14 @@ namespace GardeTia.Tests
             Assert.DoesNotContain(mi.Directors.Concat(mi.Actors), n => n.IndexOfAny(new[] { '\r', '\n' }) >= 0);
             Assert.Equal("http://www.sratim.co.il/Photos/Movies/1001.jpg", mi.CoverLinkFront);
             Assert.Empty(p.Search("Nosuchfilm"));
+
+            // A failed download without a proxy comes back as text; a rating with a decimal point is doubled.
+            Type utils = p.GetType().Assembly.GetType("Sratim.co.il.mUtils");
+            Assert.StartsWith("error on url", (string)utils.GetMethod("URLGet").Invoke(null, new object[] { "http://127.0.0.1:1/", null, System.Text.Encoding.UTF8, "", true }));
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("en-US");
+            try { Assert.Equal("8.7", utils.GetMethod("TransformRating").Invoke(null, new object[] { "4.35", 2f })); }
+            finally { CultureInfo.CurrentCulture = culture; }
         }
 
         [Fact]
@@ -76,6 +85,12 @@ namespace GardeTia.Tests
             Assert.Equal("2002", mi.Year);
             Assert.Equal("", mi.CoverLinkFront);
             Assert.Empty(p.Search("Nosuchfilm"));
+
+            // A '+' in the title reaches the site as written.
+            WebSites.Movie plus = new WebSites.Movie { Id = "1099", Title = "Romeo + Juliet", HebrewTitle = "", Year = "1996" };
+            sites.Server.Catalogue.Movies.Add(plus);
+            try { Assert.Equal("Romeo + Juliet", p.Search("Romeo + Juliet").Single().Title); }
+            finally { sites.Server.Catalogue.Movies.Remove(plus); }
         }
 
         [Fact]

@@ -1,4 +1,4 @@
-// Stand-in for www.discshop.se as the Discshop provider (005) reads it: the advanced search, the film
+// Stand-in for www.discshop.se as the Discshop provider (005) reads it: the advanced search (title and years), the film
 // address that redirects to the film page (the provider probes it and keeps the final address), the
 // film page and the large front cover. The pages have CRLF line endings.
 using System.Collections.Generic;
@@ -17,7 +17,13 @@ namespace WebSites
         public override Response Handle(Request request)
         {
             if (request.Path == "/advanced_search.php")
-                return Response.Html(SearchPage(Catalogue.SearchMovies(request.Query["title"])));
+            {
+                // The year fields, when given, limit the hits to that range of years.
+                List<Movie> found = Catalogue.SearchMovies(request.Query["title"]);
+                found.RemoveAll(movie => string.Compare(movie.Year, request.Query["year1"] ?? "") < 0
+                    || !string.IsNullOrEmpty(request.Query["year2"]) && string.Compare(movie.Year, request.Query["year2"]) > 0);
+                return Response.Html(SearchPage(found));
+            }
 
             Match m = Regex.Match(request.Path, "^/filmer/(\\d+)/?$");
             Movie movie = m.Success ? Catalogue.FindMovie(m.Groups[1].Value) : null;
