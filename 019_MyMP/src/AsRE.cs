@@ -70,7 +70,9 @@ namespace MyMP
             }
             else
             {
-                new Thread(IsMatchAsync);
+                Thread oThread = new Thread(IsMatchAsync);
+                oThread.Start();
+                oThread.Join();
             }
 
             return _IsMatch;
@@ -89,7 +91,9 @@ namespace MyMP
             }
             else
             {
-                new Thread(MatchesCountAsync);
+                Thread oThread = new Thread(MatchesCountAsync);
+                oThread.Start();
+                oThread.Join();
             }
 
             return _MatchesCount;

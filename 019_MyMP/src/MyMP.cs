@@ -394,7 +394,7 @@ namespace MyMP
                             {
                                 generes[i] = generes[i].Trim();
 
-                                if (oConfig.Genres_FirstUpper)
+                                if (oConfig.Genres_FirstUpper && generes[i] != "")
                                 {
                                     generes[i] = generes[i].Substring(0, 1).ToUpper() + generes[i].Substring(1);
                                 }
@@ -418,7 +418,7 @@ namespace MyMP
                             {
                                 countries[i] = countries[i].Trim();
 
-                                if (oConfig.Countries_FirstUpper)
+                                if (oConfig.Countries_FirstUpper && countries[i] != "")
                                     countries[i] = countries[i].Substring(0, 1).ToUpper() + countries[i].Substring(1);
                             }
                             oMovieInfo.Countries = countries;
@@ -440,7 +440,7 @@ namespace MyMP
                                 {
                                     directors[i] = directors[i].Trim();
 
-                                    if (oConfig.Directors_FirstUpper)
+                                    if (oConfig.Directors_FirstUpper && directors[i] != "")
                                     {
                                         directors[i] = directors[i].Substring(0, 1).ToUpper() + directors[i].Substring(1);
                                     }
@@ -462,7 +462,7 @@ namespace MyMP
                                 {
                                     actors[i] = actors[i].Trim();
 
-                                    if (oConfig.Actors_FirstUpper)
+                                    if (oConfig.Actors_FirstUpper && actors[i] != "")
                                     {
                                         actors[i] = actors[i].Substring(0, 1).ToUpper() + actors[i].Substring(1);
                                     }
@@ -495,7 +495,7 @@ namespace MyMP
 
                             // CoverLinkFront
                             sCoverUrl = Utils.GetRegexResult(sContent, s_Pattern_CoverLinkFront, "", 0, false);
-                            if (!sCoverUrl.StartsWith("http://"))
+                            if (sCoverUrl != "" && !sCoverUrl.StartsWith("http://") && !sCoverUrl.StartsWith("https://"))
                             {
                                 sCoverUrl = sUrl.Remove(sUrl.IndexOf("/", 8)) + sCoverUrl;
                             }

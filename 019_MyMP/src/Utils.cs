@@ -127,14 +127,14 @@ namespace MyMP
                 }
                 // Multiple Set-Cookie headers come back joined by commas. A piece that begins with
                 // a space is taken as the tail of an Expires date such as "Wed, 09 ..." and
-                // skipped. Only the name and the value up to the first ';' are kept, replacing any
-                // earlier value for that name.
+                // skipped, as is a piece without '='. Only the name and the value up to the first
+                // ';' are kept, replacing any earlier value for that name.
                 sCookie = objClient.ResponseHeaders["Set-Cookie"];
                 if ((bWithCookies) && sCookie != null)
                 {
                     foreach (string sSetCookie in sCookie.Split(",".ToCharArray(), StringSplitOptions.RemoveEmptyEntries))
                     {
-                        if (!sSetCookie.StartsWith(" "))
+                        if (!sSetCookie.StartsWith(" ") && sSetCookie.Contains("="))
                         {
                             if (dCookie.ContainsKey(sSetCookie.Split('=')[0])) dCookie.Remove(sSetCookie.Split('=')[0]);
                             dCookie.Add(sSetCookie.Split('=')[0], sSetCookie.Split('=')[1].Split(';')[0]);

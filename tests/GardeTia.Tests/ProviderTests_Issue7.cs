@@ -123,7 +123,8 @@ namespace GardeTia.Tests
         {
             string ini = Path.Combine(Path.GetTempPath(), "MovieDB_" + Guid.NewGuid().ToString("N") + ".ini");
             File.WriteAllText(ini, File.ReadAllText(Path.Combine(TestPaths.Providers, "MovieDB.ini"))
-                .Replace("<SearchUrls>", "<FilterEnabled>false</FilterEnabled><SearchUrls>").Replace("<Enabled>", "<MaxResult>2</MaxResult><Enabled>"));
+                .Replace("<SearchUrls>", "<FilterEnabled>false</FilterEnabled><Genres_FirstUpper>true</Genres_FirstUpper><SearchUrls>").Replace("<Enabled>", "<MaxResult>2</MaxResult><Enabled>"));
+            string page = ini + ".html";
             try
             {
                 Assembly asm = Assembly.LoadFrom(Path.Combine(TestPaths.Providers, "MyMP.dll"));
@@ -131,10 +132,16 @@ namespace GardeTia.Tests
                 p.Proxy = sites.Proxy;
                 // "the" is in The Matrix and Let the Right One In.
                 Assert.Equal(2, p.Search("the").Count);
+                // A blank piece in the genres does not stop the rest of the page being read.
+                File.WriteAllText(page, "<th>Genres</th><td>drama, , war</td><th>Countries</th><td>USA</td>");
+                MovieInfo mi = p.Get(new Uri(page).AbsoluteUri);
+                Assert.Equal("Drama", mi.Genres[0]);
+                Assert.Equal(new List<string> { "USA" }, mi.Countries);
             }
             finally
             {
                 File.Delete(ini);
+                File.Delete(page);
             }
         }
 
@@ -167,6 +174,9 @@ namespace GardeTia.Tests
         {
             MethodInfo strip = Assembly.LoadFrom(Path.Combine(TestPaths.Providers, "MyMP.dll")).GetType("MyMP.Utils").GetMethod("StripHTML");
             Assert.Equal("Lana Wachowski", strip.Invoke(null, new object[] { "<a href=\"/name\">Lana\nWachowski</a>" }));
+            object re = Activator.CreateInstance(strip.DeclaringType.Assembly.GetType("MyMP.AsRE"));
+            Assert.Equal(true, re.GetType().GetMethod("IsMatch").Invoke(re, new object[] { "b", "abc", true }));
+            Assert.Equal(2, re.GetType().GetMethod("MatchesCount").Invoke(re, new object[] { "a", "aba", true }));
         }
 
         [Fact]
