@@ -114,8 +114,9 @@ namespace GardeTia
           }
         }
       }
-      catch
+      catch (Exception error)
       {
+        Log.Write("Error listing the templates (" + error.Message + ")");
       }
 
       return names;

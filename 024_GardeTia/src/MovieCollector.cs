@@ -112,6 +112,7 @@ namespace GardeTia
 		{
 			stpStartInfo = new STPStartInfo();
 			stpStartInfo.MinWorkerThreads = 1;
+			stpStartInfo.MaxWorkerThreads = threadCount;
 		}
 		#endregion
 
@@ -126,6 +127,7 @@ namespace GardeTia
 			smartThreadPool = new SmartThreadPool(stpStartInfo);
 
 			searchResult.Clear();
+			searchResultFanArt.Clear();
 
 			//scanning Movies
 			foreach (MovieInfo movieInfo in movies)
@@ -250,32 +252,40 @@ namespace GardeTia
 						string ffFileImageTemp = Path.Combine(Path.GetTempPath(), "tmp_" + ffMI.GUID + ".jpg");
 						string ffFileImageTempThumb = Path.Combine(Path.GetTempPath(), "tmp_thumb_" + ffMI.GUID + ".jpg");
 
-						Log.Write("Downloading cover picture '" + ffMI.CoverLinkFront + "' -> '" + ffFileImageTemp + "' (thread 0x" + ffThreadID + ")");
-
-						WebClient ffWebClient = new WebClient();
-						Stream ffResStream = ffWebClient.OpenRead(ffMI.CoverLinkFront);
-						Image ffImage = Image.FromStream(ffResStream);
-						if (provider.Name.StartsWith("Amazon", StringComparison.CurrentCultureIgnoreCase))
+						// Caught on its own so a bad front cover does not drop the movie result.
+						try
 						{
-							ffImage = Utility.AdjustAmazonCover(ffImage);
+							Log.Write("Downloading cover picture '" + ffMI.CoverLinkFront + "' -> '" + ffFileImageTemp + "' (thread 0x" + ffThreadID + ")");
+
+							WebClient ffWebClient = new WebClient();
+							Stream ffResStream = ffWebClient.OpenRead(ffMI.CoverLinkFront);
+							Image ffImage = Image.FromStream(ffResStream);
+							if (provider.Name.StartsWith("Amazon", StringComparison.CurrentCultureIgnoreCase))
+							{
+								ffImage = Utility.AdjustAmazonCover(ffImage);
+							}
+							ffImage.Save(ffFileImageTemp);
+							ffImage.Dispose();
+							ffResStream.Close();
+
+							//generating Thumbnails
+							if (OnStatusUpdate != null)
+								OnStatusUpdate(this, new MovieCollectorEventArgs(MovieCollectorStatus.DownloadingMovieInfo, mi));
+
+							Log.Write("Generating thumbnail image '" + ffFileImageTempThumb + "' Quality: " + AppConfig.Instance.Settings.CoverQuality + " (thread 0x" + ffThreadID + ")");
+							// The thumbnail is made from the saved file, not the downloaded image,
+							// which is already disposed.
+							Image ffTmp = Image.FromFile(ffFileImageTemp);
+							// Thumbnails are always 147 x 200.
+							Image ffTmpThumb = HelperEx.ResizeImage(ffTmp, 147, 200);
+							Utility.SaveJpeg(ffFileImageTempThumb, ffTmpThumb, AppConfig.Instance.Settings.CoverQuality);
+							ffTmpThumb.Dispose();
+							ffTmp.Dispose();
 						}
-						ffImage.Save(ffFileImageTemp);
-						ffImage.Dispose();
-						ffResStream.Close();
-
-						//generating Thumbnails
-						if (OnStatusUpdate != null)
-							OnStatusUpdate(this, new MovieCollectorEventArgs(MovieCollectorStatus.DownloadingMovieInfo, mi));
-
-						Log.Write("Generating thumbnail image '" + ffFileImageTempThumb + "' Quality: " + AppConfig.Instance.Settings.CoverQuality + " (thread 0x" + ffThreadID + ")");
-						// The thumbnail is made from the saved file, not the downloaded image,
-						// which is already disposed.
-						Image ffTmp = Image.FromFile(ffFileImageTemp);
-						// Thumbnails are always 147 x 200.
-						Image ffTmpThumb = HelperEx.ResizeImage(ffTmp, 147, 200);
-						Utility.SaveJpeg(ffFileImageTempThumb, ffTmpThumb, AppConfig.Instance.Settings.CoverQuality);
-						ffTmpThumb.Dispose();
-						ffTmp.Dispose();
+						catch (Exception e)
+						{
+							Log.Write("ERROR (thread 0x" + ffThreadID + "): " + e.Message);
+						}
 					}
 
 					// other covers

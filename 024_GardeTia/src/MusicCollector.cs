@@ -85,6 +85,7 @@ namespace GardeTia
         {
             stpStartInfo = new STPStartInfo();
             stpStartInfo.MinWorkerThreads = 1;
+            stpStartInfo.MaxWorkerThreads = threadCount;
         }
 
         #region Methods

@@ -478,6 +478,13 @@ namespace GardeTia
 						if (AppConfig.Instance.Connection.FileExists(Helper.PathCombine(currentDir, "upfolder.png")))
 						{
 							path = Helper.PathCombine(currentDir, "upfolder.png");
+							// Image.FromFile needs a local path, so an FTP upfolder.png is copied first.
+							if (currentDir.StartsWith("ftp://"))
+							{
+								string tmpFile = Path.Combine(Path.GetTempPath(), "tmp_" + Guid.NewGuid().ToString() + ".png");
+								AppConfig.Instance.Connection.CopyFile(path, tmpFile);
+								path = tmpFile;
+							}
 						}
 						else
 						{
@@ -743,14 +750,19 @@ namespace GardeTia
 				if (AppConfig.Instance.Connection.FileExists(backcoverFile))
 				{
 					string folderPath = Helper.PathCombine(Helper.PathCombine(currentDir, lvi.Text), "folder.jpg");
-					Image backcover = Image.FromFile(backcoverFile);
+					// Local temp files in between, so FTP folders work as well.
+					string tmpCover = Path.GetTempFileName(), tmpFolder = Path.GetTempFileName();
+					AppConfig.Instance.Connection.CopyFile(backcoverFile, tmpCover);
+					Image backcover = Image.FromFile(tmpCover);
 					Image imgFolder = HelperEx.ResizeImage(backcover, AppConfig.Instance.Model.Folder.ImageSize.Width, AppConfig.Instance.Model.Folder.ImageSize.Height);
-					Utility.SaveJpeg(folderPath, imgFolder, AppConfig.Instance.Settings.CoverQuality);
+					Utility.SaveJpeg(tmpFolder, imgFolder, AppConfig.Instance.Settings.CoverQuality);
+					AppConfig.Instance.Connection.CopyFile(tmpFolder, folderPath);
+					File.Delete(tmpFolder);
 
 					// Delete old folder.png, since we don't need it anymore and even worse, it lets options - folder.png perferred - fail
 					try
 					{
-						File.Delete(Helper.PathCombine(Helper.PathCombine(currentDir, lvi.Text), "folder.png"));
+						AppConfig.Instance.Connection.DeleteFile(Helper.PathCombine(Helper.PathCombine(currentDir, lvi.Text), "folder.png"));
 					}
 					catch
 					{
@@ -783,13 +795,19 @@ namespace GardeTia
 					// want to have a set folder.jpg be used "as is"
 					try
 					{
-						File.Delete(Helper.PathCombine(Helper.PathCombine(currentDir, lvi.Text), "folder.jpg"));
+						AppConfig.Instance.Connection.DeleteFile(Helper.PathCombine(Helper.PathCombine(currentDir, lvi.Text), "folder.jpg"));
 
 					}
 					catch
 					{
 					}
-					Helper.GenerateFolderEffect(backcoverFile, folderPath, xd.SelectSingleNode("/Actions"));
+					// Local temp files in between, so FTP folders work as well.
+					string tmpCover = Path.GetTempFileName(), tmpPng = Path.GetTempFileName();
+					AppConfig.Instance.Connection.CopyFile(backcoverFile, tmpCover);
+					Helper.GenerateFolderEffect(tmpCover, tmpPng, xd.SelectSingleNode("/Actions"));
+					AppConfig.Instance.Connection.CopyFile(tmpPng, folderPath);
+					File.Delete(tmpCover);
+					File.Delete(tmpPng);
 				}
 			}
 
@@ -878,7 +896,7 @@ namespace GardeTia
 								AppConfig.Instance.Settings.BackgroundQuality, AppConfig.Instance.Connection);
 
 							// Save MovieInfo Class and display the new template result files
-							Helper.SaveMovieInfo (System.IO.Path.Combine(currentDir, "MovieInfo.gardetia"), mi, AppConfig.Instance.Connection);
+							Helper.SaveMovieInfo (Helper.PathCombine(currentDir, "MovieInfo.gardetia"), mi, AppConfig.Instance.Connection);
 							AppConfig.Instance.Model.RunEvent (mi, "AfterCreated");
 							// ShowContent with a full refresh nulls the disposed imgBg before the
 							// background is fitted again.
@@ -936,7 +954,7 @@ namespace GardeTia
 
 
 						Helper.RenderBackground(mi, tpl, Helper.PathCombine(mi.TitleDirectory, AppConfig.Instance.Model.Background.Filename), AppConfig.Instance.Settings.BackgroundQuality, AppConfig.Instance.Connection);
-						Helper.SaveMovieInfo(System.IO.Path.Combine(currentDir, "MovieInfo.gardetia"), mi, AppConfig.Instance.Connection);
+						Helper.SaveMovieInfo(Helper.PathCombine(currentDir, "MovieInfo.gardetia"), mi, AppConfig.Instance.Connection);
 						AppConfig.Instance.Model.RunEvent(mi, "AfterCreated");
 
 						ShowContent(currentDir);

@@ -265,6 +265,8 @@ namespace GardeTia
         /// </summary>
         void bgPrepare_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
+            if (e.Error != null)
+                MessageBox.Show(e.Error.Message, AppConfig.L["ERROR"], MessageBoxButtons.OK, MessageBoxIcon.Error);
             LoadDefaultValues();
             this.Cursor = Cursors.Default;
             EnableCheckButton();
@@ -510,12 +512,18 @@ namespace GardeTia
         }
 
         /// <summary>
-        /// After a run, the Cancel button becomes Done with DialogResult OK, so closing the dialog
-        /// then reports OK to the caller.
+        /// After a run that ends without an error, the Cancel button becomes Done with DialogResult
+        /// OK, so closing the dialog then reports OK to the caller.
         /// </summary>
         void bgWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             EnableControls(true);
+            // A run that failed is shown as such and the dialog does not report OK.
+            if (e.Error != null)
+            {
+                MessageBox.Show(e.Error.Message, AppConfig.L["ERROR"], MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return;
+            }
 
             btnCancel.Text = AppConfig.L["MOVIE_COLLECTOR_DONE"];
             btnCancel.DialogResult = DialogResult.OK;

@@ -80,6 +80,8 @@ namespace GardeTia
         lstMovieInfo2.Clear();
         lstCastDirector2.Clear();
         lstRating2.Clear();
+        // A pane left empty by an earlier pass was disabled; it may fill again now.
+        lstCovers2.Enabled = lstMovieInfo2.Enabled = lstCastDirector2.Enabled = lstRating2.Enabled = true;
 
         //FanArt
         foreach (FanArtCollectorSearchResult fasr in searchResultFanArt)
@@ -104,12 +106,11 @@ namespace GardeTia
             #region Covers
             if (ProviderSelected(result.Provider, mpCovers))
             {
-              if (result.MovieInfo.GUID != "")
+              // A front cover whose download failed has no temp files; its tile is skipped, so the
+              // result's other tiles and the later results are still listed.
+              if (result.MovieInfo.GUID != "" && File.Exists(Path.Combine(Path.GetTempPath(), "tmp_thumb_" + result.MovieInfo.GUID + ".jpg")))
               {
                 tmpImageFile = Path.Combine(Path.GetTempPath(), "tmp_thumb_" + result.MovieInfo.GUID + ".jpg");
-                // Both temp files, the thumbnail and the full-size image, must already exist under
-                // this name. Image.FromFile throws if either is missing, and the outer catch then
-                // ends the whole fill, so later results are not listed.
                 Image imgThumb = Image.FromFile(tmpImageFile);
                 imgCovers.Images.Add(imgThumb);
                 Image temp = Image.FromFile(Path.Combine(Path.GetTempPath(), "tmp_" + result.MovieInfo.GUID + ".jpg"));

@@ -405,6 +405,12 @@ namespace GardeTia
         void bgWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             EnableControls(true);
+            // A run that failed is shown as such and the dialog does not report OK.
+            if (e.Error != null)
+            {
+                MessageBox.Show(e.Error.Message, AppConfig.L["ERROR"], MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return;
+            }
             // After a run, the cancel button closes the dialog with OK.
             btnCancel.Text = "Done";
             btnCancel.DialogResult = DialogResult.OK;

@@ -122,6 +122,8 @@ namespace GardeTia
         private void bgPrepare_RunWorkerCompleted( object sender, RunWorkerCompletedEventArgs e )
         {
             // done
+            if ( e.Error != null )
+                Log.Write( "Error listing the templates (" + e.Error.Message + ")" );
         }
 
         private void btnApply_Click( object sender, EventArgs e )

@@ -1,5 +1,7 @@
 using System;
 using System.Diagnostics;
+using System.Drawing;
+using System.Drawing.Imaging;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
@@ -106,6 +108,25 @@ namespace GardeTia.Tests
                 ListingObject matrix = AppConfig.Instance.Connection.GetDirectoryListing(url).Find(o => o.Name == "The Matrix (1999)");
                 Assert.True(matrix.IsDirectory);
                 Assert.Equal(url + "/The Matrix (1999)", matrix.FullName);
+
+                // A folder's own upfolder.png is the back icon.
+                string alien = Path.Combine(ftp.Root, "Movies", "Alien");
+                using (Bitmap bmp = new Bitmap(8, 8))
+                {
+                    bmp.Save(Path.Combine(alien, "upfolder.png"), ImageFormat.Png);
+                    bmp.Save(Path.Combine(alien, "front_cover.gardetia"), ImageFormat.Jpeg);
+                    bmp.Save(Path.Combine(alien, "folder.jpg"), ImageFormat.Jpeg);
+                }
+                view.ShowContent(url + "/Alien");
+                Assert.Equal("..", view.Content.Items[0].Text);
+
+                // A folder effect replaces folder.jpg by folder.png.
+                view.ShowContent(url);
+                foreach (ListViewItem lvi in view.Content.Items)
+                    lvi.Selected = lvi.Text == "Alien";
+                view.GetType().GetMethod("folderEffectOnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(view, new object[] { new ToolStripMenuItem("Rounded Reflection"), EventArgs.Empty });
+                Assert.True(File.Exists(Path.Combine(alien, "folder.png")));
+                Assert.False(File.Exists(Path.Combine(alien, "folder.jpg")));
             }
             finally
             {

@@ -4,6 +4,8 @@ using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Net;
+using System.Reflection;
+using System.Windows.Forms;
 using GardeTia.Common;
 using Xunit;
 
@@ -113,6 +115,23 @@ namespace GardeTia.Tests
                 Assert.Equal(new Size(200, 280), folder.Size);
             using (Image bg = Image.FromFile(Path.Combine(mi.TitleDirectory, "background.jpg")))
                 Assert.Equal(new Size(1280, 720), bg.Size);
+
+            // A second run gives each backdrop once.
+            MovieCollector fanArt = new MovieCollector();
+            fanArt.Movies.Add(mi);
+            fanArt.FanArtProviders.Add(AppConfig.Instance.Providers.fanArtProviders[0]);
+            fanArt.Collect();
+            int backdrops = fanArt.SearchResultFanArt.Count;
+            fanArt.Collect();
+            Assert.True(backdrops > 0);
+            Assert.Equal(backdrops, fanArt.SearchResultFanArt.Count);
+
+            // A run that fails is not reported as done.
+            using (frmMovieCollector frm = new frmMovieCollector())
+            {
+                Gui.WithDialogs(() => frm.GetType().GetMethod("bgWorker_RunWorkerCompleted", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(frm, new object[] { frm, new System.ComponentModel.RunWorkerCompletedEventArgs(null, new IOException("share gone"), false) }), f => Gui.Press(f, "OK"));
+                Assert.NotEqual(DialogResult.OK, ((Button)frm.CancelButton).DialogResult);
+            }
         }
 
         [Fact]
@@ -146,8 +165,8 @@ namespace GardeTia.Tests
         [Fact]
         public void AFailedExtraCoverHidesNoResultInTheSelectDialog()
         {
-            // The newest result names an extra cover that the site doesn't have.
-            YearsProvider years = new YearsProvider("Years", null, "2001", "1990") { BadCoverYear = "2001" };
+            // The newest result names a front cover and an extra cover that the site doesn't have.
+            YearsProvider years = new YearsProvider("Years", null, "2001", "1990") { BadCoverYear = "2001", BadFrontYear = "2001" };
             MovieCollector mc = Collect(Folder("Sample.Title"), new List<IMovieProviderExt> { years }, years);
 
             frmMovieSelect frm = new frmMovieSelect("Sample Title");
@@ -164,11 +183,21 @@ namespace GardeTia.Tests
             {
                 frm.Close();
             }
+
+            // Exact matches only for another title empty the pane; unticked, its results can be chosen again.
+            frmMovieSelect other = new frmMovieSelect("Other Title") { searchResult = mc.SearchResult };
+            other.mpMovieInfo.Add(years);
+            other.Show();
+            CheckBox exact = (CheckBox)typeof(frmMovieSelect).GetField("chkShowExactTitleMatchesOnly", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(other);
+            exact.Checked = true;
+            exact.Checked = false;
+            other.Close();
+            Assert.True(other.lstMovieInfo2.Enabled);
         }
 
         /// <summary>
         /// A provider of the tests' own: Search finds one link per year (or throws the given exception), Get gives
-        /// that year's film; the film of BadCoverYear lists an extra cover that can't be downloaded.
+        /// that year's film; the film of BadCoverYear lists an extra cover, that of BadFrontYear a front cover, that can't be downloaded.
         /// </summary>
         private class YearsProvider : IMovieProviderExt
         {
@@ -176,6 +205,7 @@ namespace GardeTia.Tests
             private readonly Exception failure;
             private readonly string[] years;
             public string BadCoverYear = string.Empty;
+            public string BadFrontYear = string.Empty;
 
             public YearsProvider(string name, Exception failure, params string[] years)
             {
@@ -207,6 +237,8 @@ namespace GardeTia.Tests
                 MovieInfo mi = new MovieInfo { Title = "Sample Title", Year = url.Substring(5), Link = url };
                 if (mi.Year == BadCoverYear)
                     mi.Covers.Add("http://www.imdb.com/no/such/cover.jpg");
+                if (mi.Year == BadFrontYear)
+                    mi.CoverLinkFront = "http://www.imdb.com/no/such/front.jpg";
                 return mi;
             }
         }

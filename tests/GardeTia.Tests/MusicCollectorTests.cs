@@ -2,6 +2,7 @@ using System;
 using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using GardeTia.Common;
@@ -87,6 +88,9 @@ namespace GardeTia.Tests
                 ai = (AlbumInfo)row.Tag;
                 ai.Artist = row.Artist;
                 ai.Title = row.Album;
+                // A run that fails is not reported as done.
+                Gui.WithDialogs(() => frm.GetType().GetMethod("bgWorker_RunWorkerCompleted", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(frm, new object[] { frm, new System.ComponentModel.RunWorkerCompletedEventArgs(null, new IOException("copy failed"), false) }), f => Gui.Press(f, "OK"));
+                Assert.NotEqual(DialogResult.OK, ((Button)frm.CancelButton).DialogResult);
                 frm.Close();
             }
 
