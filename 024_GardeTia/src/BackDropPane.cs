@@ -46,6 +46,12 @@ namespace GardeTia
 
         public void Clear()
         {
+            // The removed tiles and the images drawn for them are released, as nothing else holds them.
+            foreach (ToggleButton t in GetItems())
+            {
+                t.Dispose();
+                t.Image.Dispose();
+            }
             flImageContainer.Controls.Clear();
         }
 

@@ -190,6 +190,12 @@ namespace GardeTia
 
         public void Clear()
         {
+            // The removed tiles and the images drawn for them are released, as nothing else holds them.
+            foreach (ToggleButton o in GetItems())
+            {
+                o.Dispose();
+                o.Image.Dispose();
+            }
             flImageContainer.Controls.Clear();
         }
 

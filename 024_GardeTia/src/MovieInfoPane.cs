@@ -75,6 +75,12 @@ namespace GardeTia
     }
     public void Clear()
     {
+      // The removed tiles and the images drawn for them are released, as nothing else holds them.
+      foreach (ToggleButton button in GetItems())
+      {
+        button.Dispose();
+        button.Image.Dispose();
+      }
       flImageContainer.Controls.Clear();
     }
     /// <summary>

@@ -43,7 +43,7 @@ namespace GardeTia
             {
                 if ((osvi.Version.Major == 6) && (osvi.Version.Minor == 2))
                 {
-                    os = OSType.Win2008;
+                    os = OSType.Win8;
                     return;
                 }
                 if ((osvi.Version.Major == 6) && (osvi.Version.Minor == 1))

@@ -12,6 +12,7 @@ namespace GardeTia
         Win2003,
         WinVista,
         Win7,
-        Win2008
+        Win2008,
+        Win8
     }
 }

@@ -233,6 +233,12 @@ namespace GardeTia
 
         public void Clear()
         {
+            // The removed tiles and the images drawn for them are released, as nothing else holds them.
+            foreach (ToggleButton btn in GetItems())
+            {
+                btn.Dispose();
+                btn.Image.Dispose();
+            }
             flImageContainer.Controls.Clear();
         }
 

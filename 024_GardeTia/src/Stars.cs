@@ -24,8 +24,8 @@ namespace GardeTia
             height = Height;
             for (int c = 0; c < numberOfStars; c++)
             {
-                star[c].x = rnd.Next(0, width);
-                star[c].y = rnd.Next(0, height);
+                star[c].x = rnd.Next(0, width) - width / 2;
+                star[c].y = rnd.Next(0, height) - height / 2;
                 star[c].z = 255;
                 star[c].color = Color.FromArgb(0, 0, 0);
             }

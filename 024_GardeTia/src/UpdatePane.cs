@@ -222,7 +222,16 @@ namespace GardeTia
             if (num >= 0)
             {
                 this.SuspendLayout();
-                ((UpdatePaneItem) this.tplContent.GetControlFromPosition(0, num)).Focus();
+                // Rows hidden by the updates-only view are passed over to the first or last row shown.
+                for (int step = (num == 0) ? 1 : -1; num >= 0 && num < this.tplContent.Controls.Count; num += step)
+                {
+                    Control control = this.tplContent.GetControlFromPosition(0, num);
+                    if (control != null && control.Visible)
+                    {
+                        control.Focus();
+                        break;
+                    }
+                }
                 this.ResumeLayout();
             }
         }
@@ -293,9 +302,8 @@ namespace GardeTia
             this.Enabled = false;
             this.Cursor = Cursors.WaitCursor;
             string file = Web.DownloadFile(uCurrent.URL);
-            if (file != "")
+            if (file != "" && this.ExtractZip(uCurrent, file))
             {
-                this.ExtractZip(uCurrent, file);
                 this.itmSelected.ImageIcon = this.imlUpdate.Images["movie_provider"];
                 this.itmSelected.IsNew = false;
                 this.itmSelected.IsUpdatable = false;
@@ -316,7 +324,7 @@ namespace GardeTia
             this.Enabled = true;
         }
 
-        private void ExtractZip(UpdateItem uCurrent, string sZip)
+        private bool ExtractZip(UpdateItem uCurrent, string sZip)
         {
             if (uCurrent.Type == UploadType.Plugin.ToString() || uCurrent.Type == UploadType.MovieProvider.ToString() || uCurrent.Type == UploadType.NPM.ToString())
             {
@@ -349,8 +357,10 @@ namespace GardeTia
                 catch (Exception exception)
                 {
                     Log.Write("update error: " + exception.Message + ")");
+                    return false;
                 }
             }
+            return true;
         }
 
         private static bool IsInsideFolder(string folder, string path)

@@ -27,15 +27,16 @@ namespace GardeTia
 
 				reader = File.OpenText(Filename);
 				deserializer = new XmlSerializer(typeof(WindowPosition));
-				objFromFile = (WindowPosition)deserializer.Deserialize(reader);
+				using (reader)
+				{
+					objFromFile = (WindowPosition)deserializer.Deserialize(reader);
+				}
 
 				// Opening minimized would start the window out of sight.
 				if (objFromFile.WindowState == FormWindowState.Minimized)
 				{
 					objFromFile.WindowState = FormWindowState.Normal;
 				}
-
-				reader.Close();
 
 				return objFromFile;
 			}

@@ -28,6 +28,9 @@ namespace GardeTia
 
         private Image imgLogo;
         private Image imgDonate;
+        // GDI+ reads an image's stream for as long as the image lives, so these close in Dispose.
+        private Stream stmLogo;
+        private Stream stmDonate;
         private long ticks1;
         private long ticks2;
         private int fpsCount = 0;
@@ -37,6 +40,17 @@ namespace GardeTia
             if (disposing && (components != null))
             {
                 components.Dispose();
+                fntHeader.Dispose();
+                fntNormal.Dispose();
+                fntGreetings.Dispose();
+            }
+            if (disposing && (imgLogo != null))
+            {
+                imgLogo.Dispose();
+                stmLogo.Close();
+                imgDonate.Dispose();
+                stmDonate.Close();
+                BackgroundImage.Dispose();
             }
             base.Dispose(disposing);
         }
@@ -111,13 +125,11 @@ namespace GardeTia
             // Resource names are the default namespace plus the folder path. Renaming or moving
             // the file makes GetManifestResourceStream return null, and loading the image then
             // fails.
-            Stream s = asm.GetManifestResourceStream("GardeTia.Icons.AboutLogo.png");
-            imgLogo = Image.FromStream(s);
-            s.Close();
+            stmLogo = asm.GetManifestResourceStream("GardeTia.Icons.AboutLogo.png");
+            imgLogo = Image.FromStream(stmLogo);
 
-            s = asm.GetManifestResourceStream("GardeTia.Icons.paypal_donate.gif");
-            imgDonate = Image.FromStream(s);
-            s.Close();
+            stmDonate = asm.GetManifestResourceStream("GardeTia.Icons.paypal_donate.gif");
+            imgDonate = Image.FromStream(stmDonate);
 
             //Init Stars
             stars.Initialize(Width, Height);

@@ -255,6 +255,7 @@ namespace GardeTia
 		{
 			frmAbout frm = new frmAbout();
 			frm.ShowDialog(this);
+			frm.Dispose();
 		}
 
 		/// <summary>
@@ -461,6 +462,7 @@ namespace GardeTia
 
                 DisplayLanguageFlagInStatusBar();
             }
+            frm.Dispose();
         }
 
         private void UpdateModel()

@@ -13,6 +13,12 @@ namespace GardeTia {
             if (disposing && (components != null)) {
                 components.Dispose();
             }
+            if (disposing) {
+                // The pages are kept in the nodes' Tags, outside the panel, so the panel doesn't dispose them.
+                foreach (System.Windows.Forms.TreeNode n in new System.Windows.Forms.TreeNode[] { nGeneral, nLanguage, nMovieInfoProviders, nMusicInfoProviders, nFanArtProviders, nImage, nConnection, nNMT }) {
+                    ((System.Windows.Forms.Control)n.Tag).Dispose();
+                }
+            }
             base.Dispose(disposing);
         }
 

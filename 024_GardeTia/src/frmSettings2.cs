@@ -197,8 +197,9 @@ namespace GardeTia {
                 System.Drawing.Drawing2D.LinearGradientBrush lgb = new System.Drawing.Drawing2D.LinearGradientBrush(r, ColorTranslator.FromHtml("#9EB8D2"), this.BackColor, System.Drawing.Drawing2D.LinearGradientMode.Horizontal);
                 g.FillRectangle(lgb, r);
                 lgb.Dispose();
-                Font title = new Font("Arial", 14);
-                g.DrawString(tree.SelectedNode.Text, title, new SolidBrush(Color.White), new PointF(2, 1));
+                using (Font title = new Font("Arial", 14)) {
+                    g.DrawString(tree.SelectedNode.Text, title, Brushes.White, new PointF(2, 1));
+                }
             } catch {
 
             }

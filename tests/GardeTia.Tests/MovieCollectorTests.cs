@@ -178,6 +178,11 @@ namespace GardeTia.Tests
             {
                 Assert.Equal(new[] { "2001", "1990" }, frm.lstMovieInfo2.GetItems().Select(b => ((ToggleButtonTagInfo)b.Tag).MovieInfo.Year));
                 Assert.Empty(frm.lstCovers2.GetItems());
+                // Refilling the panes releases the tiles they drop.
+                frm.lstCovers2.AddItem(new Bitmap(74, 100), mc.SearchResult[0].MovieInfo, years, 74, 100, "");
+                ToggleButton tile = frm.lstCovers2.GetItems()[0];
+                ((System.Windows.Forms.CheckBox)frm.Controls.Find("chkShowExactTitleMatchesOnly", true)[0]).Checked = true;
+                Assert.True(tile.IsDisposed);
             }
             finally
             {

@@ -116,6 +116,17 @@ namespace GardeTia.Tests
                 Assert.Null(Row(frm));
                 ((Button)frm.Controls.Find("btnCheckUpdates", true)[0]).PerformClick();
                 Assert.True(Row(frm).IsNew);
+                // The only row the updates-only view shows is the first one Home goes to.
+                ((CheckBox)frm.Controls.Find("chkUpdateOnly", true)[0]).Checked = true;
+                ((UpdatePane)frm.Controls.Find("upMovie", true)[0]).OnKeyEvent(Row(frm), new KeyEventArgs(Keys.Home));
+                Assert.True(Row(frm).Focused);
+
+                // A damaged package installs nothing.
+                File.WriteAllText(Path.Combine(folder, Name + ".zip"), "not a zip");
+                InstallOrUninstall(frm, Row(frm));
+                Assert.True(Row(frm).IsNew);
+                File.Delete(Path.Combine(folder, Name + ".zip"));
+                ZipFile.CreateFromDirectory(Path.Combine(folder, "package"), Path.Combine(folder, Name + ".zip"));
 
                 InstallOrUninstall(frm, Row(frm));
                 Assert.True(File.Exists(installed));
