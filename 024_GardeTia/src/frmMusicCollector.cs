@@ -99,8 +99,9 @@ namespace GardeTia
                 // The folder name is shown as the artist until a tag supplies one.
                 lvi.Artist = ai.FolderName;
 
-                // loop through all music
-                foreach (string filename in Directory.GetFiles(ai.TitleDirectory, "*.mp3"))
+                // loop through all music; TagLib reads local files only, so an FTP folder keeps
+                // the folder name
+                foreach (string filename in ai.TitleDirectory.StartsWith("ftp://") ? new string[0] : Directory.GetFiles(ai.TitleDirectory, "*.mp3"))
                 {
                     try
                     {
@@ -211,6 +212,8 @@ namespace GardeTia
         /// </summary>
         void bgPrepare_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
+            if (e.Error != null)
+                MessageBox.Show(e.Error.Message, AppConfig.L["ERROR"], MessageBoxButtons.OK, MessageBoxIcon.Error);
             LoadDefaultValues();
             this.Cursor = Cursors.Default;
             EnableCheckButton();

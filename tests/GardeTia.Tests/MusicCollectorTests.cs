@@ -79,6 +79,14 @@ namespace GardeTia.Tests
             Mp3(Path.Combine(dir, "01 - Come Together.mp3"), "The Beatles", "Abbey Road", "Come Together");
             Mp3(Path.Combine(dir, "02 - Something.mp3"), "The Beatles", "Abbey Road", "Something");
 
+            // An album on FTP, whose tags can't be read here, is listed under its folder name.
+            using (frmMusicCollector frm = new frmMusicCollector())
+            {
+                frm.Albums.Add(0, new AlbumInfo { FolderName = "Abbey Road", TitleDirectory = "ftp://localhost/music/Abbey Road" });
+                frm.GetType().GetMethod("bgPrepare_DoWork", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(frm, new object[] { frm, new System.ComponentModel.DoWorkEventArgs(null) });
+                Assert.Equal("Abbey Road", ((ucAlbum)PanelStatus.panel.Controls[0]).Artist);
+            }
+
             AlbumInfo ai;
             using (frmMusicCollector frm = new frmMusicCollector())
             {
