@@ -1,5 +1,5 @@
 // Stand-in for www.moviedb.example, the simple movie database that the MyMP provider's shipped
-// configuration (019_MyMP/MovieDB.ini) reads: a search that lists the matching titles, or shows the
+// configuration (Providers/MyMP/MovieDB.ini) reads: a search that lists the matching titles, or shows the
 // title page itself when exactly one title matches; the title pages; and the posters.
 using System.Collections.Generic;
 using System.Text;
