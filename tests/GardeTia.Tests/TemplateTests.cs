@@ -11,7 +11,7 @@ namespace GardeTia.Tests
     {
         private static string Shipped(string kind)
         {
-            return Path.Combine(TestPaths.Bin, "..", "024_GardeTia", "Templates", kind, "Standard 720p", "template.xml");
+            return Path.Combine(TestPaths.Bin, "..", "GardeTia", "Templates", kind, "Standard 720p", "template.xml");
         }
 
         private static string NewFolder()
