@@ -1,4 +1,4 @@
-// Stand-in for www.amazon.com as the Amazon provider (001) reads it: the advanced DVD search, the
+// Stand-in for www.amazon.com as the Amazon provider reads it: the advanced DVD search, the
 // product page, its enlarged-image page and the cover picture.
 using System.Collections.Generic;
 using System.Text;

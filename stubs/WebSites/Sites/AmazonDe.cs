@@ -1,4 +1,4 @@
-// Stand-in for www.amazon.de as the AmazonDE provider (002) reads it: the DVD search, the product page
+// Stand-in for www.amazon.de as the AmazonDE provider reads it: the DVD search, the product page
 // in German, its enlarged-image page and the cover picture (the routes are Amazon's).
 using System.Text;
 

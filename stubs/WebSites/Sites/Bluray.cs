@@ -1,4 +1,4 @@
-// Stand-in for www.blu-ray.com and images.blu-ray.com as the Blu-ray.com provider (003) reads them: the
+// Stand-in for www.blu-ray.com and images.blu-ray.com as the Blu-ray.com provider reads them: the
 // quick search, the movie page and the front cover.
 using System;
 using System.Collections.Generic;

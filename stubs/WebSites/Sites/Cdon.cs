@@ -1,5 +1,5 @@
-// Stand-in for cdon.dk, cdon.fi, cdon.no and cdon.se as the CDON providers (004, 007, 008, 011 film and
-// music) read them: the advanced searches, the product pages and the product images. The pages have
+// Stand-in for cdon.dk, cdon.fi, cdon.no and cdon.se as the CDON film and music
+// providers read them: the advanced searches, the product pages and the product images. The pages have
 // CRLF line endings: the providers read a label's value from the next line and join lines by
 // removing "\r\n".
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-// Stand-in for movie.daum.net as the Daum provider (020) reads it: the search (search.do), the film
+// Stand-in for movie.daum.net as the Daum provider reads it: the search (search.do), the film
 // detail page (moviedetail/moviedetailMain.do), the TV detail page (tv/detail/main.do) and the
 // posters. Titles are the Korean titles of the catalogue (its title when it has none); the other
 // title is shown as the "AKA" title.

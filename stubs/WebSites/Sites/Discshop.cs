@@ -1,4 +1,4 @@
-// Stand-in for www.discshop.se as the Discshop provider (005) reads it: the advanced search (title and years), the film
+// Stand-in for www.discshop.se as the Discshop provider reads it: the advanced search (title and years), the film
 // address that redirects to the film page (the provider probes it and keeps the final address), the
 // film page and the large front cover. The pages have CRLF line endings.
 using System.Collections.Generic;

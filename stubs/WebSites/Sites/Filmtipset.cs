@@ -1,4 +1,4 @@
-// Stand-in for www.filmtipset.se and images.filmtipset.se as the Filmtipset provider (012) reads them:
+// Stand-in for www.filmtipset.se and images.filmtipset.se as the Filmtipset provider reads them:
 // the search, the film page and the poster.
 using System.Collections.Generic;
 using System.Text;

@@ -1,4 +1,4 @@
-// Stand-in for www.imdb.com and ia.media.imdb.com as the IMDB (013) and IMPAwards (014) providers read
+// Stand-in for www.imdb.com and ia.media.imdb.com as the IMDB and IMPAwards providers read
 // them: the title search, the title page, its media page, its posters page and the images. Movies
 // without an IMDb id are not on this site.
 using System;

@@ -1,4 +1,4 @@
-// Stand-in for www.impawards.com as the IMPAwards provider (014) reads it: the movie page with its
+// Stand-in for www.impawards.com as the IMPAwards provider reads it: the movie page with its
 // poster thumbnails, and the posters. A movie has one poster per country it was made in; only the
 // first poster has a large (_xlg) version, which the provider probes with HEAD.
 using System.Text;

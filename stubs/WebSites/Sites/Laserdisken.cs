@@ -1,4 +1,4 @@
-// Stand-in for www.laserdisken.dk as the Laserdisken provider (015) reads it: the search (the provider
+// Stand-in for www.laserdisken.dk as the Laserdisken provider reads it: the search (the provider
 // upper-cases the whole address, so paths and names are matched ignoring case), the product page and
 // the covers. Titles are listed the Danish shop's way ("Matrix, The"); the users' average is out of 6
 // with a decimal comma.

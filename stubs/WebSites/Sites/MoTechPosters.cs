@@ -1,5 +1,5 @@
 // Stand-in for www.google.com's custom search over posters.motechnet.com, and for posters.motechnet.com,
-// as the MoTechPosters provider (016) reads them: the search hits (query words in <em>), the title
+// as the MoTechPosters provider reads them: the search hits (query words in <em>), the title
 // page and the large cover. Movies without an IMDb id are not on this site.
 using System;
 using System.Text;

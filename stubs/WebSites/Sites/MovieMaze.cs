@@ -1,4 +1,4 @@
-// Stand-in for www.moviemaze.de as the MovieMaze provider (017) reads it: the home page, the POST
+// Stand-in for www.moviemaze.de as the MovieMaze provider reads it: the home page, the POST
 // search (form field "searchword") and the film page.
 using System.Text;
 using System.Text.RegularExpressions;

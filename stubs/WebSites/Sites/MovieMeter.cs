@@ -1,4 +1,4 @@
-// Stand-in for www.moviemeter.nl as the MovieMeter provider (018) reads it: the home page that opens a
+// Stand-in for www.moviemeter.nl as the MovieMeter provider reads it: the home page that opens a
 // session (Set-Cookie), the search that stores the query in the session, the results page read from
 // it, the film page and the covers. The film facts are one line joined by <br />; the average is out
 // of 5 with a decimal comma.

@@ -1,4 +1,4 @@
-// Stand-in for www.rottentomatoes.com as the Rotten Tomatoes provider (021) reads it: the full search,
+// Stand-in for www.rottentomatoes.com as the Rotten Tomatoes provider reads it: the full search,
 // the movie page with its RDFa properties, and the poster. Text is written raw (no entities).
 using System.Collections.Generic;
 using System.Text;

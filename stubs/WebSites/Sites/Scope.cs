@@ -1,4 +1,4 @@
-// Stand-in for www.scope.dk as the Scope.dk provider (022) reads it: the search (films in the section
+// Stand-in for www.scope.dk as the Scope.dk provider reads it: the search (films in the section
 // under the "Film" headline, with relative links), the film page (Open Graph title and image, the
 // facts table) and the cover. Values are written raw, as the provider does not decode them.
 using System.Collections.Generic;

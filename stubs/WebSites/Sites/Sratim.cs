@@ -1,8 +1,8 @@
 // Stand-in for www.sratim.co.il in the two page generations its providers read: the ASP.NET pages of
-// 009 (/movies/search.aspx, /movies/view.aspx) and the PHP pages of 010 (/browse.php, /view.php and
-// /viewseries.php), with Hebrew labels, and the cover images of both. Titles are the Hebrew titles
-// of the catalogue (its title when it has none). Series are listed only by the PHP search, and
-// their pages show no cover.
+// Sratim.co.il (/movies/search.aspx, /movies/view.aspx) and the PHP pages of GardetiaSratimProvider
+// (/browse.php, /view.php and /viewseries.php), with Hebrew labels, and the cover images of both. Titles
+// are the Hebrew titles of the catalogue (its title when it has none). Series are listed only by the PHP
+// search, and their pages show no cover.
 using System.Collections.Generic;
 using System.Text;
 using System.Text.RegularExpressions;
@@ -51,7 +51,7 @@ namespace WebSites
                 + "<title>" + Encode(title) + " - סרטים</title>\r\n</head>\r\n<body>\r\n";
         }
 
-        /// <summary>009's search: each film is linked twice (picture and name), each link after whitespace.</summary>
+        /// <summary>Sratim.co.il's search: each film is linked twice (picture and name), each link after whitespace.</summary>
         private static string AspxSearchPage(List<Movie> movies)
         {
             StringBuilder page = new StringBuilder(Head("חיפוש"));
@@ -94,7 +94,7 @@ namespace WebSites
             return page.ToString();
         }
 
-        /// <summary>010's search: one block per title from its link to the Quick_Nav bar, series marked by the TV icon.</summary>
+        /// <summary>GardetiaSratimProvider's search: one block per title from its link to the Quick_Nav bar, series marked by the TV icon.</summary>
         private static string PhpSearchPage(List<Movie> movies)
         {
             StringBuilder page = new StringBuilder(Head("חיפוש"));

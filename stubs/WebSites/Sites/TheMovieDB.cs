@@ -1,4 +1,4 @@
-// Stand-in for www.themoviedb.org and images.themoviedb.org as the TheMovieDB fan-art provider (026)
+// Stand-in for www.themoviedb.org and images.themoviedb.org as the TheMovieDB fan-art provider
 // reads them: the movie search, a movie's backdrops page, and the backdrops (1280x720, thumbnails
 // 300x169). A movie has one backdrop per genre it is listed in.
 using System.Collections.Generic;
