@@ -102,7 +102,7 @@ namespace GardeTia
             string page = Utility.GetPage(url, proxy).Replace("\r\n", Environment.NewLine);
             // Group 1 is the product link and group 2 the title. '.' does not cross line breaks,
             // so a product block only matches when it sits on one line.
-            Regex regex = new Regex("<div class=\"productTitle\">.*?<a href=\"(http://www.amazon.de/.*?)\">(.*?)</a>.*?</div>", ((RegexOptions.IgnoreCase|RegexOptions.Multiline)));
+            Regex regex = new Regex("<div class=\"productTitle\">.*?<a href=\"(http://www.amazon.de/.*?)\">(.*?)</a>.*?</div>", RegexOptions.IgnoreCase | RegexOptions.Multiline);
             MatchCollection matches = regex.Matches(page);
             foreach (Match match in matches)
             {
@@ -124,7 +124,7 @@ namespace GardeTia
         {
             MovieInfo movie = new MovieInfo();
             movie.Title = getTitle(page);
-            ((InfoBase)movie).CoverLinkFront = getCoverLink(page);
+            movie.CoverLinkFront = getCoverLink(page);
             movie.Plot = getPlot(page);
             movie.Runtime = getRunTime(page);
             // The page gives no separate original title, so the shown title is reused.
@@ -140,14 +140,14 @@ namespace GardeTia
         /// <param name="page">The page.</param>
         private string getTitle(string page)
         {
-            Regex regex = new Regex("<span id=\"btAsinTitle\" >(.*?)</span>", ((RegexOptions.IgnoreCase | RegexOptions.Multiline)));
+            Regex regex = new Regex("<span id=\"btAsinTitle\" >(.*?)</span>", RegexOptions.IgnoreCase | RegexOptions.Multiline);
             Match mat = regex.Match(page);
 
             if (mat.Success)
             {
                 // The greedy pattern removes everything from the first '(' to the last ')' on the
                 // line, so "Heat (Special Edition)" becomes "Heat".
-                regex = new Regex("\\(.*\\)", ((RegexOptions.IgnoreCase|RegexOptions.Multiline)));
+                regex = new Regex("\\(.*\\)", RegexOptions.IgnoreCase | RegexOptions.Multiline);
                 string tmp = regex.Replace(mat.Groups[1].Value, "");
                 return tmp.Trim();
             }
@@ -162,13 +162,13 @@ namespace GardeTia
         {
             // The capture is greedy, so it runs to the last "\" target" on the line. A match costs
             // a second page request to the image page.
-            Regex regex = new Regex("prodImageCaption.*<a href=\"(.*)?\\\" target", ((RegexOptions.IgnoreCase | RegexOptions.Multiline)));
+            Regex regex = new Regex("prodImageCaption.*<a href=\"(.*)?\\\" target", RegexOptions.IgnoreCase | RegexOptions.Multiline);
             Match mat = regex.Match(page);
             if (mat.Success)
             {
                 string newUrl = mat.Groups[1].Value.Trim();
                 string tmpPage = Utility.GetPage(newUrl, proxy);
-                Regex subregex = new Regex("img src=\"http://(.*)?\"\\sid=\"prodImage\"", ((RegexOptions.IgnoreCase | RegexOptions.Multiline)));
+                Regex subregex = new Regex("img src=\"http://(.*)?\"\\sid=\"prodImage\"", RegexOptions.IgnoreCase | RegexOptions.Multiline);
                 Match submat = subregex.Match(tmpPage);
                 if (submat.Success)
                 {
@@ -191,7 +191,7 @@ namespace GardeTia
             // original lines; any '\r' left behind still matches '.'.
             string tmpPage = page.Replace("\n", "");
             // Takes only the text between the first two line breaks after the editorial heading.
-            Regex regex = new Regex("Aus der Amazon.de-Redaktion.*?<br />(.*?)<br />", ((RegexOptions.IgnoreCase | RegexOptions.Multiline)));
+            Regex regex = new Regex("Aus der Amazon.de-Redaktion.*?<br />(.*?)<br />", RegexOptions.IgnoreCase | RegexOptions.Multiline);
             Match mat = regex.Match(tmpPage);
             if (mat.Success)
             {
@@ -209,7 +209,7 @@ namespace GardeTia
         private string getRunTime(string page)
         {
             // The runtime is returned as text, for example "98" from "Spieldauer:</b> 98 Minuten".
-            Regex regex = new Regex("Spieldauer:</b>\\s(\\d.*?)\\sminuten", ((RegexOptions.IgnoreCase | RegexOptions.Multiline)));
+            Regex regex = new Regex("Spieldauer:</b>\\s(\\d.*?)\\sminuten", RegexOptions.IgnoreCase | RegexOptions.Multiline);
             Match mat = regex.Match(page);
             if (mat.Success)
             {
@@ -225,7 +225,7 @@ namespace GardeTia
         private string getYear(string page)
         {
             // Takes the first four digits after the label on the same line.
-            Regex regex = new Regex("Produktionsjahr:.*?(\\d{4})", ((RegexOptions.IgnoreCase | RegexOptions.Multiline)));
+            Regex regex = new Regex("Produktionsjahr:.*?(\\d{4})", RegexOptions.IgnoreCase | RegexOptions.Multiline);
             Match mat = regex.Match(page);
             if (mat.Success)
             {
@@ -241,7 +241,7 @@ namespace GardeTia
         private List<string> getGenre(string page)
         {
             List<string> list = new List<string>();
-            Regex regex = new Regex("Genre:&nbsp;(\\w.*)Rating:", ((RegexOptions.IgnoreCase | RegexOptions.Multiline)));
+            Regex regex = new Regex("Genre:&nbsp;(\\w.*)Rating:", RegexOptions.IgnoreCase | RegexOptions.Multiline);
             Match mat = regex.Match(page);
             if (mat.Success)
             {
