@@ -173,8 +173,7 @@ namespace GardeTia
                 if (submat.Success)
                 {
                     // The scheme is outside the capture group and is put back here.
-                    string url = "http://" + submat.Groups[1].Value.Trim();
-                    return url;
+                    return "http://" + submat.Groups[1].Value.Trim();
                 }
             }
             // Empty when either the caption link or the image on the followed page is not found.
@@ -247,8 +246,7 @@ namespace GardeTia
             {
                 string v = mat.Groups[1].Value;
                 string[] parts = v.Split('/');
-                CultureInfo culture = (new System.Globalization.CultureInfo("en-US", false));
-                TextInfo ti = culture.TextInfo;
+                TextInfo ti = new CultureInfo("en-US", false).TextInfo;
                 foreach (string p in parts)
                 {
                     // Lower-casing first makes ToTitleCase capitalise each word, so "DRAMA"
