@@ -42,7 +42,7 @@ namespace GardeTia
 
         public string Version
         {
-            get { string asm = GetType().Module.Assembly.FullName; return asm.Split(',')[1].Split('=')[1]; }
+            get { return GetType().Module.Assembly.FullName.Split(',')[1].Split('=')[1]; }
         }
 
         public bool SupportsCover
