@@ -182,9 +182,9 @@ namespace GardeTia
         private string getCoverLink(string page)
         {
             Regex regCover = new Regex("(http://images.blu-ray.com/movies/covers/\\d.*?_front.jpg)", RegexOptions.IgnoreCase | RegexOptions.Multiline);
-            Match mRating = regCover.Match(page);
-            if (mRating.Success)
-                return mRating.Groups[1].Value.Trim();
+            Match mCover = regCover.Match(page);
+            if (mCover.Success)
+                return mCover.Groups[1].Value.Trim();
             return String.Empty;
         }
 
