@@ -24,7 +24,7 @@ namespace GardeTia
 		public string Language { get { return "Danish"; } }
 		public string Homepage { get { return "www.cdon.dk"; } }
 		public string Author { get { return "ralsalia";} }
-		public string Version { get { string ver = this.GetType().Module.Assembly.FullName; return ver.Split(',')[1].Split('=')[1]; } }
+		public string Version { get { return this.GetType().Module.Assembly.FullName.Split(',')[1].Split('=')[1]; } }
 		public bool SupportsCover {get {return true; } }
 		public bool SupportsPlot { get { return true; } }
 		public bool SupportsRating { get { return false; } }
