@@ -214,7 +214,7 @@ namespace GardeTia
 					{
 						// "Trailer" is compared case-insensitively, and any entry containing
 						// "Midprice:" is dropped. Neither becomes a genre.
-						if ((string.Compare((i.Trim()), "Trailer", true) != 0) && (!i.Contains("Midprice:")))
+						if ((string.Compare(i.Trim(), "Trailer", true) != 0) && (!i.Contains("Midprice:")))
 						{
 							genres.Add(System.Web.HttpUtility.HtmlDecode(i.Trim()));
 						}
