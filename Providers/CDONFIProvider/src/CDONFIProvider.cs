@@ -253,8 +253,7 @@ namespace GardeTia
                 // Decoded once before splitting so encoded commas separate genres; each piece is
                 // decoded again on insert, so a doubly encoded entity is also resolved.
                 string test = System.Web.HttpUtility.HtmlDecode(match.Groups[1].Value);
-                string[] genres;
-                genres = test.Split(',');
+                string[] genres = test.Split(',');
                 foreach (string s in genres)
                 {
                     // Empty pieces, "Trailer" in any case and entries containing "Midprice:" are
@@ -279,8 +278,7 @@ namespace GardeTia
             if (match.Success)
             {
                 System.Text.RegularExpressions.Regex regex = new System.Text.RegularExpressions.Regex("<a.*?>(.*?)</a>", System.Text.RegularExpressions.RegexOptions.IgnoreCase | System.Text.RegularExpressions.RegexOptions.Multiline);
-                System.Text.RegularExpressions.MatchCollection names;
-                names = regex.Matches(match.Groups[1].Value);
+                System.Text.RegularExpressions.MatchCollection names = regex.Matches(match.Groups[1].Value);
 
 
                 foreach (System.Text.RegularExpressions.Match m in names)
