@@ -252,8 +252,8 @@ namespace GardeTia
             {                
                 // Decoded once before splitting so encoded commas separate genres; each piece is
                 // decoded again on insert, so a doubly encoded entity is also resolved.
-                string test = System.Web.HttpUtility.HtmlDecode(match.Groups[1].Value);
-                string[] genres = test.Split(',');
+                string genreText = System.Web.HttpUtility.HtmlDecode(match.Groups[1].Value);
+                string[] genres = genreText.Split(',');
                 foreach (string s in genres)
                 {
                     // Empty pieces, "Trailer" in any case and entries containing "Midprice:" are
