@@ -205,8 +205,8 @@ namespace GardeTia
 			Match m = r.Match(page);
 			if (m.Success)
 			{
-				string replace = System.Web.HttpUtility.HtmlDecode(m.Groups[1].Value);
-				string[] gen = replace.Split(',');
+				string genreText = System.Web.HttpUtility.HtmlDecode(m.Groups[1].Value);
+				string[] gen = genreText.Split(',');
 				
 				foreach (string i in gen)
 				{
