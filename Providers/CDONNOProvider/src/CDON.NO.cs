@@ -52,8 +52,7 @@ namespace GardeTia
         {
             get
             {
-                string asmVersion = this.GetType().Module.Assembly.FullName;
-                return asmVersion.Split(',')[1].Split('=')[1];
+                return this.GetType().Module.Assembly.FullName.Split(',')[1].Split('=')[1];
             }
         }
 
@@ -110,8 +109,6 @@ namespace GardeTia
 
             Regex re = new Regex("<td class=\"title\"><a href=\"(.*?)\".*?>(.*?)</a>", RegexOptions.Multiline | RegexOptions.IgnoreCase);
             MatchCollection mc = re.Matches(page);
-
-            List<MovieInfo> movies = new List<MovieInfo>();
 
             foreach (Match m in mc)
             {
@@ -177,7 +174,6 @@ namespace GardeTia
 
         private string getPlot(string page)
         {
-            string plot = string.Empty;
             // Line breaks are removed because "." does not match a newline, and the description
             // may span several lines.
             string t = page.Replace("\r\n", "");
@@ -250,7 +246,6 @@ namespace GardeTia
             if (m.Success)
             {
                 string[] t = HttpUtility.HtmlDecode(m.Groups[1].Value).Split(',');
-                string tmp = string.Empty;
                 foreach (string s in t)
                     if ((s.Trim().Length > 0) && (string.Compare(s.Trim(), "Trailer", true) != 0) && !s.Contains("Midprice:"))
                         genres.Add(HttpUtility.HtmlDecode(s.Trim()));
