@@ -114,16 +114,16 @@ namespace GardeTia
       using (Pen pen = new Pen(Color.FromArgb(170, 170, 170)))
         gfx.DrawRectangle(pen, rect);
 
-      gfx.DrawString("(" + mi.Year + ") " + mi.Title, new System.Drawing.Font("Arial", (float)9, System.Drawing.FontStyle.Bold), new System.Drawing.SolidBrush(System.Drawing.Color.Black), new Point(2, 2));
+      gfx.DrawString("(" + mi.Year + ") " + mi.Title, new System.Drawing.Font("Arial", 9, System.Drawing.FontStyle.Bold), new System.Drawing.SolidBrush(System.Drawing.Color.Black), new Point(2, 2));
 
       using (StringFormat sf = new StringFormat())
       {
         sf.Alignment = StringAlignment.Far;
         // The provider is right-aligned in a 12-pixel band on the same line as the title.
-        gfx.DrawString("(" + ProviderName + ")", new System.Drawing.Font("Arial", (float)8), new System.Drawing.SolidBrush(System.Drawing.Color.Black), new Rectangle(2, 2, width - 3, 12), sf);
+        gfx.DrawString("(" + ProviderName + ")", new System.Drawing.Font("Arial", 8), new System.Drawing.SolidBrush(System.Drawing.Color.Black), new Rectangle(2, 2, width - 3, 12), sf);
       }
       // The plot starts at y 20, below the title line.
-      gfx.DrawString(mi.Plot, new System.Drawing.Font("Arial", (float)7), new System.Drawing.SolidBrush(System.Drawing.Color.Black), new Rectangle(2, 20, width - 2, height - 2));
+      gfx.DrawString(mi.Plot, new System.Drawing.Font("Arial", 7), new System.Drawing.SolidBrush(System.Drawing.Color.Black), new Rectangle(2, 20, width - 2, height - 2));
       gfx.Dispose();
       return bmp;
     }
@@ -148,12 +148,12 @@ namespace GardeTia
       using (Pen pen = new Pen(Color.FromArgb(170, 170, 170)))
         gfx.DrawRectangle(pen, rect);
 
-      gfx.DrawString("(" + ai.Year + ") " + ai.Title, new System.Drawing.Font("Arial", (float)9, System.Drawing.FontStyle.Bold), new System.Drawing.SolidBrush(System.Drawing.Color.Black), new Point(2, 2));
+      gfx.DrawString("(" + ai.Year + ") " + ai.Title, new System.Drawing.Font("Arial", 9, System.Drawing.FontStyle.Bold), new System.Drawing.SolidBrush(System.Drawing.Color.Black), new Point(2, 2));
 
       using (StringFormat sf = new StringFormat())
       {
         sf.Alignment = StringAlignment.Far;
-        gfx.DrawString("(" + ProviderName + ")", new System.Drawing.Font("Arial", (float)8), new System.Drawing.SolidBrush(System.Drawing.Color.Black), new Rectangle(2, 2, width - 3, 12), sf);
+        gfx.DrawString("(" + ProviderName + ")", new System.Drawing.Font("Arial", 8), new System.Drawing.SolidBrush(System.Drawing.Color.Black), new Rectangle(2, 2, width - 3, 12), sf);
       }
       gfx.Dispose();
       return bmp;

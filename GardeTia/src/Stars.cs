@@ -43,8 +43,8 @@ namespace GardeTia
         {
             for (int c = 0; c < numberOfStars; c++)
             {
-                StarPosition[c].x = (int)((star[c].x << 8) / star[c].z + width / 2);
-                StarPosition[c].y = (int)((star[c].y << 8) / star[c].z + height / 2);
+                StarPosition[c].x = (star[c].x << 8) / star[c].z + width / 2;
+                StarPosition[c].y = (star[c].y << 8) / star[c].z + height / 2;
                 StarPosition[c].color = star[c].color ;
                 if (StarPosition[c].x < 0 || StarPosition[c].x > width || StarPosition[c].y < 0 || StarPosition[c].y > height)
                 {

@@ -535,9 +535,7 @@ namespace GardeTia
         /// </summary>
         public static ArrayList GetKeys(Hashtable table)
         {
-            // Holds the return value.
-            ArrayList keys = new ArrayList(table.Keys);
-            return keys;
+            return new ArrayList(table.Keys);
         }
 
         /// <summary>

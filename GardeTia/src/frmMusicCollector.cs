@@ -140,7 +140,7 @@ namespace GardeTia
                         // ai now refers to a copy, and the entry in albums keeps the scanned
                         // object. The row's Tag gets the copy, which is the one btnGet_Click uses.
                         // The paths and folder names come from this scan, not from the saved file.
-                        ai = (AlbumInfo)FileAi.Copy();
+                        ai = FileAi.Copy();
                         ai.TitleDirectory = string.Copy(tmp[0]);
                         ai.FolderName = string.Copy(tmp[1]);
                         ai.FolderNameClean = string.Copy(tmp[2]);
@@ -433,7 +433,7 @@ namespace GardeTia
             int index = -1;
             foreach (object key in GetKeys(albums))
             {
-                if (((AlbumInfo)(AlbumInfo)albums[key]).FolderName.Equals(e.AlbumInfo.FolderName, StringComparison.CurrentCultureIgnoreCase))
+                if (((AlbumInfo)albums[key]).FolderName.Equals(e.AlbumInfo.FolderName, StringComparison.CurrentCultureIgnoreCase))
                 {
                     index = (int)key;
                 }
@@ -464,7 +464,7 @@ namespace GardeTia
             Log.Write("Started collecting music information for the following albums", AppEvent.Normal);
             foreach (object key in list)
             {
-                Log.Write("Title: " + ((AlbumInfo)(AlbumInfo)albums[key]).FolderNameClean, 1);
+                Log.Write("Title: " + ((AlbumInfo)albums[key]).FolderNameClean, 1);
             }
 
             // start the show
