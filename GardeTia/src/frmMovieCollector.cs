@@ -601,7 +601,7 @@ namespace GardeTia
             // Sorted, so movies are logged, searched and confirmed in list-row order.
             al.Sort();
 
-            Log.Write("Started collecting movie information for the following movies", 0);
+            Log.Write("Started collecting movie information for the following movies", AppEvent.Normal);
             foreach (int key in al)
                 Log.Write("Title: " + ((MovieInfo)movies[key]).FolderNameClean, 1);
 
@@ -624,7 +624,7 @@ namespace GardeTia
                 DateTime Start = DateTime.Now;
                 movieCollector.Collect();
                 TimeSpan Duration = DateTime.Now - Start;
-                Log.Write(string.Format("Finished collecting movie information, collecting phase took {0:00}:{1:00}:{2:00}", Duration.Hours, Duration.Minutes, Duration.Seconds), 0);
+                Log.Write(string.Format("Finished collecting movie information, collecting phase took {0:00}:{1:00}:{2:00}", Duration.Hours, Duration.Minutes, Duration.Seconds), AppEvent.Normal);
 
                 // Process the search results
                 foreach (int key in al)
@@ -854,7 +854,7 @@ namespace GardeTia
                             // movie are in place.
                             AppConfig.Instance.Model.RunEvent(movieInfo, "AfterCreated");
 
-                            Log.Write("Successfully completed", 0);
+                            Log.Write("Successfully completed", AppEvent.Normal);
                             ListViewStatus.SetStatus(key, AppConfig.L["MOVIE_COLLECTOR_STATUS_SUCCESS"]);
                             // Unchecked so a second Get in the same session skips movies that
                             // already succeeded.
