@@ -4,7 +4,6 @@ using System.Net;
 using System.IO;
 using System.Drawing;
 using System.Threading;
-using System.Runtime.CompilerServices;
 using System.Web;
 using Amib.Threading;
 
@@ -49,14 +48,7 @@ namespace GardeTia
         /// Handlers are raised from pool worker threads, not from the thread that called Collect,
         /// so UI code must marshal back itself.
         /// </summary>
-        public event AlbumCollectorEvent OnStatusUpdate
-        {
-            [MethodImpl(MethodImplOptions.Synchronized)]
-            add { t += value; }
-            [MethodImpl(MethodImplOptions.Synchronized)]
-            remove { t -= value; }
-        }
-        AlbumCollectorEvent t;
+        public event AlbumCollectorEvent OnStatusUpdate;
 
         /// <summary>
         /// Changing Threads only updates the start info; the change takes effect at the next
@@ -133,9 +125,9 @@ namespace GardeTia
             string ts = string.Empty;
             try
             {
-                if (t != null)
+                if (OnStatusUpdate != null)
                 {
-                    t(this, new AlbumCollectorEventArgs(AlbumCollectorStatus.DownloadingMovieInfo, ai));
+                    OnStatusUpdate(this, new AlbumCollectorEventArgs(AlbumCollectorStatus.DownloadingMovieInfo, ai));
                 }
                 // Hex with at least three digits, e.g. thread id 10 gives "00a".
                 ts = Thread.CurrentThread.ManagedThreadId.ToString("x3");
@@ -158,9 +150,9 @@ namespace GardeTia
                         //Download cover
                         if (movieProvider.CoverLinkFront.Length > 0)
                         {
-                            if (t != null)
+                            if (OnStatusUpdate != null)
                             {
-                                t(this, new AlbumCollectorEventArgs(AlbumCollectorStatus.DownloadingMovieInfo, ai));
+                                OnStatusUpdate(this, new AlbumCollectorEventArgs(AlbumCollectorStatus.DownloadingMovieInfo, ai));
                             }
                             Image cImage;
                             Image cImage2;
@@ -188,9 +180,9 @@ namespace GardeTia
                             cImage.Save(cName);
                             cImage.Dispose();
                             cStream.Close();
-                            if (t != null)
+                            if (OnStatusUpdate != null)
                             {
-                                t(this, new AlbumCollectorEventArgs(AlbumCollectorStatus.DownloadingMovieInfo, ai));
+                                OnStatusUpdate(this, new AlbumCollectorEventArgs(AlbumCollectorStatus.DownloadingMovieInfo, ai));
                             }
                             Log.Write("Generating thumbnail image '" + cThumb + "' Quality: " + AppConfig.Instance.Settings.CoverQuality + " (thread 0x" + ts + ")");
                             // The thumbnail is built from the saved full-size file, not from the
@@ -214,9 +206,9 @@ namespace GardeTia
 
                 }
                 // Finished is raised even when the provider returned nothing.
-                if (t != null)
+                if (OnStatusUpdate != null)
                 {
-                    t(this, new AlbumCollectorEventArgs(AlbumCollectorStatus.Finished, ai));
+                    OnStatusUpdate(this, new AlbumCollectorEventArgs(AlbumCollectorStatus.Finished, ai));
                 }
 
 
@@ -238,9 +230,9 @@ namespace GardeTia
             {
                 ts = Thread.CurrentThread.ManagedThreadId.ToString("x3");
                 Log.Write("Searching for '" + ai.FolderNameClean + "' at " + provider.Name + " (thread 0x" + ts + ")");
-                if (t != null)
+                if (OnStatusUpdate != null)
                 {
-                    t(this, new AlbumCollectorEventArgs(AlbumCollectorStatus.Searching, ai));
+                    OnStatusUpdate(this, new AlbumCollectorEventArgs(AlbumCollectorStatus.Searching, ai));
                 }
                 List<AlbumInfoSearchResult> matches = provider.Search(ai.Artist, ai.Title);
 
@@ -256,9 +248,9 @@ namespace GardeTia
                 }
 
 
-                if (t != null)
+                if (OnStatusUpdate != null)
                 {
-                    t(this, new AlbumCollectorEventArgs(AlbumCollectorStatus.SearchCompleted, ai));
+                    OnStatusUpdate(this, new AlbumCollectorEventArgs(AlbumCollectorStatus.SearchCompleted, ai));
                 }
 
             }
@@ -266,9 +258,9 @@ namespace GardeTia
             {
                 Log.Write("ERROR (thread 0x" + ts + "): " + ex.Message);
 
-                if (t != null)
+                if (OnStatusUpdate != null)
                 {
-                    t(this, new AlbumCollectorEventArgs(AlbumCollectorStatus.Error, ai));
+                    OnStatusUpdate(this, new AlbumCollectorEventArgs(AlbumCollectorStatus.Error, ai));
                 }
             }
             return true;
