@@ -98,13 +98,13 @@ namespace GardeTia
 
             searchResult.Clear();
             AlbumInfo ai;
-            foreach (AlbumInfo movie in albums)
+            foreach (AlbumInfo album in albums)
             {
                 foreach (IMusicProvider provider in providers)
                 {
                     // Each work item gets its own copy so parallel workers never share one
                     // AlbumInfo.
-                    ai = movie.Copy();
+                    ai = album.Copy();
                     smartThreadPool.QueueWorkItem<AlbumInfo, IMusicProvider, bool>(Search, ai, provider);
                 }
             }
@@ -132,45 +132,45 @@ namespace GardeTia
                 // Hex with at least three digits, e.g. thread id 10 gives "00a".
                 ts = Thread.CurrentThread.ManagedThreadId.ToString("x3");
                 Log.Write("Downloading '" + ai.Link + "' from " + provider.Name + " (thread 0x" + ts + ")");
-                AlbumInfo movieProvider;
+                AlbumInfo albumInfo;
 
-                movieProvider = provider.Get(ai.Link);
+                albumInfo = provider.Get(ai.Link);
 
-                if (movieProvider != null)
+                if (albumInfo != null)
                 {
                     // The result takes the folder fields of the album that was searched.
-                    movieProvider.FolderName = string.Copy(ai.FolderName);
-                    movieProvider.FolderNameClean = string.Copy(ai.FolderNameClean);
-                    movieProvider.TitleDirectory = string.Copy(ai.TitleDirectory);
+                    albumInfo.FolderName = string.Copy(ai.FolderName);
+                    albumInfo.FolderNameClean = string.Copy(ai.FolderNameClean);
+                    albumInfo.TitleDirectory = string.Copy(ai.TitleDirectory);
 
                     // Cover art is fetched only for providers that are also listed in
                     // CoverProviders.
                     if (coverProviders.Contains(provider))
                     {
                         //Download cover
-                        if (movieProvider.CoverLinkFront.Length > 0)
+                        if (albumInfo.CoverLinkFront.Length > 0)
                         {
                             if (OnStatusUpdate != null)
                             {
                                 OnStatusUpdate(this, new AlbumCollectorEventArgs(AlbumCollectorStatus.DownloadingMovieInfo, ai));
                             }
                             Image cImage;
-                            Image cImage2;
-                            Image cImage3;
+                            Image cSavedImage;
+                            Image cThumbImage;
                             WebClient wc;
 
                             // A fresh GUID per result keeps temp file names apart, e.g.
                             // tmp_<guid>.jpg and tmp_thumb_<guid>.jpg, so parallel workers never
                             // write the same file.
-                            movieProvider.GUID = Guid.NewGuid().ToString();
+                            albumInfo.GUID = Guid.NewGuid().ToString();
 
-                            string cName = Path.Combine(System.IO.Path.GetTempPath(), "tmp_" + movieProvider.GUID + ".jpg");
-                            string cThumb = Path.Combine(System.IO.Path.GetTempPath(), "tmp_thumb_" + movieProvider.GUID + ".jpg");
+                            string cName = Path.Combine(System.IO.Path.GetTempPath(), "tmp_" + albumInfo.GUID + ".jpg");
+                            string cThumb = Path.Combine(System.IO.Path.GetTempPath(), "tmp_thumb_" + albumInfo.GUID + ".jpg");
 
-                            Log.Write("Downloading cover picture '" + movieProvider.CoverLinkFront + "' -> '" + cName + "' (thread 0x" + ts + ")");
+                            Log.Write("Downloading cover picture '" + albumInfo.CoverLinkFront + "' -> '" + cName + "' (thread 0x" + ts + ")");
                             wc = new WebClient();
 
-                            Stream cStream = wc.OpenRead(movieProvider.CoverLinkFront);
+                            Stream cStream = wc.OpenRead(albumInfo.CoverLinkFront);
                             cImage = Image.FromStream(cStream);
 
                             if (provider.Name.StartsWith("Amazon", StringComparison.CurrentCultureIgnoreCase))
@@ -187,12 +187,12 @@ namespace GardeTia
                             Log.Write("Generating thumbnail image '" + cThumb + "' Quality: " + AppConfig.Instance.Settings.CoverQuality + " (thread 0x" + ts + ")");
                             // The thumbnail is built from the saved full-size file, not from the
                             // downloaded stream.
-                            cImage2 = Image.FromFile(cName);
+                            cSavedImage = Image.FromFile(cName);
                             // Thumbnails are 147 by 200 pixels.
-                            cImage3 = HelperEx.ResizeImage(cImage2, 147, 200);
-                            Utility.SaveJpeg(cThumb, cImage3, AppConfig.Instance.Settings.CoverQuality);
-                            cImage3.Dispose();
-                            cImage2.Dispose();
+                            cThumbImage = HelperEx.ResizeImage(cSavedImage, 147, 200);
+                            Utility.SaveJpeg(cThumb, cThumbImage, AppConfig.Instance.Settings.CoverQuality);
+                            cThumbImage.Dispose();
+                            cSavedImage.Dispose();
 
                         }
                     }
@@ -200,7 +200,7 @@ namespace GardeTia
                     // Several workers add at once and List is not thread-safe.
                     lock (searchResult)
                     {
-                        searchResult.Add(new AlbumCollectorSearchResult(movieProvider, provider));
+                        searchResult.Add(new AlbumCollectorSearchResult(albumInfo, provider));
                     }
 
 
@@ -241,10 +241,10 @@ namespace GardeTia
                 // Zero matches queue nothing, and the album still reports SearchCompleted.
                 for (int i = 0; i < matches.Count; i++)
                 {
-                    AlbumInfo movie2 = ai.Copy();
-                    movie2.Link = matches[i].Link;
+                    AlbumInfo album = ai.Copy();
+                    album.Link = matches[i].Link;
 
-                    smartThreadPool.QueueWorkItem<AlbumInfo, IMusicProvider, bool>(Get, movie2, provider);
+                    smartThreadPool.QueueWorkItem<AlbumInfo, IMusicProvider, bool>(Get, album, provider);
                 }
 
 

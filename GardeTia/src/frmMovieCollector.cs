@@ -197,7 +197,7 @@ namespace GardeTia
                 mi.MediaFormats = "BLURAY";
 
                 // The templates have to be loaded before they are displayed in the GUI.
-                List<string> templateNames = HelperEx.GetSupportedTemplateNames(ProviderType.Any);
+                List<string> templateNames = HelperEx.GetSupportedTemplateNames(ProviderType.Movie);
                 foreach (string templateName in templateNames)
                 {
                     string templatePath = Path.Combine(Path.Combine(AppConfig.Instance.PathTemplatesMovie, templateName), "thumbTemplate.jpg");

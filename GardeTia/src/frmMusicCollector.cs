@@ -95,9 +95,9 @@ namespace GardeTia
                 // The cleaned folder name is only logged later, in bgWorker_DoWork.
                 ai.FolderNameClean = Helper.MakeClean(AppConfig.Instance.PathApplication, ai.FolderName);
 
-                ucAlbum lvi = new ucAlbum();
+                ucAlbum row = new ucAlbum();
                 // The folder name is shown as the artist until a tag supplies one.
-                lvi.Artist = ai.FolderName;
+                row.Artist = ai.FolderName;
 
                 // loop through all music; TagLib reads local files only, so an FTP folder keeps
                 // the folder name
@@ -113,13 +113,13 @@ namespace GardeTia
                         {
                             // Every mp3 is read, so the last file with a non-empty tag sets the
                             // value shown.
-                            lvi.Artist = ai.Artist = tag.Tag.FirstAlbumArtist;
+                            row.Artist = ai.Artist = tag.Tag.FirstAlbumArtist;
                         }
 
                         // if a album name was found, save it and display it
                         if (!String.IsNullOrEmpty(tag.Tag.Album))
                         {
-                            lvi.Album = ai.Title = tag.Tag.Album;
+                            row.Album = ai.Title = tag.Tag.Album;
                         }
                     }
                     catch (Exception ex)
@@ -148,11 +148,11 @@ namespace GardeTia
                 }
 
                 // Every album starts checked.
-                lvi.Check = true;
-                lvi.Tag = ai;
-                lvi.chk.CheckedChanged += new EventHandler(chk_CheckedChanged);
+                row.Check = true;
+                row.Tag = ai;
+                row.chk.CheckedChanged += new EventHandler(chk_CheckedChanged);
 
-                AddPanelItem(panel, lvi);
+                AddPanelItem(panel, row);
 
             }
 
