@@ -270,11 +270,9 @@ namespace GardeTia
 
         private string getRating(string page)
         {
-            string localpage = page;
-
             // Captures the text from the first digit up to " ud af", e.g. "4,5" from "Gennemsnit:
             // 4,5 ud af 6", and returns it on the program's 0-10 scale with a dot, "7.5".
-            Match movies = new Regex(@"<h3>Gennemsnit: (\d.*?) ud af.+?</h3>", RegexOptions.IgnoreCase | RegexOptions.Singleline).Match(localpage);
+            Match movies = new Regex(@"<h3>Gennemsnit: (\d.*?) ud af.+?</h3>", RegexOptions.IgnoreCase | RegexOptions.Singleline).Match(page);
             if (movies.Success)
             {
                 // Parse Rating
