@@ -220,13 +220,13 @@ namespace GardeTia
         private List<string> getDirectors(string page)
         {
             string localpage = page.Replace("\n", "");
-            List<string> actors = new List<string>();
+            List<string> directors = new List<string>();
             foreach (Match m in new Regex(@"Instruktør:.*?<a.*?>(.*?)</a>", RegexOptions.IgnoreCase | RegexOptions.Multiline).Matches(localpage))
             {
-                actors.Add(HttpUtility.HtmlDecode(m.Groups[1].Value.Trim()));
+                directors.Add(HttpUtility.HtmlDecode(m.Groups[1].Value.Trim()));
             }
 
-            return actors;
+            return directors;
         }
 
         private List<string> getActors(string page)
@@ -235,13 +235,13 @@ namespace GardeTia
             List<string> persons = new List<string>();
             // The actor links are taken only from the span between "Medvirkende:" and the "Vis
             // alle medvirkende" link. If either marker is absent, the list stays empty.
-            Match movies = new Regex(@"Medvirkende:(.*?)Vis.alle.medvirkende", RegexOptions.IgnoreCase | RegexOptions.Multiline).Match(localpage);
+            Match cast = new Regex(@"Medvirkende:(.*?)Vis.alle.medvirkende", RegexOptions.IgnoreCase | RegexOptions.Multiline).Match(localpage);
 
-            if (movies.Success)
+            if (cast.Success)
             {
                 // Parse Actors
-                Regex ny = new Regex(@"<a.*?sogperson&person=.*?>(.*?)</a>", RegexOptions.IgnoreCase | RegexOptions.Multiline);
-                foreach (Match m in ny.Matches(movies.Groups[1].Value))
+                Regex actorLink = new Regex(@"<a.*?sogperson&person=.*?>(.*?)</a>", RegexOptions.IgnoreCase | RegexOptions.Multiline);
+                foreach (Match m in actorLink.Matches(cast.Groups[1].Value))
                 {
                     persons.Add(m.Groups[1].Value.Trim());
                 }
@@ -259,11 +259,11 @@ namespace GardeTia
             string localpage = page.Replace("\n", "");
             // Year and runtime both anchor on the same 221x50 centered cell. The year is the first
             // four digits in it, and the runtime is the first number after its first <br>.
-            Match movies = new Regex(@"<td width=""221"" height=""50"" align=""center"">.*?(\d\d\d\d).*?<br>", RegexOptions.IgnoreCase | RegexOptions.Singleline).Match(localpage);
-            if (movies.Success)
+            Match year = new Regex(@"<td width=""221"" height=""50"" align=""center"">.*?(\d\d\d\d).*?<br>", RegexOptions.IgnoreCase | RegexOptions.Singleline).Match(localpage);
+            if (year.Success)
             {
                 // Parse Year
-                return movies.Groups[1].Value;
+                return year.Groups[1].Value;
             }
             return string.Empty;
         }
@@ -272,11 +272,11 @@ namespace GardeTia
         {
             // Captures the text from the first digit up to " ud af", e.g. "4,5" from "Gennemsnit:
             // 4,5 ud af 6", and returns it on the program's 0-10 scale with a dot, "7.5".
-            Match movies = new Regex(@"<h3>Gennemsnit: (\d.*?) ud af.+?</h3>", RegexOptions.IgnoreCase | RegexOptions.Singleline).Match(page);
-            if (movies.Success)
+            Match rating = new Regex(@"<h3>Gennemsnit: (\d.*?) ud af.+?</h3>", RegexOptions.IgnoreCase | RegexOptions.Singleline).Match(page);
+            if (rating.Success)
             {
                 // Parse Rating
-                return (decimal.Parse(movies.Groups[1].Value.Trim().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture) * 10 / 6).ToString("F1", System.Globalization.CultureInfo.InvariantCulture);
+                return (decimal.Parse(rating.Groups[1].Value.Trim().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture) * 10 / 6).ToString("F1", System.Globalization.CultureInfo.InvariantCulture);
             }
             return string.Empty;
         }
@@ -346,13 +346,13 @@ namespace GardeTia
         private string makeTitleClean(string title)
         {
             string cleantitle = "";
-            Regex movies = new Regex(@"\(\d{4}\)", RegexOptions.IgnoreCase);
-            cleantitle = movies.Replace(title, "");
+            Regex pattern = new Regex(@"\(\d{4}\)", RegexOptions.IgnoreCase);
+            cleantitle = pattern.Replace(title, "");
             // The "Blu-Ray" removal is case-sensitive, unlike the year and disc patterns.
             cleantitle = cleantitle.Replace("Blu-Ray", "").Trim();
 
-            movies = new Regex(@"\(.*?disc\)", RegexOptions.IgnoreCase);
-            cleantitle = movies.Replace(cleantitle, "");
+            pattern = new Regex(@"\(.*?disc\)", RegexOptions.IgnoreCase);
+            cleantitle = pattern.Replace(cleantitle, "");
             cleantitle = cleantitle.Trim();
 
             // Moves a trailing ", The" to the front. For "Matrix, The" this gives "The Matrix".
