@@ -80,9 +80,9 @@ namespace GardeTia
             if (String.IsNullOrEmpty(Url))
                 return null;
 
-            string xml = Utility.GetPage(Url, proxy);
+            string page = Utility.GetPage(Url, proxy);
 
-            return ParseMovie(xml);
+            return ParseMovie(page);
         }
 
 
@@ -145,9 +145,9 @@ namespace GardeTia
 
         private string getCoverLink(string page)
         {
-            Regex TitleRegex = new Regex(@"(/covers/tt\d{7}_largeCover.jpg)", RegexOptions.IgnoreCase | RegexOptions.Multiline);
+            Regex CoverRegex = new Regex(@"(/covers/tt\d{7}_largeCover.jpg)", RegexOptions.IgnoreCase | RegexOptions.Multiline);
 
-            Match m = TitleRegex.Match(page);
+            Match m = CoverRegex.Match(page);
             if (m.Success)
             {
                 // The match is a site-relative path, so the host is prefixed to form an absolute
@@ -160,8 +160,8 @@ namespace GardeTia
         {
             // Only the first "(yyyy)" after the heading text is taken, so a year inside the title
             // itself could be picked up instead.
-            Regex TitleRegex = new Regex(@"Poster / Cover for.*?\((\d{4})\)", RegexOptions.IgnoreCase | RegexOptions.Multiline);
-            Match m = TitleRegex.Match(page);
+            Regex YearRegex = new Regex(@"Poster / Cover for.*?\((\d{4})\)", RegexOptions.IgnoreCase | RegexOptions.Multiline);
+            Match m = YearRegex.Match(page);
             if (m.Success)
             {
                 return m.Groups[1].Value;
