@@ -104,7 +104,7 @@ namespace GardeTia
 
             // The home page is fetched before the search, and its response is ignored. Only the
             // request itself happens; nothing from it is read.
-            byte[] r0 = client.DownloadData("http://www.moviemaze.de/");
+            client.DownloadData("http://www.moviemaze.de/");
 
             NameValueCollection reqparm = new NameValueCollection();
             // The title is given as is; UploadValues form-encodes it once.
