@@ -81,8 +81,8 @@ namespace GardeTia
         {
             MovieInfo mi = new MovieInfo();
             mi.Link = Url;
-            // ParseMovie always returns true in the code shown, so this method never returns null
-            // on its own. Any failure has to come from an exception.
+            // ParseMovie always returns true, so this method never returns null on its own. Any
+            // failure has to come from an exception.
             if (ParseMovie(ref mi))
                 return mi;
             return null;
