@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using GardeTia;
-using KoreanMovieInfo.HtmlAgilityPack;
 using HtmlAgilityPack;
 
 namespace KoreanMovieInfo

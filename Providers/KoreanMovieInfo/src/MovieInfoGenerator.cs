@@ -4,7 +4,6 @@ using System.Web;
 using GardeTia;
 using GardeTia.WebAccess;
 
-using KoreanMovieInfo.HtmlAgilityPack;
 using HtmlAgilityPack;
 
 namespace KoreanMovieInfo

@@ -1,5 +1,4 @@
 using System;
-using KoreanMovieInfo.HtmlAgilityPack;
 using HtmlAgilityPack;
 
 namespace KoreanMovieInfo
