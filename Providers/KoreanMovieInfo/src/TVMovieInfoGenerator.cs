@@ -313,7 +313,7 @@ namespace KoreanMovieInfo
                     string cls = pCateNavi.GetAttributeValue("class", string.Empty);
                     // GetAttributeValue returns the given default, never null, so an element
                     // without a class is skipped through StartsWith.
-                    if (!(cls == null) && cls.StartsWith("cateNavi"))
+                    if (cls != null && cls.StartsWith("cateNavi"))
                     {
                         HtmlNode aCate = Utility.FindNode(pCateNavi, HTMLElement.A);
                         // Jumps to the last link in the category bar and adds only that one, so
