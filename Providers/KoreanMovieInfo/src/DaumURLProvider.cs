@@ -42,7 +42,7 @@ namespace KoreanMovieInfo
         }
 
         /// <summary>
-        /// Reports rating support, although neither page parser shown reads a rating.
+        /// Reports rating support; both page parsers read the rating through InfoGeneratorBase.GetRating.
         /// </summary>
         bool IMovieProvider.SupportsRating
         {
