@@ -160,8 +160,7 @@ namespace MyMP
             }
             catch (Exception ex)
             {
-                string sMsg = "error on url: " + sUrl + " (through " + oProxy.ToString() + ")" + Environment.NewLine + ex.Message + Environment.NewLine;
-                sResult = sMsg.ToString();
+                sResult = "error on url: " + sUrl + " (through " + oProxy.ToString() + ")" + Environment.NewLine + ex.Message + Environment.NewLine;
             }
             objClient.Dispose();
             return sResult;
