@@ -630,8 +630,8 @@ namespace MyMP
 
             string sEncodedTitle;
             string sUrl;
-            string sText;
-            string sText2;
+            string sOriginal;
+            string sTitleFound;
 
             string sDataHTML = "";
             Regex rRE = new Regex("");
@@ -701,18 +701,18 @@ namespace MyMP
                                     if (!b_isAlreadyAdded)
                                     {
                                         sEncodedTitle = oMRE.Groups["Title"].Value;
-                                        sText = oMRE.Groups["Original"].Value;
-                                        if (sText == "") sText = sEncodedTitle;
+                                        sOriginal = oMRE.Groups["Original"].Value;
+                                        if (sOriginal == "") sOriginal = sEncodedTitle;
 
                                         sEncodedTitle = Utils.StripHTML(sEncodedTitle);
-                                        sText = Utils.StripHTML(sText);
+                                        sOriginal = Utils.StripHTML(sOriginal);
 
                                         // Titles are lowercased, and characters not allowed in
                                         // file names are turned into spaces, before they are
                                         // compared.
-                                        sText2 = sEncodedTitle.ToLower().Replace(':', ' ').Replace('/', ' ').Replace('*', ' ').Replace('?', ' ').Replace('<', ' ').Replace('>', ' ').Replace('\\', ' ').Trim();
+                                        sTitleFound = sEncodedTitle.ToLower().Replace(':', ' ').Replace('/', ' ').Replace('*', ' ').Replace('?', ' ').Replace('<', ' ').Replace('>', ' ').Replace('\\', ' ').Trim();
                                         string sTitleSearch = Title.ToLower().Replace(':', ' ').Replace('/', ' ').Replace('*', ' ').Replace('?', ' ').Replace('<', ' ').Replace('>', ' ').Replace('\\', ' ').Trim();
-                                        string sText3 = sText.ToLower().Replace(':', ' ').Replace('/', ' ').Replace('*', ' ').Replace('?', ' ').Replace('<', ' ').Replace('>', ' ').Replace('\\', ' ').Trim();
+                                        string sOriginalFound = sOriginal.ToLower().Replace(':', ' ').Replace('/', ' ').Replace('*', ' ').Replace('?', ' ').Replace('<', ' ').Replace('>', ' ').Replace('\\', ' ').Trim();
 
                                         // With filtering on, a result is kept if any one condition
                                         // holds. For example, a search for "alien" (5 characters)
@@ -720,11 +720,11 @@ namespace MyMP
                                         // the first page, fewer than 4 matches keeps every one of
                                         // them.
                                         if (!oConfig.FilterEnabled || (i < 2 && oConfig.AlwaysGetFirstResult)
-                                            || sText2.Length <= sTitleSearch.Length + 15
-                                            || sText.ToLower() == sTitleSearch
-                                            || sText2 == sTitleSearch
-                                            || Math.Abs(sText3.Length - sTitleSearch.Length) < 4
-                                            || Math.Abs(sText2.Length - sTitleSearch.Length) < 4
+                                            || sTitleFound.Length <= sTitleSearch.Length + 15
+                                            || sOriginal.ToLower() == sTitleSearch
+                                            || sTitleFound == sTitleSearch
+                                            || Math.Abs(sOriginalFound.Length - sTitleSearch.Length) < 4
+                                            || Math.Abs(sTitleFound.Length - sTitleSearch.Length) < 4
                                             || imax < 4 && iPage == 1)
                                         {
                                             GardeTia.MovieInfoSearchResult oMovieInfoSearch = new GardeTia.MovieInfoSearchResult();
