@@ -148,9 +148,9 @@ namespace Sratim.co.il
                         // Comparison is lower-cased but Replace is case-sensitive, so it only
                         // removes the spelling that was found; other spellings are picked up in
                         // later passes.
-                        if (sInTag.ToLower() == "br" | sInTag.ToLower() == "br/" | sInTag.ToLower() == "br /")
+                        if (sInTag.ToLower() == "br" || sInTag.ToLower() == "br/" || sInTag.ToLower() == "br /")
                         {
-                            tempStripHTML = tempStripHTML.Replace("<" + sInTag + ">", Constants.vbLf);
+                            tempStripHTML = tempStripHTML.Replace("<" + sInTag + ">", "\n");
                         }
                         else
                         {
