@@ -101,7 +101,7 @@ namespace Sratim.co.il
         /// </summary>
         public static bool URLFileExists(string sUrl, ref bool bImage)
         {
-            var bReturnValue = default(bool);
+            bool bReturnValue = false;
             bImage = false;
             if (!string.IsNullOrEmpty(sUrl))
             {
@@ -177,13 +177,12 @@ namespace Sratim.co.il
         {
             string tempExtract;
             tempExtract = null;
-            var withBlock = sSource;
-            if (withBlock.Contains(sBegin))
+            if (sSource.Contains(sBegin))
             {
-                int iBegin = withBlock.IndexOf(sBegin) + sBegin.Length;
-                if (withBlock.Substring(iBegin).Contains(sEnd))
+                int iBegin = sSource.IndexOf(sBegin) + sBegin.Length;
+                if (sSource.Substring(iBegin).Contains(sEnd))
                 {
-                    tempExtract = withBlock.Substring(iBegin, withBlock.Substring(iBegin).IndexOf(sEnd));
+                    tempExtract = sSource.Substring(iBegin, sSource.Substring(iBegin).IndexOf(sEnd));
                     iEnd = iBegin + sEnd.Length;
                 }
             }
@@ -200,7 +199,7 @@ namespace Sratim.co.il
             sRating = sRating.Replace(",", ".");
             if (float.TryParse(sRating, NumberStyles.Float, CultureInfo.InvariantCulture, out fRating))
             {
-                tempTransformRating = ((string)(fRating * iRatio).ToString());
+                tempTransformRating = (fRating * iRatio).ToString();
             }
             return tempTransformRating;
         }
@@ -208,38 +207,37 @@ namespace Sratim.co.il
         public static string TransformRuntime(string sRuntime)
         {
             string tempTransformRuntime;
-            tempTransformRuntime = 0.ToString();
+            tempTransformRuntime = "0";
             // Cuts at the first 'm', 'i' or 'n', dropping a "min" suffix. Example: "1h 45min"
             // becomes "1h45", so 60 + 45 = "105".
             sRuntime = sRuntime.Split('m', 'i', 'n')[0];
             sRuntime = sRuntime.Replace(" ", "").Replace(".", "");
             if (sRuntime.Contains("h"))
             {
-                var withBlock = sRuntime;
                 string sTemp;
 
-                sTemp = withBlock.Split('h')[0];
+                sTemp = sRuntime.Split('h')[0];
                 if (!string.IsNullOrEmpty(sTemp))
                 {
                     // A non-numeric hour or minute part makes ToInteger throw; only the branch
                     // without 'h' is guarded by IsNumeric.
-                    tempTransformRuntime = ((Conversions.ToInteger(sTemp) * 60).ToString());
+                    tempTransformRuntime = (Conversions.ToInteger(sTemp) * 60).ToString();
                 }
 
-                sTemp = withBlock.Split('h')[1];
+                sTemp = sRuntime.Split('h')[1];
                 if (!string.IsNullOrEmpty(sTemp))
                 {
-                    tempTransformRuntime = ((int.Parse(tempTransformRuntime) + Conversions.ToInteger(sTemp)).ToString());
+                    tempTransformRuntime = (int.Parse(tempTransformRuntime) + Conversions.ToInteger(sTemp)).ToString();
                 }
             }
             else if (!(sRuntime is null) && Information.IsNumeric(sRuntime))
             {
-                tempTransformRuntime = ((int.Parse(tempTransformRuntime) + Conversions.ToInteger(sRuntime)).ToString());
+                tempTransformRuntime = (int.Parse(tempTransformRuntime) + Conversions.ToInteger(sRuntime)).ToString();
             }
 
             // Format "#" prints zero as an empty string, so an unknown runtime comes back as ""
             // rather than "0".
-            return ((int.Parse(tempTransformRuntime)).ToString("#"));
+            return int.Parse(tempTransformRuntime).ToString("#");
         }
 
         public static string TrimPlot(string sPlot, int iMaxLength = 724)
@@ -266,11 +264,11 @@ namespace Sratim.co.il
                 iLastPeriod = sShortPlot.LastIndexOf(".");
                 if (iLastPeriod > 0)
                 {
-                    sShortPlot = sShortPlot.Substring(0,  iLastPeriod) + (".");
+                    sShortPlot = sShortPlot.Substring(0, iLastPeriod) + ".";
                 }
                 else
                 {
-                    sShortPlot = sShortPlot + (" ...");
+                    sShortPlot = sShortPlot + " ...";
                 }
             }
             return sShortPlot;
