@@ -11,13 +11,13 @@ using GardeTia;
 
 namespace GardetiaSratimProvider
 {
-    public class SratimXXX : IMovieProviderExt
+    public class SratimProvider : IMovieProviderExt
     {
         private const string SearchURL = @"http://www.sratim.co.il/browse.php?q=";
         private const string MoviePageURL = @"http://www.sratim.co.il/view.php?id=";
         private const string Q = "\"";
 
-        public SratimXXX()
+        public SratimProvider()
         {
         }
 
