@@ -24,7 +24,7 @@ namespace GardetiaSratimProvider
         #region IMDBProvider methods
         public MovieInfo Get(string Url)
         {
-            string Actors, Directors, mCountry, Regi;
+            string Actors, Directors, mCountry, Genres;
             MovieInfo movie = new MovieInfo();
             HttpWebRequest request = null;
             HttpWebResponse response = null;
@@ -125,8 +125,8 @@ namespace GardetiaSratimProvider
                     // Genres are read in two steps. First this takes the small-text cell, then
                     // each link inside it whose query ends in "g=<digits>" becomes one genre, in
                     // page order.
-                    Regi = Regex.Match(html, "(?<=<td style=\"padding-right:8px;\" class=\"smtext\">).*?(?=</td)").Value;
-                    Match mGenre = Regex.Match(Regi, "(?<=g=\\d+?\">)[^<]+");
+                    Genres = Regex.Match(html, "(?<=<td style=\"padding-right:8px;\" class=\"smtext\">).*?(?=</td)").Value;
+                    Match mGenre = Regex.Match(Genres, "(?<=g=\\d+?\">)[^<]+");
                     while (mGenre.Success)
                     {
                         movie.Genres.Add(mGenre.Value);
