@@ -44,16 +44,16 @@ namespace GardeTia.Template
         public event EventHandler <DirtyEventArgs> DocumentDirty;
 		private bool isDirty = false;
 
-        private int nThatsIt;
+        private int nElementHit;
         private Cursor OldCur;
         /// <summary>
-        /// rcBone is the dragged rectangle in control pixels.
+        /// rcDrag is the dragged rectangle in control pixels.
         /// </summary>
-        private Rectangle rcBone;
+        private Rectangle rcDrag;
         /// <summary>
-        /// nBone is 1 while a left-button drag of an element is in progress. MouseUp resets it.
+        /// nDragging is 1 while a left-button drag of an element is in progress. MouseUp resets it.
         /// </summary>
-        private int nBone;
+        private int nDragging;
         private Point ptOld;
         private Point ptNew;
         private int nBorderSize;
@@ -128,7 +128,7 @@ namespace GardeTia.Template
             track.Title = "Learning To Fly";
             ai.Tracks.Add(track);
 
-            nThatsIt = 0;
+            nElementHit = 0;
             // nBorderSize is the drag outline thickness in pixels.
             nBorderSize=1;
             rgnDiffCombined=new Region();
@@ -138,7 +138,7 @@ namespace GardeTia.Template
 
             ptOld.X = 0;
             ptOld.Y = 0;
-            rcBone = rcOld = new Rectangle(0,0,0,0);
+            rcDrag = rcOld = new Rectangle(0,0,0,0);
             OldCur = Cursors.Default;
         }
 
@@ -647,7 +647,7 @@ namespace GardeTia.Template
                         if (this.Toolbox != null)
                             this.Toolbox.SelectElement(id.Elements[i].Name);
 
-                        nBone = 1;
+                        nDragging = 1;
                         Rectangle tmp = new Rectangle(id.Elements[i].X, 
                                                       id.Elements[i].Y,
                                                       s.Width,
@@ -660,11 +660,11 @@ namespace GardeTia.Template
                         tmp.Height = (int)((float)(tmp.Height)/scaleY);
                         // rcBegin keeps the starting rectangle so MouseUp can tell whether
                         // anything moved. rcOriginal is the fallback if the rectangle collapses.
-                        rcOriginal = rcBegin = rcOld = rcBone = rcNew = tmp;
+                        rcOriginal = rcBegin = rcOld = rcDrag = rcNew = tmp;
                         
                         ptNew = ptOld = new Point(e.X,e.Y);
                         // Only a press that hit an element arms MouseUp.
-                        nThatsIt = 1;
+                        nElementHit = 1;
                         break;
                     }
                 }
@@ -686,20 +686,20 @@ namespace GardeTia.Template
 
             Point pt = new Point(e.X,e.Y);
 
-            if (rcBone.Contains(pt))
+            if (rcDrag.Contains(pt))
                 Cursor = Cursors.Hand;
             else
                 Cursor = OldCur;
 
-            if ((e.Button == MouseButtons.Left) && (nBone == 1))
+            if ((e.Button == MouseButtons.Left) && (nDragging == 1))
             {
                 ptNew = pt;
                 // Moves the rectangle by the delta since the last event, which keeps the grab
                 // point under the cursor.
                 int xMove = ptNew.X - ptOld.X;
                 int yMove = ptNew.Y - ptOld.Y;
-                rcBone.Offset(xMove,yMove);
-                rcNew = rcBone;
+                rcDrag.Offset(xMove,yMove);
+                rcNew = rcDrag;
                 DrawDragRect(e);
                 ptOld = ptNew;
             }
@@ -707,26 +707,26 @@ namespace GardeTia.Template
 
         private void TemplateEditor_MouseUp(object sender, System.Windows.Forms.MouseEventArgs e)
         {
-            if (nThatsIt == 0)
+            if (nElementHit == 0)
                 return;
 
-            nBone = 0;
+            nDragging = 0;
             // Repainting the background removes the outline drawn directly on the screen.
             Invalidate();
 
-            if ((rcBone.Width <= 0) || (rcBone.Height <= 0))
+            if ((rcDrag.Width <= 0) || (rcDrag.Height <= 0))
             {
-                rcBone = rcOriginal;
+                rcDrag = rcOriginal;
             }
 
             // The element is written back only if the rectangle moved. The conversion reverses the
             // scaling: control X=100 with scaleX 2 becomes canvas X=200.
             if (rcBegin != rcNew)
             {
-                rReal.X = (int)((float)(rcBone.X)*scaleX);
-                rReal.Y = (int)((float)(rcBone.Y)*scaleY);
-                rReal.Width = (int)((float)(rcBone.Width)*scaleX);
-                rReal.Height = (int)((float)(rcBone.Height)*scaleY);
+                rReal.X = (int)((float)(rcDrag.X)*scaleX);
+                rReal.Y = (int)((float)(rcDrag.Y)*scaleY);
+                rReal.Width = (int)((float)(rcDrag.Width)*scaleX);
+                rReal.Height = (int)((float)(rcDrag.Height)*scaleY);
 
                 DragComplete();
             }
