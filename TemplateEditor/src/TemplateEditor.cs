@@ -34,9 +34,9 @@ namespace GardeTia.Template
         /// PATINVERT XORs the brush with the screen. Drawing the same shape twice restores the
         /// original pixels.
         /// </summary>
-        public const uint PATINVERT = (uint)0x005A0049;
-        public const uint BLACKNESS = (uint)0x00000042;
-        public const uint PATCOPY   = (uint)0x00F00021;
+        public const uint PATINVERT = 0x005A0049;
+        public const uint BLACKNESS = 0x00000042;
+        public const uint PATCOPY   = 0x00F00021;
 
         public Toolbox Toolbox = null;
         private ImageDraw image = null;
