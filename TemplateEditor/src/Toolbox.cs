@@ -398,11 +398,11 @@ namespace GardeTia.Template
             //, populate Actions list (if any) related to the selected Element
             ListViewItem item;
             // Precondition: an element row is selected. Both callers run only in that state.
-            foreach (Action Action in ((Element)Elements.SelectedItems[0].Tag).Actions)
+            foreach (Action action in ((Element)Elements.SelectedItems[0].Tag).Actions)
             {
-                item = new ListViewItem(); ;
-                item.Text = Action.GetType().ToString().Replace("Neodynamic.SDK.", "");
-                item.Tag = Action;
+                item = new ListViewItem();
+                item.Text = action.GetType().ToString().Replace("Neodynamic.SDK.", "");
+                item.Tag = action;
                 lstActions.Items.Add(item);
             }
         }
