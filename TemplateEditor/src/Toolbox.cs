@@ -349,7 +349,7 @@ namespace GardeTia.Template
             // PopulateElementsList already selected the first row; unselecting it makes the selection below refill
             // the grid and the action list that were just cleared.
             this.Elements.SelectedItems.Clear();
-            //, select the first element
+            // select the first element
             if (this.Elements.Items.Count > 0)
                 this.Elements.Items[0].Selected = true;
         }
@@ -383,7 +383,7 @@ namespace GardeTia.Template
                 this.Elements.Items.Add(item);
             }
 
-            //, select the first element
+            // select the first element
             if (this.Elements.Items.Count > 0)
                 this.Elements.Items[0].Selected = true;
 
@@ -392,10 +392,10 @@ namespace GardeTia.Template
         private void PopulateActions()
         {
 
-            //, Clears the actions list
+            // Clears the actions list
             lstActions.Items.Clear();
 
-            //, populate Actions list (if any) related to the selected Element
+            // populate Actions list (if any) related to the selected Element
             ListViewItem item;
             // Precondition: an element row is selected. Both callers run only in that state.
             foreach (Action action in ((Element)Elements.SelectedItems[0].Tag).Actions)
@@ -411,10 +411,10 @@ namespace GardeTia.Template
         {
             if (Elements.SelectedItems.Count > 0)
             {
-                //, populate properties grid for the selected element
+                // populate properties grid for the selected element
                 this.props.SelectedObject = Elements.SelectedItems[0].Tag;
 
-                //, populate actions
+                // populate actions
                 PopulateActions();
 
                 // Raised after the grid and the action list are refreshed, so handlers see the
@@ -477,7 +477,7 @@ namespace GardeTia.Template
             // the size under a new name) and marks the document dirty.
             if (e.ChangedItem.Label == "Name")
             {
-                //, update the list item name
+                // update the list item name
                 Elements.SelectedItems[0].Text = e.ChangedItem.Value.ToString();
             }
 
@@ -502,7 +502,7 @@ namespace GardeTia.Template
         /// </summary>
         private void btnActionRemove_Click(object sender, EventArgs e)
         {
-            //, removes the selected action items from both: the Actions ListView Control and the Element Actions
+            // removes the selected action items from both: the Actions ListView Control and the Element Actions
             ((Element)props.SelectedObject).Actions.Remove((Action)this.lstActions.SelectedItems[0].Tag);
             lstActions.Items.Remove(lstActions.SelectedItems[0]);
             actionProps.SelectedObject = null;
@@ -579,7 +579,7 @@ namespace GardeTia.Template
 
             this.MoveListViewItem(ref Elements, true);
 
-            //, Update the Elements on the Image obect
+            // Update the Elements on the Image object
             image.Elements.Clear();
             foreach (ListViewItem item in Elements.Items)
             {
@@ -598,7 +598,7 @@ namespace GardeTia.Template
         {
             this.MoveListViewItem(ref Elements, false);
 
-            //, Update the Elements on the Image obect
+            // Update the Elements on the Image object
             image.Elements.Clear();
             foreach (ListViewItem item in Elements.Items)
             {
@@ -655,7 +655,7 @@ namespace GardeTia.Template
         {
             this.MoveListViewItem(ref lstActions, true);
 
-            //, Update the Actions from the Element obect
+            // Update the Actions from the Element object
             Element element = (Element)Elements.SelectedItems[0].Tag;
             // Refills the element's actions in list order, in the same way the element order is
             // rebuilt.
@@ -676,7 +676,7 @@ namespace GardeTia.Template
         {
             this.MoveListViewItem(ref lstActions, false);
 
-            //, Update the Actions from the Element obect
+            // Update the Actions from the Element object
             Element element = (Element)Elements.SelectedItems[0].Tag;
             element.Actions.Clear();
             foreach (ListViewItem item in lstActions.Items)
