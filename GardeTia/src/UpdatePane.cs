@@ -63,9 +63,9 @@ namespace GardeTia
             {
                 control.Visible = ((UpdatePaneItem)control).IsUpdatable || ((UpdatePaneItem)control).IsNew;
             }
-            if (((UpdatePaneItem) this.tplContent.GetControlFromPosition(0, 0)) != null)
+            if (this.tplContent.GetControlFromPosition(0, 0) != null)
             {
-                ((UpdatePaneItem) this.tplContent.GetControlFromPosition(0, 0)).Focus();
+                this.tplContent.GetControlFromPosition(0, 0).Focus();
             }
             this.ResumeLayout();
             this.picNull.Top = this.tplContent.Top;
@@ -265,7 +265,7 @@ namespace GardeTia
                             int removeIndex = -1;
                             for (int i = 0; i < AppConfig.Instance.Providers.movieProviders.Count; i++)
                             {
-                                if (((IProviderBase)AppConfig.Instance.Providers.movieProviders[i]).Name == this.itmSelected.Name)
+                                if (AppConfig.Instance.Providers.movieProviders[i].Name == this.itmSelected.Name)
                                 {
                                     removeIndex = i;
                                     break;

@@ -24,7 +24,7 @@ namespace GardeTia
         /// 250,000 ticks, which is 25 ms.
         /// </summary>
         private const double FPS = 40.0;
-        private double interval = (double)Stopwatch.Frequency / FPS;
+        private double interval = Stopwatch.Frequency / FPS;
 
         private Image imgLogo;
         private Image imgDonate;

@@ -346,7 +346,7 @@ namespace GardeTia
 									if (dRating < 1)
 									{
 										// cut the star
-										iImgWidth = (int)((double)imgRating.Width * dRating);
+										iImgWidth = (int)(imgRating.Width * dRating);
 									}
 									gp.DrawImage(imgRating, new Rectangle(iPosX, iPosY, iImgWidth, imgRating.Height), new Rectangle(0, 0, iImgWidth, imgRating.Height), GraphicsUnit.Pixel);
 									// A value of 1 or less means the star just drawn is the last
@@ -592,7 +592,7 @@ namespace GardeTia
 		private void trackBarThumbSize_ValueChanged(object sender, EventArgs e)
 		{
 			// 31x42, 62x84, 93x126, 124x169, 155x211, 186x253
-			ilIcons.ImageSize = new System.Drawing.Size(31 * trackBarThumbSize.Value, (int)(Convert.ToInt16(31 * trackBarThumbSize.Value * 1.36)));
+			ilIcons.ImageSize = new System.Drawing.Size(31 * trackBarThumbSize.Value, Convert.ToInt16(31 * trackBarThumbSize.Value * 1.36));
 
 			// Width is 31 px per step and height is 1.36 times that, rounded by Convert.ToInt16.
 			// Step 5 gives 155x211 (210.8 rounded). Reloading the listing fills ilIcons again at
@@ -869,13 +869,13 @@ namespace GardeTia
 								string tmpFile = Path.GetTempFileName ();
 								imgRes.Save (tmpFile);
 								imgRes.Dispose ();
-								AppConfig.Instance.Connection.CopyFile (tmpFile, Helper.PathCombine (((InfoBase)mi).TitleDirectory, "fanart.gardetia"));
+								AppConfig.Instance.Connection.CopyFile (tmpFile, Helper.PathCombine (mi.TitleDirectory, "fanart.gardetia"));
 								File.Delete (tmpFile);
 							}
 							else
 							{
 								// Save the resized image into the target folder
-								imgRes.Save (Helper.PathCombine (((InfoBase)mi).TitleDirectory, "fanart.gardetia"));
+								imgRes.Save (Helper.PathCombine (mi.TitleDirectory, "fanart.gardetia"));
 								imgRes.Dispose ();
 							}
 
@@ -892,7 +892,7 @@ namespace GardeTia
 							// Render and copy the template's background
 							Helper.RenderBackground(
 								mi, tpl, 
-								Helper.PathCombine (((InfoBase )mi).TitleDirectory, AppConfig.Instance.Model.Background.Filename), 
+								Helper.PathCombine (mi.TitleDirectory, AppConfig.Instance.Model.Background.Filename), 
 								AppConfig.Instance.Settings.BackgroundQuality, AppConfig.Instance.Connection);
 
 							// Save MovieInfo Class and display the new template result files

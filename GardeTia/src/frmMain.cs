@@ -795,7 +795,6 @@ namespace GardeTia
             
             foreach (String filename in Directory.GetFiles(AppConfig.Instance.PathLanguages, "*.lng"))
             {
-                FileInfo fi = new FileInfo(filename);
                 Language lang = new Language();
                 lang.Load(filename);
 

@@ -94,10 +94,9 @@ namespace GardeTia
             // absent.
             foreach (string f in Directory.GetFiles(AppConfig.Instance.PathLanguages, "*.lng"))
             {
-                FileInfo fi = new FileInfo(f);
                 Language l = new Language();
                 l.Load(f);
-                flagPath = Path.Combine(AppConfig.Instance.PathLanguages, l.ShortName + ".png"); ;
+                flagPath = Path.Combine(AppConfig.Instance.PathLanguages, l.ShortName + ".png");
                 if (!File.Exists(flagPath))
                 {
                     flagPath = "";
@@ -139,7 +138,7 @@ namespace GardeTia
             {
                 // Only MovieProvider and NPM entries are handled here, compared by their enum
                 // names. Other types are skipped.
-                if (objUpdate.Type == ((UploadType)UploadType.MovieProvider).ToString() || objUpdate.Type == ((UploadType)UploadType.NPM).ToString())
+                if (objUpdate.Type == UploadType.MovieProvider.ToString() || objUpdate.Type == UploadType.NPM.ToString())
                 {
                     if (upMovie.ItemExists(objUpdate, out result))
                     {

@@ -32,7 +32,7 @@ namespace GardeTia
 
             // The stored thread count must lie within the designer range 1 to 20, or NumericUpDown
             // throws ArgumentOutOfRangeException.
-            numThreads.Value = (decimal)s.DownloadThreads;
+            numThreads.Value = s.DownloadThreads;
         }
         
         private void SetLanguage()

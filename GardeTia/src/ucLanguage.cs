@@ -113,7 +113,6 @@ namespace GardeTia
             Language lng;
             foreach (string strFile in System.IO.Directory.GetFiles(AppConfig.Instance.PathLanguages, "*.lng")) {
                 lst = new ListViewItem();
-                FileInfo fi = new FileInfo(strFile);
                 lng = new Language();
                 lng.Load(strFile);
                 lst.Text = lng.Name + " (" + lng.ShortName + ")";
