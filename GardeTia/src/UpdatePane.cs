@@ -42,18 +42,18 @@ namespace GardeTia
 
         public bool ItemExists(UpdateItem uiCompare, out UpdatePaneItem oItem)
         {
-            bool flag = false;
+            bool exists = false;
             oItem = null;
             foreach (Control control in this.tplContent.Controls)
             {
                 if (control.Name == uiCompare.Name)
                 {
-                    flag = true;
+                    exists = true;
                     oItem = (UpdatePaneItem)control;
                     break;
                 }
             }
-            return flag;
+            return exists;
         }
 
         public void DisplayUpdates()
@@ -100,12 +100,12 @@ namespace GardeTia
                 {
                     break;
                 }
-                Control controlFromPosition = this.tplContent.GetControlFromPosition(0, i);
-                int row = this.tplContent.GetRow(controlFromPosition);
-                Control control3 = this.tplContent.GetControlFromPosition(0, i - 1);
-                int num3 = this.tplContent.GetRow(control3);
-                this.tplContent.SetRow(controlFromPosition, num3);
-                this.tplContent.SetRow(control3, row);
+                Control current = this.tplContent.GetControlFromPosition(0, i);
+                int currentRow = this.tplContent.GetRow(current);
+                Control previous = this.tplContent.GetControlFromPosition(0, i - 1);
+                int previousRow = this.tplContent.GetRow(previous);
+                this.tplContent.SetRow(current, previousRow);
+                this.tplContent.SetRow(previous, currentRow);
             }
             foreach (RowStyle style in this.tplContent.RowStyles)
             {
@@ -210,22 +210,22 @@ namespace GardeTia
 
         public void OnKeyEvent(object sender, KeyEventArgs e)
         {
-            int num = -1;
+            int index = -1;
             if (e.KeyCode == Keys.Home)
             {
-                num = 0;
+                index = 0;
             }
             else if (e.KeyCode == Keys.End)
             {
-                num = this.tplContent.Controls.Count - 1;
+                index = this.tplContent.Controls.Count - 1;
             }
-            if (num >= 0)
+            if (index >= 0)
             {
                 this.SuspendLayout();
                 // Rows hidden by the updates-only view are passed over to the first or last row shown.
-                for (int step = (num == 0) ? 1 : -1; num >= 0 && num < this.tplContent.Controls.Count; num += step)
+                for (int step = (index == 0) ? 1 : -1; index >= 0 && index < this.tplContent.Controls.Count; index += step)
                 {
-                    Control control = this.tplContent.GetControlFromPosition(0, num);
+                    Control control = this.tplContent.GetControlFromPosition(0, index);
                     if (control != null && control.Visible)
                     {
                         control.Focus();

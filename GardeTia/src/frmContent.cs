@@ -721,8 +721,8 @@ namespace GardeTia
 		{
 			mnuSetTemplate.DropDown.Items.Clear();
 
-			string[] tplMovsies = HelperEx.GetSupportedTemplateNames(ProviderType.Movies).ToArray();
-			foreach (string tpl in tplMovsies)
+			string[] tplMovies = HelperEx.GetSupportedTemplateNames(ProviderType.Movies).ToArray();
+			foreach (string tpl in tplMovies)
 			{
 				mnuSetTemplate.DropDownItems.Add(tpl, null, new EventHandler(tplOnClick));
 			}

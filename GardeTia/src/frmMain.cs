@@ -681,10 +681,10 @@ namespace GardeTia
             {
                 this.Cursor = Cursors.WaitCursor;
                 ToolStripMenuItem menuTemplate = (ToolStripMenuItem)sender;
-                String tipat = (String)menuTemplate.Tag;
+                String tag = (String)menuTemplate.Tag;
                 // Only root-path items are wired to this handler, so the Tag always has the
                 // two-part "folder|rootPath" form.
-                String[] token = tipat.Split('|');
+                String[] token = tag.Split('|');
                 String template = Path.Combine(token[0], "index.xslt");
 
                 HTMLExport html = new HTMLExport();

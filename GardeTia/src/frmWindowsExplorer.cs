@@ -21,24 +21,24 @@ namespace GardeTia
        }
 
        public void AddNode(ListingObject Directory) {
-          TreeNode newValue = new TreeNode(Directory.Name);
-          newValue.ImageIndex = 0;
-          newValue.SelectedImageIndex = 1;
-          newValue.Tag = Directory.FullName;
-          this.tree.SelectedNode.Nodes.Add(newValue);
+          TreeNode node = new TreeNode(Directory.Name);
+          node.ImageIndex = 0;
+          node.SelectedImageIndex = 1;
+          node.Tag = Directory.FullName;
+          this.tree.SelectedNode.Nodes.Add(node);
           this.tree.SelectedNode.Expand();
        }
 
        public void AddNodes(List<ListingObject> Directories) {
           this.tree.BeginUpdate();
           this.tree.SelectedNode.Nodes.Clear();
-          foreach (ListingObject obj2 in Directories) {
-             if (obj2.IsDirectory) {
-                TreeNode newValue = new TreeNode(obj2.Name);
-                newValue.ImageIndex = 0;
-                newValue.SelectedImageIndex = 1;
-                newValue.Tag = obj2.FullName;
-                this.tree.SelectedNode.Nodes.Add(newValue);
+          foreach (ListingObject obj in Directories) {
+             if (obj.IsDirectory) {
+                TreeNode node = new TreeNode(obj.Name);
+                node.ImageIndex = 0;
+                node.SelectedImageIndex = 1;
+                node.Tag = obj.FullName;
+                this.tree.SelectedNode.Nodes.Add(node);
              }
           }
           this.tree.SelectedNode.Expand();
@@ -52,9 +52,9 @@ namespace GardeTia
 
        public void Connect(string Path) {
           this.tree.BeginUpdate();
-          TreeNode newValue = new TreeNode(Path);
-          newValue.Tag = Path;
-          this.tree.Nodes.Add(newValue);
+          TreeNode root = new TreeNode(Path);
+          root.Tag = Path;
+          this.tree.Nodes.Add(root);
           this.tree.EndUpdate();
        }
 
