@@ -450,7 +450,7 @@ namespace GardeTia
             ENABLE = 4,
             INSTALL = 1,
             UNINSTALL = 2,
-            UPDATE = 0x10
+            UPDATE = 16
         }
     }
 }

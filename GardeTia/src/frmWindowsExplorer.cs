@@ -85,7 +85,7 @@ namespace GardeTia
           this.tree.Location = new Point(0, 0);
           this.tree.Name = "tree";
           this.tree.SelectedImageIndex = 0;
-          this.tree.Size = new Size(0x9a, 0x1ac);
+          this.tree.Size = new Size(154, 428);
           this.tree.TabIndex = 1;
           this.tree.AfterSelect += new TreeViewEventHandler(this.tree_AfterSelect);
           this.imageList.Images.AddRange(new Image[] { (Image)resources.GetObject("XP Folder Close.ico"), (Image)resources.GetObject("XP Folder Open.ico") });
@@ -94,7 +94,7 @@ namespace GardeTia
           this.imageList.Images.SetKeyName(1, "XP Folder Open.ico");
           base.AutoScaleDimensions = new SizeF(6f, 13f);
           base.AutoScaleMode = AutoScaleMode.Font;
-          base.ClientSize = new Size(0x9a, 0x1ac);
+          base.ClientSize = new Size(154, 428);
           base.Controls.Add(this.tree);
           base.DockAreas = DockAreas.Float | DockAreas.DockLeft | DockAreas.DockRight;
           this.Font = new Font("Microsoft Sans Serif", 8.25f, FontStyle.Regular, GraphicsUnit.Point, 0);
