@@ -127,11 +127,11 @@ namespace GardeTia
  
             foreach (Match m in mc)
             {
-                MovieInfoSearchResult gg = new MovieInfoSearchResult();
-                gg.Title = m.Groups[2].Value;
-                gg.Link = m.Groups[1].Value;
+                MovieInfoSearchResult result = new MovieInfoSearchResult();
+                result.Title = m.Groups[2].Value;
+                result.Link = m.Groups[1].Value;
 
-                res.Add(gg);
+                res.Add(result);
             }
 
             return res;
@@ -158,18 +158,18 @@ namespace GardeTia
             #region Check for redirect
             // This request is made only to learn the final address, and the response is closed
             // straight away.
-            Uri ss = new Uri(url);
-            System.Net.WebRequest reqProxy = System.Net.WebRequest.Create(url);
+            Uri requestUri = new Uri(url);
+            System.Net.WebRequest request = System.Net.WebRequest.Create(url);
             if (proxy != null)
-                reqProxy.Proxy = proxy;
-            System.Net.WebResponse rr = reqProxy.GetResponse();
+                request.Proxy = proxy;
+            System.Net.WebResponse response = request.GetResponse();
             // Only Link is updated to the final address after a redirect; the page below is still
             // downloaded from the address that was passed in.
-            if (!ss.Equals(rr.ResponseUri))
+            if (!requestUri.Equals(response.ResponseUri))
             {
-                mt.Link = rr.ResponseUri.OriginalString;
+                mt.Link = response.ResponseUri.OriginalString;
             }
-            rr.Close();
+            response.Close();
             #endregion
 
             // Download the page
