@@ -82,9 +82,9 @@ namespace GardeTia
                     mvi.Year = subnode.ParentNode["ProductionYear"].InnerText;
                     mvi.Runtime = subnode.ParentNode["RunningTime"].InnerText;
                     mvi.Plot = subnode.ParentNode["Overview"].InnerText;
-                    foreach (XmlNode subnode2 in subnode.ParentNode["Genres"].ChildNodes)
+                    foreach (XmlNode genreNode in subnode.ParentNode["Genres"].ChildNodes)
                     {
-                        mvi.Genres.Add(subnode2.InnerText);
+                        mvi.Genres.Add(genreNode.InnerText);
                     }
 
                     movies.Add(mvi);
