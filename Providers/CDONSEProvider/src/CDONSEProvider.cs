@@ -21,11 +21,9 @@ namespace GardeTia
         {
             get
             {
-                string assemblyFullName = GetType().Module.Assembly.FullName;
                 // The assembly full name has the form "Name, Version=x.y.z.w, ..."; the second
                 // comma part is split on '=' to return "x.y.z.w".
-                string versionString = assemblyFullName.Split(',')[1];
-                return versionString.Split('=')[1];
+                return GetType().Module.Assembly.FullName.Split(',')[1].Split('=')[1];
             }
         }
         #endregion
@@ -114,9 +112,8 @@ namespace GardeTia
         }
         private string getPlot(string page)
         {
-            string testPage = page.Replace("\r\n", "");
             Regex reg = new Regex("<div class=\"description-container\">.*?<p>(.*?)</p>", RegexOptions.IgnoreCase | RegexOptions.Multiline);
-            Match match = reg.Match(testPage);
+            Match match = reg.Match(page.Replace("\r\n", ""));
             if (match.Success)
             {
                 return match.Groups[1].Value.Trim();
