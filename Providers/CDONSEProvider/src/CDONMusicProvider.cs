@@ -58,11 +58,10 @@ namespace GardeTia
         #region Misc functions
         private string makeTitleClean(string title)
         {
-            string retVal;
             // Strips a four-digit year in parentheses, e.g. "Abbey Road (1969) (Album)" becomes
             // "Abbey Road".
             Regex reg = new Regex(@"\(\d{4}\)", RegexOptions.IgnoreCase);
-            retVal = reg.Replace(title, "");
+            string retVal = reg.Replace(title, "");
             retVal = retVal.Replace("(Album)", "");
             return retVal.Trim();
         }

@@ -74,9 +74,8 @@ namespace GardeTia
         /// </summary>
         private string makeTitleClean(string title)
         {
-            string retVal;
             Regex reg = new Regex(@"\(\d{4}\)", RegexOptions.IgnoreCase);
-            retVal = reg.Replace(title, "");
+            string retVal = reg.Replace(title, "");
             retVal = retVal.Replace("(2 disc)", "");
             retVal = retVal.Replace("(3 disc)", "");
             retVal = retVal.Replace("(Blu-Ray)", "");
