@@ -68,8 +68,7 @@ namespace GardeTia
             if (string.IsNullOrEmpty(Url))
                 return null;
 
-            string retVal = Utility.GetPage(Url, Proxy);
-            return ParseMovie(retVal);
+            return ParseMovie(Utility.GetPage(Url, Proxy));
         }
 
         public List<MovieInfoSearchResult> Search(string Title)
