@@ -48,8 +48,7 @@ namespace GardeTia
         {
             get
             {
-                string[] vers = GetType().Module.Assembly.FullName.Split(',');
-                return vers[1].Split('=')[1];
+                return GetType().Module.Assembly.FullName.Split(',')[1].Split('=')[1];
             }
         }
 
