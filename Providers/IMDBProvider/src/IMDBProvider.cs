@@ -210,7 +210,7 @@ namespace GardeTia
             result.Runtime = this.getRunTime(page);
             result.Year = this.getYear(page);
             result.Rating = this.getRating(page);
-            result.Plot = this.getPlot(page); ;
+            result.Plot = this.getPlot(page);
             result.CoverLinkFront = this.getCoverLink(page);
             result.Genres = this.getGenres(page);
             result.Actors = this.getActors(page);
