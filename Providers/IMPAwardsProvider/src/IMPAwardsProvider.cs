@@ -25,7 +25,7 @@ namespace GardeTia
         public string Language { get { return "English"; } }
         public string Homepage { get { return "www.impawards.com"; } }
         public string Author { get { return "jdoe"; } }
-        public string Version { get { string[] version = this.GetType().Module.Assembly.FullName.Split(','); return version[1].Split('=')[1]; } }
+        public string Version { get { return this.GetType().Module.Assembly.FullName.Split(',')[1].Split('=')[1]; } }
         public bool SupportsCover { get { return true; } }
         public bool SupportsPlot { get { return false; } }
         public bool SupportsRating { get { return false; } }
