@@ -33,7 +33,7 @@ namespace GardeTia
 
         public MovieInfo Get(string Url)
         {
-            if ((String.IsNullOrEmpty(Url)))
+            if (String.IsNullOrEmpty(Url))
                 return null;
 
             string page = Utility.GetPage(Url, proxy);
@@ -51,7 +51,7 @@ namespace GardeTia
         {
             var results = new List<MovieInfoSearchResult>();
 
-            if ((String.IsNullOrEmpty(Title))) return results;
+            if (String.IsNullOrEmpty(Title)) return results;
 
             string url = "http://www.imdb.com/find?s=tt&q=" +
                 HttpUtility.UrlEncode(Encoding.Default.GetBytes(Title)) +
