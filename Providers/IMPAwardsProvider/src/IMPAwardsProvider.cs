@@ -72,9 +72,9 @@ namespace GardeTia
                 Match match = regex.Match(page);
                 if (match.Success)
                 {
-                    string page2 = Utility.GetPage("http://www.imdb.com" + match.Groups[1].Value.Trim() + "posters", proxy);
+                    string postersPage = Utility.GetPage("http://www.imdb.com" + match.Groups[1].Value.Trim() + "posters", proxy);
 
-                    MatchCollection mPosters = Regex.Matches(page2, "http://([^\"]*)impawards.com/([^\"]*)", RegexOptions.IgnoreCase | RegexOptions.Multiline);
+                    MatchCollection mPosters = Regex.Matches(postersPage, "http://([^\"]*)impawards.com/([^\"]*)", RegexOptions.IgnoreCase | RegexOptions.Multiline);
                     if (mPosters.Count > 0)
                     {
                         MovieInfoSearchResult result = new MovieInfoSearchResult();
