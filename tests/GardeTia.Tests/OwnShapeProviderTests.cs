@@ -9,14 +9,14 @@ using Xunit;
 namespace GardeTia.Tests
 {
     /// <summary>
-    /// The Sratim (009, 010), MyMP (019), Daum (020) and DVD Profiler (006) providers, through their plug-in DLLs.
+    /// The providers of their own shape (the two Sratim plug-ins, MyMP, Daum and DVD Profiler), through their plug-in DLLs.
     /// </summary>
     [Collection("WebSites")]
-    public class ProviderTests_Issue7
+    public class OwnShapeProviderTests
     {
         WebSitesFixture sites;
 
-        public ProviderTests_Issue7(WebSitesFixture s)
+        public OwnShapeProviderTests(WebSitesFixture s)
         {
             sites = s;
         }
@@ -27,7 +27,7 @@ namespace GardeTia.Tests
         }
 
         [Fact]
-        public void Sratim009FindsAndReadsAFilm()
+        public void SratimCoIlFindsAndReadsAFilm()
         {
             IMovieProviderExt p = sites.Provider<IMovieProviderExt>("Sratim.co.il.dll", "Sratim");
             WebSites.Movie matrix = sites.Server.Catalogue.FindMovie("1001");
@@ -57,7 +57,7 @@ namespace GardeTia.Tests
         }
 
         [Fact]
-        public void SratimXXX010FindsAndReadsAFilmAndASeries()
+        public void GardetiaSratimFindsAndReadsAFilmAndASeries()
         {
             IMovieProviderExt p = sites.Provider<IMovieProviderExt>("GardetiaSratimProvider.dll", "Sratim 2011 June");
             WebSites.Movie matrix = sites.Server.Catalogue.FindMovie("1001");
@@ -94,7 +94,7 @@ namespace GardeTia.Tests
         }
 
         [Fact]
-        public void MyMP019FindsAndReadsAFilmThroughTheShippedIni()
+        public void MyMPFindsAndReadsAFilmThroughTheShippedIni()
         {
             IMovieProviderExt p = sites.Provider<IMovieProviderExt>("MyMP.dll", "MovieDB");
             WebSites.Movie casablanca = sites.Server.Catalogue.FindMovie("1002");
@@ -180,7 +180,7 @@ namespace GardeTia.Tests
         }
 
         [Fact]
-        public void Daum020FindsAndReadsAFilmAndATvSeries()
+        public void DaumFindsAndReadsAFilmAndATvSeries()
         {
             IMovieProviderExt p = sites.Provider<IMovieProviderExt>("KoreanMovieInfo.dll", "Daum Movie in Korean");
             WebSites.Movie matrix = sites.Server.Catalogue.FindMovie("1001");
@@ -216,7 +216,7 @@ namespace GardeTia.Tests
         }
 
         [Fact]
-        public void DVDProfiler006FindsAndReadsATitleOfTheExport()
+        public void DVDProfilerFindsAndReadsATitleOfTheExport()
         {
             // The user's export, read from the application base folder (the test's bin).
             string export = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "DVDProfilerExport.xml");

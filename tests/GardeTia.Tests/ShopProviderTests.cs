@@ -5,10 +5,10 @@ using Xunit;
 namespace GardeTia.Tests
 {
     [Collection("WebSites")]
-    public class ProviderTests_Issue5
+    public class ShopProviderTests
     {
         WebSitesFixture sites;
-        public ProviderTests_Issue5(WebSitesFixture s) { sites = s; }
+        public ShopProviderTests(WebSitesFixture s) { sites = s; }
 
         [Fact]
         public void Amazon()

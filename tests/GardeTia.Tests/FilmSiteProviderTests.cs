@@ -4,10 +4,10 @@ using Xunit;
 namespace GardeTia.Tests
 {
     [Collection("WebSites")]
-    public class ProviderTests_Issue6
+    public class FilmSiteProviderTests
     {
         WebSitesFixture sites;
-        public ProviderTests_Issue6(WebSitesFixture s) { sites = s; }
+        public FilmSiteProviderTests(WebSitesFixture s) { sites = s; }
 
         [Fact]
         public void Filmtipset()
